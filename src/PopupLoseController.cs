@@ -4,6 +4,7 @@ using solrezo.DataManager;
 using solrezo.Items;
 using solrezo.model;
 using solrezo.Utils;
+using solrezo;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;

@@ -13,6 +13,7 @@ namespace solrezo.BaseController
     /// </summary>
     public class CastleController : MonoBehaviour
     {
+        public static CastleController Instance => SingletonClass<CastleController>.Instance;
         [SerializeField]
         private Image imgCastle;
         [SerializeField]
@@ -158,6 +159,8 @@ namespace solrezo.BaseController
 
         public void SelectHero(CharacterModel _hero, GameObject selectCell)
         {
+            castleSlotUI.OnSelectHero(_hero);
+            heroSelect.SetActive(true);
             // Support heroes cannot be picked on this screen.
             if (_hero.isSupport)
             {

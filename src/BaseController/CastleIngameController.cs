@@ -7,6 +7,7 @@ using solrezo.Character;
 using solrezo.DataManager;
 using solrezo.enemy;
 using solrezo.model;
+using solrezo.hero;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -17,6 +17,7 @@ namespace solrezo.BaseController
     /// </summary>
     public class CastleSlotUI : MonoBehaviour
     {
+        public static CastleSlotUI Instance => SingletonClass<CastleSlotUI>.Instance;
         [SerializeField]
         HeroInCastleUI mainHero;
 

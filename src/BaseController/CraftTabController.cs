@@ -65,6 +65,38 @@ namespace solrezo.BaseController
 
         public void ReloadListRecipe()
         {
+            ShowListrecipe(listRecipeWeapon, false);
+            ShowListrecipe(listRecipeArmor, false);
+            ShowListrecipe(listRecipeArtifact, false);
+            ShowListrecipe(listRecipeMaterial, false);
+            List<GameObject> listRecipe = listRecipeWeapon;
+            List<CraftModel> listCraft = CraftManager.GetInstance().GetListCraftWeapon();
+            switch (curTabType)
+            {
+                case ItemType.Armor:
+                    listRecipe = listRecipeArmor;
+                    listCraft = CraftManager.GetInstance().GetListCraftArmor();
+                    break;
+                case ItemType.Artifact:
+                    listRecipe = listRecipeArtifact;
+                    listCraft = CraftManager.GetInstance().GetListCraftArtifact();
+                    break;
+                case ItemType.Material:
+                    listRecipe = listRecipeMaterial;
+                    listCraft = CraftManager.GetInstance().GetListCraftMaterial();
+                    break;
+            }
+            // Each tab's cells are made once from the prefab; later reloads only refresh them.
+            if (listRecipe.Count == 0)
+            {
+                for (int i = 0; i < listCraft.Count; i++)
+                {
+                    GameObject _go = Instantiate(recipeItemPrefab, listRecipeUI);
+                    _go.GetComponent<ItemRecipeUI>().SetRecipeData(listCraft[i]);
+                    listRecipe.Add(_go);
+                }
+            }
+            ShowListrecipe(listRecipe, true);
         }
 
         private void ShowListrecipe(List<GameObject> listReciep, bool show)

@@ -98,7 +98,7 @@ namespace solrezo.BaseController
 
                     // This local hides the curItem field for the rest of this case.
                     ItemModel curItem = GameDataManager.GetInstance().GetItemWithId(item_.itemID);
-                    GameItemType gameItemType = curItem.gameItemType;
+                    GameItemsType gameItemType = curItem.gameItemType;
 
                     itemDetailObj.SetActive(true);
                     heroDetailObj.SetActive(false);
@@ -106,13 +106,13 @@ namespace solrezo.BaseController
                     lootBoxDetail.SetActive(false);
                     recipeDetail.SetActive(false);
 
-                    itemDetailObj.GetComponent<ItemDetailUIController>().SetItemDetail(curItem, null);
+                    itemDetailObj.GetComponent<solrezo.UI.GameItemDetail>().SetItemDetail(curItem, null);
 
                     break;
                 case BonusItems.BonusItemType.MainHero:
 
                     CharacterModel mainHero = GameDataManager.GetInstance().GetMainHeroWithId(item_.itemID);
-                    GameItemType gameItemType_ = mainHero.gameItemType;
+                    GameItemsType gameItemType_ = mainHero.gameItemType;
 
                     itemDetailObj.SetActive(false);
                     heroDetailObj.SetActive(true);
@@ -126,7 +126,7 @@ namespace solrezo.BaseController
                 case BonusItems.BonusItemType.AllyHero:
 
                     CharacterModel heroSupport = GameDataManager.GetInstance().GetAlliesHeroWithID(item_.itemID);
-                    GameItemType gameItemType_2 = heroSupport.gameItemType;
+                    GameItemsType gameItemType_2 = heroSupport.gameItemType;
 
                     itemDetailObj.SetActive(false);
                     heroDetailObj.SetActive(false);
@@ -154,7 +154,7 @@ namespace solrezo.BaseController
 
 
                     CraftModel recipeItem = CraftManager.GetInstance().GetCraftModelByID(item_.itemID);
-                    GameItemType gameItemTypeRecipe = recipeItem.gameItemType;
+                    GameItemsType gameItemTypeRecipe = recipeItem.gameItemType;
 
                     itemDetailObj.SetActive(false);
                     heroDetailObj.SetActive(false);

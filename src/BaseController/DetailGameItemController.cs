@@ -27,7 +27,7 @@ namespace solrezo.BaseController
                 case model.BonusItems.BonusItemType.Material:
 
                     ItemModel curItem = GameDataManager.GetInstance().GetItemWithId(_item.itemID);
-                    GameItemType gameItemType = curItem.gameItemType;
+                    GameItemsType gameItemType = curItem.gameItemType;
 
                     itemDetailObj.SetActive(true);
                     heroDetailObj.SetActive(false);
@@ -35,13 +35,13 @@ namespace solrezo.BaseController
                     lootBoxDetail.SetActive(false);
                     recipeDetail.SetActive(false);
 
-                    itemDetailObj.GetComponent<ItemDetailUIController>().SetItemDetail(curItem, null);
+                    itemDetailObj.GetComponent<solrezo.UI.GameItemDetail>().SetItemDetail(curItem, null);
 
                     break;
                 case model.BonusItems.BonusItemType.MainHero:
 
                     CharacterModel mainHero = GameDataManager.GetInstance().GetMainHeroWithId(_item.itemID);
-                    GameItemType gameItemType_ = mainHero.gameItemType;
+                    GameItemsType gameItemType_ = mainHero.gameItemType;
 
                     itemDetailObj.SetActive(false);
                     heroDetailObj.SetActive(true);
@@ -55,7 +55,7 @@ namespace solrezo.BaseController
                 case model.BonusItems.BonusItemType.AllyHero:
 
                     CharacterModel heroSupport = GameDataManager.GetInstance().GetAlliesHeroWithID(_item.itemID);
-                    GameItemType gameItemType_2 = heroSupport.gameItemType;
+                    GameItemsType gameItemType_2 = heroSupport.gameItemType;
 
                     itemDetailObj.SetActive(false);
                     heroDetailObj.SetActive(false);
@@ -84,7 +84,7 @@ namespace solrezo.BaseController
 
 
                     CraftModel recipeItem = CraftManager.GetInstance().GetCraftModelByID(_item.itemID);
-                    GameItemType gameItemTypeRecipe = recipeItem.gameItemType;
+                    GameItemsType gameItemTypeRecipe = recipeItem.gameItemType;
 
                     itemDetailObj.SetActive(false);
                     heroDetailObj.SetActive(false);
@@ -115,7 +115,7 @@ namespace solrezo.BaseController
 
         public void ShowItemDetail(ItemModel curItems)
         {
-            GameItemType gameItemType = curItems.gameItemType;
+            GameItemsType gameItemType = curItems.gameItemType;
 
             itemDetailObj.SetActive(true);
             heroDetailObj.SetActive(false);
@@ -123,13 +123,13 @@ namespace solrezo.BaseController
             lootBoxDetail.SetActive(false);
             recipeDetail.SetActive(false);
 
-            itemDetailObj.GetComponent<ItemDetailUIController>().SetItemDetail(curItems, null);
+            itemDetailObj.GetComponent<solrezo.UI.GameItemDetail>().SetItemDetail(curItems, null);
 
         }
 
         public void ShowCraftDetail(CraftModel curRecipe)
         {
-            GameItemType gameItemType = curRecipe.gameItemType;
+            GameItemsType gameItemType = curRecipe.gameItemType;
 
             itemDetailObj.SetActive(false);
             heroDetailObj.SetActive(false);

@@ -17,20 +17,20 @@ using UnityEngine.UI;
 
 namespace solrezo.BaseController
 {
+	public enum GameStatus
+	{
+		Play,
+		Pause,
+		GameOver,
+		Win,
+		Idle
+	};
 	/// <summary>
 	/// Scene controller for a level. It tracks game status, pause and slow motion, the zone
 	/// background and the auto toggles.
 	/// </summary>
 	public class GamePlayController : BaseGameController
 	{
-		public enum GameStatus
-		{
-			Play,
-			Pause,
-			GameOver,
-			Win,
-			Idle
-		};
 
         /// <summary>
         /// Stays Idle until Start sets Play.

@@ -382,7 +382,7 @@ namespace solrezo.BaseController
             player.starBonus = 0;
 
             PlayerManager.GetInstance().SavePlayerData();
-            PlayerManager.GetInstance().ResetData();
+            GameDataManager.GetInstance().ResetData();
             GameStageManager.GetInstance().ResetData();
 
             PlayerPrefs.DeleteAll();

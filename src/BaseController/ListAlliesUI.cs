@@ -12,6 +12,7 @@ namespace solrezo.BaseController
     /// </summary>
     public class ListAlliesUI : MonoBehaviour
     {
+        public static ListAlliesUI Instance => SingletonClass<ListAlliesUI>.Instance;
         [SerializeField] private Transform listAllies;
         [SerializeField] private GameObject alliesCellPrefabs;
         [SerializeField] private HeroSupportDetailUI alliesUI;

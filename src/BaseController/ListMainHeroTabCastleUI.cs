@@ -11,6 +11,7 @@ namespace solrezo.BaseController
     /// </summary>
     public class ListMainHeroTabCastleUI : MonoBehaviour
     {
+        public static ListMainHeroTabCastleUI Instance => SingletonClass<ListMainHeroTabCastleUI>.Instance;
         [SerializeField] private Transform listHero;
         [SerializeField] private List<GameObject> listMainHeroCell = new List<GameObject>();
         [SerializeField] private GameObject mainHeroCellPrefabs;

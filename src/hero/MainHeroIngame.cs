@@ -43,6 +43,7 @@ namespace solrezo.hero
 
         public void SetMainHero(CharacterModel _hero)
         {
+            _autoSkill = PlayerPrefs.GetInt("AutoSkill", 1) == 1;
             mainHero = Instantiate(DataManager.PrefabsInGame.GetInstance().GetMainHero(_hero.charID));
             mainHero.SetActive(true);
             mainHero.transform.SetParent(gameObject.transform);

@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using FullSerializer;
+using solrezo.DataManager;
+using solrezo.model;
+using UnityEngine;
+
+namespace solrezo.BaseController
+{
+    /// <summary>
+    /// In-app purchase wrapper: one tariff per pack of the in-app data, purchases go through the
+    /// store, and a paid purchase raises OnIapSuccess with its tariff.
+    /// </summary>
+    public class IAPMoneyController
+    {
+        private static IAPMoneyController instance;
+
+        public event Action<Tariff> OnIapSuccess;
+
+        public List<Tariff> AllPackageIAP = new List<Tariff>();
+
+        public static IAPMoneyController Instance()
+        {
+            if (instance == null)
+            {
+                instance = new IAPMoneyController();
+                // One tariff per pack of the bonus pack data, paying the coins and gems its tiles show.
+                ListInAppIAPSave listInApp = FileUtils.LoadJsonFile<ListInAppIAPSave>(new fsSerializer(), "BonusPack");
+                foreach (InAppModel pack in listInApp.listInAppModel)
+                {
+                    instance.AllPackageIAP.Add(new Tariff(pack.packID, pack.packName, pack.priceUSD, pack.coins, pack.gem, 0, 0, pack.storePackName));
+                }
+            }
+            return instance;
+        }
+
+        public void BuyConsumable(string productId)
+        {
+            Tariff tariff = AllPackageIAP.Find(t => t.getProducId() == productId);
+            if (tariff == null || !AppStore.StoreStandIn.Purchase(productId))
+            {
+                Debug.Log("Purchase failed: " + productId);
+                return;
+            }
+            OnIapSuccess?.Invoke(tariff);
+        }
+    }
+}

@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using solrezo.DataManager;
+using solrezo.model;
+using UnityEngine;
+
+namespace solrezo.BaseController
+{
+    /// <summary>
+    /// Fight tab level list: one cell per level of the player's zone, with its stars and locked
+    /// when its previous level is not cleared; a cell opens the level's detail.
+    /// </summary>
+    public class LevelListController : MonoBehaviour
+    {
+        [SerializeField]
+        private Transform listLevel;
+        [SerializeField]
+        private GameObject levelCellPrefab;
+        [SerializeField]
+        private RaidLevelController raidLevelController;
+
+        private List<LevelCellUI> listLevelCell = new List<LevelCellUI>();
+
+        private void OnEnable()
+        {
+            ReloadListLevel();
+        }
+
+        public void ReloadListLevel()
+        {
+            PlayerDataModel _player = GameDataManager.GetInstance().playerData._playerdata;
+            List<int> _shownLevel = new List<int>();
+            foreach (LevelSaveModel _levelSave in GameDataManager.GetInstance()._listLevelSave.listLevelSaveModel)
+            {
+                // One cell per level id: entries of the same level for other modes are skipped.
+                if (_levelSave.zoneID != _player.zoneID || _shownLevel.Contains(_levelSave.id))
+                {
+                    continue;
+                }
+                LevelModel _level = MapManager.GetInstance().GetLevel(_levelSave);
+                GameStageDBModel _stage = GameStageManager.GetInstance().GetGameStage(_level.zoneId, _level.id);
+                int _numbStar = _stage.hardMode == 1 ? 3 : _stage.normalMode == 1 ? 2 : _stage.easyMode == 1 ? 1 : 0;
+                if (_shownLevel.Count >= listLevelCell.Count)
+                {
+                    listLevelCell.Add(Instantiate(levelCellPrefab, listLevel).GetComponent<LevelCellUI>());
+                }
+                LevelCellUI _cell = listLevelCell[_shownLevel.Count];
+                _cell.gameObject.SetActive(true);
+                _cell.SetLevelData(_level, _levelSave, _numbStar, _level.id > _player.stageID + 1, this);
+                _shownLevel.Add(_levelSave.id);
+            }
+            for (int i = _shownLevel.Count; i < listLevelCell.Count; i++)
+            {
+                listLevelCell[i].gameObject.SetActive(false);
+            }
+        }
+
+        public void ShowLevelDetail(LevelModel _level, LevelSaveModel _levelSave)
+        {
+            raidLevelController.gameObject.SetActive(true);
+            raidLevelController.SetLevelData(_level, _levelSave);
+        }
+    }
+}

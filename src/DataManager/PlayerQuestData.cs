@@ -1,0 +1,16 @@
+using solrezo.model;
+
+namespace solrezo.DataManager
+{
+    /// <summary>
+    /// Saved quest progress: a running count for one objective kind and target.
+    /// </summary>
+    public class PlayerQuestData
+    {
+        [PrimaryKey, AutoIncrement]
+        public int id { get; set; }
+        public QuestType questType { get; set; }
+        public int target { get; set; }
+        public int value { get; set; }
+    }
+}

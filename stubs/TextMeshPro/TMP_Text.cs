@@ -1,0 +1,13 @@
+// Stand-in for TextMeshPro's TMPro.TMP_Text (not rebuilt): holds the label text only, draws nothing.
+using UnityEngine.UI;
+
+namespace TMPro
+{
+    /// <summary>
+    /// Base of the TextMeshPro labels; keeps the text.
+    /// </summary>
+    public class TMP_Text : MaskableGraphic
+    {
+        public virtual string text { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for Unity's UnityEngine.Events.UnityAction delegates (engine not rebuilt).
+namespace UnityEngine.Events
+{
+    /// <summary>Listener with no argument.</summary>
+    public delegate void UnityAction();
+
+    /// <summary>Listener with one argument.</summary>
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    /// <summary>Listener with two arguments.</summary>
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+}

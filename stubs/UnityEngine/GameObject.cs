@@ -1,0 +1,150 @@
+// Stand-in for Unity's UnityEngine.GameObject (engine not rebuilt): active state, tag, layer and component list.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    /// <summary>An object in the scene: a Transform plus a list of components.</summary>
+    public class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool dontDestroy;
+        internal bool asset;
+        internal bool visible;
+        private bool _active = true;
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name)
+        {
+            this.name = name;
+            transform = new RectTransform();
+            transform.gameObject = this;
+            components.Add(transform);
+            EngineLoop.Register(this);
+        }
+
+        public Transform transform { get; }
+
+        public GameObject gameObject => this;
+
+        public string tag { get; set; } = "Untagged";
+
+        public int layer { get; set; }
+
+        public bool activeSelf => _active;
+
+        public bool activeInHierarchy => _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+
+        public bool CompareTag(string tag) => this.tag == tag;
+
+        public void SetActive(bool value)
+        {
+            if (_active == value)
+            {
+                return;
+            }
+            bool before = EngineLoop.Running(this);
+            _active = value;
+            EngineLoop.ActiveChanged(this, before);
+        }
+
+        internal void SetActiveSilently(bool value) => _active = value;
+
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+        public Component AddComponent(Type type) => EngineLoop.AddComponent(this, type);
+
+        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+
+        public Component GetComponent(Type type) => components.Find(c => type.IsInstanceOfType(c) && !c.destroyed);
+
+        public T[] GetComponents<T>() => Collect<T>(false, false, true).ToArray();
+
+        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            List<T> all = Collect<T>(true, includeInactive, false);
+            return all.Count > 0 ? all[0] : default;
+        }
+
+        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => Collect<T>(true, includeInactive, true).ToArray();
+
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                T c = t.gameObject.GetComponent<T>();
+                if (c != null && t.gameObject.activeInHierarchy)
+                {
+                    return c;
+                }
+            }
+            return default;
+        }
+
+        private List<T> Collect<T>(bool children, bool includeInactive, bool all)
+        {
+            List<T> list = new List<T>();
+            Walk(this, list, children, includeInactive, all, true);
+            return list;
+        }
+
+        private static void Walk<T>(GameObject go, List<T> list, bool children, bool includeInactive, bool all, bool top)
+        {
+            if (!includeInactive && children && !go.activeInHierarchy)
+            {
+                return;
+            }
+            foreach (Component c in go.components)
+            {
+                if (c is T t && !c.destroyed)
+                {
+                    list.Add(t);
+                    if (!all)
+                    {
+                        return;
+                    }
+                }
+            }
+            if (children)
+            {
+                foreach (Transform child in go.transform)
+                {
+                    Walk(child.gameObject, list, true, includeInactive, all, false);
+                    if (!all && list.Count > 0)
+                    {
+                        return;
+                    }
+                }
+            }
+        }
+
+        public static GameObject Find(string name)
+        {
+            if (name.Contains('/'))
+            {
+                string[] parts = name.TrimStart('/').Split('/', 2);
+                foreach (GameObject root in EngineLoop.RootObjects())
+                {
+                    if (root.name == parts[0] && root.activeInHierarchy)
+                    {
+                        Transform t = root.transform.Find(parts[1]);
+                        if (t != null && t.gameObject.activeInHierarchy)
+                        {
+                            return t.gameObject;
+                        }
+                    }
+                }
+                return null;
+            }
+            return EngineLoop.Live().Find(g => g.name == name && g.activeInHierarchy);
+        }
+
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for Unity's UnityEngine.KeyCode (engine not rebuilt): the keys play/ can press.
+namespace UnityEngine
+{
+    /// <summary>Keyboard keys (subset, Unity's values).</summary>
+    public enum KeyCode
+    {
+        None = 0,
+        Backspace = 8,
+        Return = 13,
+        Escape = 27,
+        Space = 32
+    }
+}
