@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -49,12 +50,15 @@ namespace Play
         }
 
         /// <summary>
-        /// A new process starts with the game's static fields at their defaults: clear them and run
-        /// each static constructor again.
+        /// A new process starts with the game's static fields at their defaults, and those of the
+        /// store, ad and analytics stand-ins: clear them and run each static constructor again.
         /// </summary>
         private static void ResetGameStatics()
         {
-            foreach (Type type in GameAssembly.GetTypes())
+            string[] services = { "AppStore", "GoogleMobileAds", "UnityEngine.Advertisements", "Firebase", "DarkTonic" };
+            var types = GameAssembly.GetTypes().Concat(typeof(EngineLoop).Assembly.GetTypes()
+                .Where(t => t.Namespace != null && services.Any(n => t.Namespace.StartsWith(n))));
+            foreach (Type type in types.Append(typeof(AppsFlyer)))
             {
                 if (type.ContainsGenericParameters)
                 {
@@ -67,7 +71,15 @@ namespace Play
                         field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
                     }
                 }
-                type.TypeInitializer?.Invoke(null, null);
+                if (type.TypeInitializer != null)
+                {
+                    // Reflection's Invoke skips a type initializer that has already run; a direct call runs it again.
+                    DynamicMethod rerun = new DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
+                    ILGenerator il = rerun.GetILGenerator();
+                    il.Emit(OpCodes.Call, type.TypeInitializer);
+                    il.Emit(OpCodes.Ret);
+                    rerun.Invoke(null, null);
+                }
             }
         }
 

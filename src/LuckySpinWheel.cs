@@ -238,7 +238,7 @@ public class LuckySpinWheel : MonoBehaviour
                 if (PlayerController.Instance != null)
                     PlayerController.Instance.UpdatePlayerData();
                 PlayerManager.GetInstance().SavePlayerData();
-                MainController.GetInstance().ShowPopupAddMoney(0, 0, 20);
+                MainController.GetInstance().ShowPopupAddMoney(0, 0, 10);
                 break;
             case 2:
                 playerData.IncreaseMoney(1000, CurrencyDestination.SellItem);

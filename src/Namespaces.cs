@@ -13,3 +13,4 @@ namespace Solrezo.Utility { }
 namespace Solrezo.UI.Ingame.Data { }
 namespace Solrezo.Base.Utils { }
 namespace _Scripts.ServerData { }
+namespace idv.COLORY.GameDataControl { }

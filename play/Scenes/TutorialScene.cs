@@ -1,12 +1,18 @@
+using System.Reflection;
+using solrezo.BaseController;
 using UnityEngine;
 
 namespace Play
 {
-    /// <summary>TutorialScene: its root objects and scripts.</summary>
+    /// <summary>TutorialScene: the battle scene with the isTutorial flags ticked on GamePlayController and CastleIngameController.</summary>
     public static class TutorialScene
     {
         public static void Build()
         {
+            GamePlayScene.Build();
+            Object.FindObjectOfType<GamePlayController>().isTutorial = true;
+            CastleIngameController castle = Object.FindObjectOfType<CastleIngameController>();
+            typeof(CastleIngameController).GetField("isTutorial", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(castle, true);
         }
     }
 }

@@ -434,6 +434,10 @@ namespace solrezo.BaseController
         {
             EvolutionLevel curEvolutueLevel = curHero.evolutionList[curHero.evolutionLevel - 1];
             UpdateHeroInfo();
+            for (int i = 0; i < _evolutionStars.Length; i++)
+            {
+                _evolutionStars[i].SetActive(i < curHero.evolutionLevel);
+            }
             //Evolution
             if (curHero.level + 1 <= curEvolutueLevel.maxLevel)
             {

@@ -193,7 +193,7 @@ namespace solrezo.BaseController
                 listAlliesCell[i].SetActive(false);
             }
 
-            if (curHero == null)
+            if (curHero == null && listAlliesHero.listCharacters.Count > 0)
             {
                 SelectHero(listAlliesCell[0]);
             }

@@ -1,3 +1,4 @@
+using System.Collections;
 using solrezo.DataManager;
 using UnityEngine;
 
@@ -9,15 +10,23 @@ namespace solrezo.BaseController
     /// </summary>
     public class TutorialEquipHero : MonoBehaviour
     {
+        /// <summary>
+        /// The slot calls this before it saves the new main hero, so the check waits a frame.
+        /// </summary>
         public void EquipHero()
         {
-            if (!gameObject.activeInHierarchy)
+            if (gameObject.activeInHierarchy)
             {
-                return;
+                StartCoroutine(CloseWhenMainHeroSet());
             }
+        }
+
+        private IEnumerator CloseWhenMainHeroSet()
+        {
+            yield return null;
             if (GameDataManager.GetInstance().playerData._playerdata.mainHero == 0)
             {
-                return;
+                yield break;
             }
             if (GamePopupController.GetInstance() != null)
             {

@@ -57,6 +57,7 @@ namespace solrezo.Character
                 catch
                 {
                 }
+                UpdateWeapon();
             }
             else if (_skeletonAnimation != null)
             {

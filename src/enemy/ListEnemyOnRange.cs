@@ -59,6 +59,14 @@ namespace solrezo.enemy
             return nearest;
         }
 
+        /// <summary>
+        /// The auto-attack toggle's event: saves the AutoAttack setting that Update reads.
+        /// </summary>
+        public void OnChangeAutoAttack(bool isOn)
+        {
+            PlayerPrefs.SetInt("AutoAttack", isOn ? 1 : 0);
+        }
+
         void Update()
         {
             var game = GamePlayController.GetInstance();

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace TMPro
 {
     /// <summary>
-    /// Base of the TextMeshPro labels; keeps the text.
+    /// TextMeshPro label base (concrete here so a TMP_Text field can be filled); keeps the text.
     /// </summary>
     public class TMP_Text : MaskableGraphic
     {

@@ -327,7 +327,7 @@ namespace UnityEngine
             }
             if (component && ft.Assembly != typeof(EngineLoop).Assembly)
             {
-                List<Object> existing = FindAll(ft, true);
+                List<Object> existing = FindAll(ft, true).FindAll(o => !((Component)o).transform.root.gameObject.dontDestroy);
                 if (existing.Count > 0)
                 {
                     return existing[0];

@@ -1,0 +1,29 @@
+using solrezo.BaseController;
+using solrezo.UI;
+using UnityEngine;
+
+namespace Play
+{
+    /// <summary>
+    /// Home's daily parts: the insides of GamePopupController's daily gift popup (30 day cells and
+    /// the flying copy) and the star-milestone box with its box sprites.
+    /// </summary>
+    public static class DailyParts
+    {
+        public static void Build(GameObject homeRoot)
+        {
+            DailyGiftController daily = Object.FindObjectOfType<GamePopupController>().GetComponentInChildren<DailyGiftController>(true);
+            GameObject cells = Fields.Add(daily, "listItemUIObj");
+            for (int day = 1; day <= 30; day++)
+            {
+                Fields.Child(cells.transform, "day" + day).AddComponent<DailyBonusItemUI>();
+            }
+            GameObject fly = Fields.Add(daily, "bonusItemObj");
+            fly.AddComponent<DailyBonusItemUI>();
+            fly.SetActive(false);
+
+            BonusStarUI star = Fields.Child(homeRoot.transform, "BonusStarUI").AddComponent<BonusStarUI>();
+            Fields.Set(star, "sprLootBox", new[] { Resources.Load<Sprite>("Wooden"), Resources.Load<Sprite>("Silver"), Resources.Load<Sprite>("Gold") });
+        }
+    }
+}

@@ -1,0 +1,246 @@
+using System;
+using System.Linq;
+using Object = UnityEngine.Object;
+using Play;
+using solrezo.BaseController;
+using solrezo.bullet;
+using solrezo.Character;
+using solrezo.DataManager;
+using solrezo.enemy;
+using solrezo.model;
+using solrezo.UI;
+using Solrezo.DK.Hero;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Battles in GamePlayScene: start, enemies, heroes, skills, allies, boss, castle, pause.</summary>
+    public class BattleTests
+    {
+        /// <summary>
+        /// The started player plays level list entry <paramref name="index"/> in a mode, as the Fight
+        /// tab's Play does, with the given castle lineup (ally id by slot 1-4).
+        /// </summary>
+        private static LevelModel Play(int index, LevelMode mode, params int[] lineup)
+        {
+            GameDataManager data = GameDataManager.GetInstance();
+            CastleManager.GetInstance().GetCastleData();
+            for (int i = 0; i < lineup.Length; i++)
+            {
+                CastleManager.GetInstance().GetListSupportHero()[i + 1] = data.GetAlliesHeroWithID(lineup[i]);
+            }
+            LevelSaveModel save = data._listLevelSave.listLevelSaveModel[index];
+            LevelModel level = MapManager.GetInstance().GetLevel(save);
+            level.leveMode = mode;
+            data.curLevelSelect = save;
+            MainController.GetInstance().goToScecen("GamePlayScene");
+            EngineLoop.Advance(0.5f);
+            return level;
+        }
+
+        private static string Label(string path)
+        {
+            return GameHost.Find(path).GetComponent<Text>().text;
+        }
+
+        private static float Castle()
+        {
+            return CastleIngameController.GetInstance().GetCurCastleBlood();
+        }
+
+        private static Enemy[] Enemies()
+        {
+            return Object.FindObjectsOfType<Enemy>().Where(e => e.enemyStatus != Enemy.EnemyStatus.Die).ToArray();
+        }
+
+        private static float Hp(Enemy e)
+        {
+            return (float)typeof(Enemy).GetField("blood", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(e);
+        }
+
+        private static void AssertNoHits()
+        {
+            var before = Enemies().ToDictionary(e => e, Hp);
+            EngineLoop.Advance(1f);
+            Assert.All(before, p => Assert.Equal(p.Value, Hp(p.Key)));
+        }
+
+        [Fact]
+        public void StartsChosenLevelAndModeWithHeroAlliesCastleAndScaledWaves()
+        {
+            TestGame.StartNew();
+            LevelModel level = Play(1, LevelMode.Hard, 6, 2);
+
+            Assert.Equal("Stage 1_2 Hard", Label("lblLevelName"));
+            Assert.NotNull(GameHost.Find("MainHero/MainHero1(Clone)"));
+            Assert.All(new[] { 1, 2, 3 }, i => Assert.Equal("lv 1", Label("btnSkill" + i + "/lblLevel")));
+            Assert.NotNull(GameHost.Find("leftHero1/WhiteMageHero(Clone)"));
+            Assert.NotNull(GameHost.Find("rightHero1/IceMageHero(Clone)"));
+            Assert.Null(GameHost.Find("leftHero2"));
+            Assert.Equal(Castle().ToString(), Label("lblBlood"));
+            Assert.True(Castle() > CastleManager.GetInstance().curCastleModel.listLevelUp[0].blood);
+
+            GameHost.RunUntil(() => Enemies().Length >= 2, 5f);
+            Enemy first = Enemies()[0];
+            Assert.Contains(first._curEnemy.charID, level.listWaveLevel[0].listEnemy.Select(e => e.enemyID));
+            Assert.Equal(first._curEnemy.trueBlood * level.hardFactor, first._curEnemy.blood);
+            Assert.Equal(first._curEnemy.blood, Hp(first));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void EnemiesWalkToTheCastleHitItThroughArmorThenDieAndDropCoins()
+        {
+            TestGame.StartNew();
+            Play(0, LevelMode.Easy);
+            Program.Run("call InGameAreaClick OnHoldDownTouch");
+            float full = Castle();
+            Assert.True(GameHost.RunUntil(() => Castle() < full, 10f));
+            Enemy hitter = Enemies().First(e => e.enemyStatus == Enemy.EnemyStatus.Attack);
+            float armor = GameDataManager.GetInstance().playerData._mainHeroData.GetHeroArmor() + CastleManager.GetInstance().curCastleModel.listLevelUp[0].armor;
+            Assert.Equal(hitter._curEnemy.damage / (1f + 0.005f * armor), full - Castle(), 2);
+            Assert.Equal(Mathf.Round(Castle()).ToString(), Label("lblBlood"));
+
+            Program.Run("call InGameAreaClick OnReleaseTouch");
+            Assert.True(GameHost.RunUntil(() => GamePlayController.GetInstance().gameStatus == GameStatus.Win, 30f));
+            Assert.True(EnemyWaveManager.Instance.curMoney > 0);
+            Assert.Equal(EnemyWaveManager.Instance.curMoney.ToString(), Label("_coinGroup/_lblCoin"));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void MainHeroShootsTheNearestEnemyUnlessHeldOrAutoAttackIsOff()
+        {
+            TestGame.StartNew();
+            Play(0, LevelMode.Easy);
+            Assert.True(GameHost.RunUntil(() => Enemies().Any(e => Hp(e) < e._curEnemy.blood), 10f));
+            Assert.Contains(GameHost.AllObjects(true), g => g.GetComponent<Solrezo.Base.TextDamage>() != null);
+
+            Program.Run("call InGameAreaClick OnHoldDownTouch");
+            EngineLoop.Advance(1f);
+            AssertNoHits();
+
+            Program.Run("call InGameAreaClick OnReleaseTouch");
+            Program.Run("click toggleAutoAttack");
+            Program.Run("click toggleAutoSkill");
+            Assert.Equal(0, PlayerPrefs.GetInt("AutoAttack", 1));
+            Assert.Equal(0, PlayerPrefs.GetInt("AutoSkill", 1));
+            EngineLoop.Advance(1f);
+            AssertNoHits();
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        private static float Fill(int slot)
+        {
+            return GameHost.Find("btnSkill" + slot + "/imgBgFill").GetComponent<Image>().fillAmount;
+        }
+
+        private static string AimAt(Enemy target)
+        {
+            Vector3 p = target.transform.position * Camera.PixelsPerUnit;
+            return FormattableString.Invariant($"drag {p.x} {p.y - 100} {p.x} {p.y}");
+        }
+
+        [Fact]
+        public void SkillsAutoCastThenAimLineAndAreaAndHealWithCooldowns()
+        {
+            TestGame.StartNew();
+            GameDataManager.GetInstance().GetMainHero().level = 5;
+            GameDataManager.GetInstance().GetMainHero().evolutionLevel = 2;
+            Play(2, LevelMode.Easy);
+            Assert.True(GameHost.RunUntil(() => Fill(1) == 0, 6f));
+            Assert.True(GameHost.RunUntil(() => Fill(1) > 0, 6f));
+            Program.Run("click toggleAutoSkill");
+
+            Program.Run("click btnSkill2");
+            Assert.True(Fill(2) > 0);
+            Assert.NotNull(GameHost.Find("_buffController/Buff_12"));
+
+            Program.Run("click btnSkill3");
+            Assert.Equal(0.2f, Time.timeScale);
+            Assert.True(GameHost.Find("_skillAoe").activeSelf);
+            Enemy target = Enemies().OrderBy(e => e.transform.position.y).First();
+            float before = Hp(target);
+            Program.Run(AimAt(target));
+            Assert.Equal(1f, Time.timeScale);
+            EngineLoop.Advance(0.1f);
+            Assert.True(Hp(target) < before);
+            Assert.True(Fill(3) > 0);
+
+            Assert.True(GameHost.RunUntil(() => Fill(1) == 0, 11f));
+            Program.Run("click btnSkill1");
+            Assert.Equal(0.2f, Time.timeScale);
+            Program.Run(AimAt(Enemies()[0]));
+            Assert.Equal(1f, Time.timeScale);
+            Assert.True(Fill(1) > 0);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void AlliesFireTheirOwnProjectilesAtTheEnemies()
+        {
+            TestGame.StartNew();
+            Play(0, LevelMode.Easy, 4, 7, 8, 1);
+            Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType<FireMageBallByDirection>() != null, 10f));
+            Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType<solrezo.VFX.GiantGuardianLighting>() != null, 5f));
+            Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType<EntRockByDirection>() != null, 5f));
+            Assert.True(GameHost.RunUntil(() => GamePlayController.GetInstance().gameStatus == GameStatus.Win, 30f));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void TombKeeperWalksCastsThornsAndAttacksWhileTheWhiteMageHealsTheCastle()
+        {
+            TestGame.StartNew();
+            Play(2, LevelMode.Easy, 6);
+            Program.Run("call InGameAreaClick OnHoldDownTouch");
+            Assert.True(GameHost.RunUntil(() => Enemies().OfType<BossTombKeeper>().Any(), 10f));
+            BossTombKeeper boss = Enemies().OfType<BossTombKeeper>().First();
+            float y = boss.transform.position.y;
+            Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType<ThornBullet>() != null, 25f));
+            Assert.True(boss.transform.position.y < y);
+            Assert.True(GameHost.RunUntil(() => boss.enemyStatus == Enemy.EnemyStatus.Attack, 10f));
+
+            Assert.True(GameHost.RunUntil(() => CastleIngameController.GetInstance().IsCastleHPDown(), 20f));
+            EngineLoop.Advance(0.02f);
+            float healing = GameHost.Find("leftHero1").GetComponent<AlliesHeroIngame>().GetHeroDataModel().damage / 2f;
+            Assert.Equal(healing, (float)typeof(CastleIngameController).GetField("_additionRegenHP", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(CastleIngameController.GetInstance()));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void PauseStopsTheGameContinueResumesReplayReloadsHomeGoesHome()
+        {
+            TestGame.StartNew();
+            Play(0, LevelMode.Easy);
+            Program.Run("key escape");
+            EngineLoop.Advance(0.1f);
+            Assert.Equal(GameStatus.Pause, GamePlayController.GetInstance().gameStatus);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.NotNull(GameHost.Find("popupPause"));
+            Program.Run("click btnContinue");
+            EngineLoop.Advance(0.1f);
+            Assert.Equal(GameStatus.Play, GamePlayController.GetInstance().gameStatus);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Null(GameHost.Find("popupPause"));
+
+            EngineLoop.ApplicationPause(true);
+            EngineLoop.Advance(0.1f);
+            Assert.Equal(GameStatus.Pause, GamePlayController.GetInstance().gameStatus);
+            GamePlayController paused = GamePlayController.GetInstance();
+            Program.Run("click btnReplay");
+            EngineLoop.Advance(0.5f);
+            Assert.NotSame(paused, GamePlayController.GetInstance());
+            Assert.Equal(GameStatus.Play, GamePlayController.GetInstance().gameStatus);
+
+            Program.Run("key escape");
+            Program.Run("click btnHome");
+            EngineLoop.Advance(0.5f);
+            Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
+            Assert.Empty(EngineLoop.Errors);
+        }
+    }
+}

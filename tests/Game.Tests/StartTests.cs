@@ -1,0 +1,141 @@
+using System;
+using System.Linq;
+using Play;
+using solrezo.BaseController;
+using solrezo.DataManager;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The start: Splash then Home, the home tabs, the start popup, reset, alerts and money popups.</summary>
+    public class StartTests
+    {
+        private static readonly string[] Tabs = { "heroesTab", "craftTab", "fightTab", "shopTab", "upgradeTab" };
+
+        private static PlayerDataModel Player => GameDataManager.GetInstance().playerData._playerdata;
+
+        private static string Label(string path) => GameHost.Find(path).GetComponent<TMP_Text>().text;
+
+        private static bool Shown(string path) => GameHost.Find(path) != null;
+
+        /// <summary>Saves the player as one who has played before (first level won), then starts again.</summary>
+        private static void Restart(string dir, Action<PlayerDataModel> change)
+        {
+            Player.Tutorial = 1;
+            change(Player);
+            PlayerManager.GetInstance().SavePlayerData();
+            GameHost.Start(dir);
+        }
+
+        private static void AssertOnlyTab(string tab, string button, string background)
+        {
+            Assert.Equal(new[] { tab }, Tabs.Where(Shown));
+            Assert.False(GameHost.Find("_tabbar/" + button).GetComponent<Button>().interactable);
+            Assert.Equal(1, GameHost.Find("_tabbar").GetComponentsInChildren<Button>().Count(b => !b.interactable));
+            Assert.Equal(new[] { background }, new[] { "_bgShop", "_bgCraft", "_bgFight", "_bgHeroes", "_bgUpgrade" }.Where(Shown));
+            Assert.False(Shown("imgBg"));
+        }
+
+        [Fact]
+        public void StartShowsHomeWithMoneyAndTabBar()
+        {
+            string dir = TestGame.StartNew();
+            Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
+            Assert.Equal(("1000", "50", "500"), (Label("lblMoney"), Label("lblDiamond"), Label("lblStamina")));
+            AssertOnlyTab("heroesTab", "_btnHeroes", "_bgHeroes");
+
+            Restart(dir, p => p.money = 2500);
+            Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
+            Assert.Equal(("2500", "50"), (Label("lblMoney"), Label("lblDiamond")));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void SwitchTabShowsOnlyTheChosenTab()
+        {
+            TestGame.StartNew();
+            Program.Run("call HomeController SelectTabCraft");
+            AssertOnlyTab("craftTab", "_btnCraft", "_bgCraft");
+            Assert.Equal("craftTab", GameHost.Find("listItemTab").transform.parent.name);
+
+            Program.Run("click _btnShop");
+            EngineLoop.Advance(1f);
+            AssertOnlyTab("shopTab", "_btnShop", "_bgShop");
+
+            HomeController.GetInstance().ShowTab(4);
+            EngineLoop.Advance(1f);
+            AssertOnlyTab("upgradeTab", "_btnUpgrade", "_bgUpgrade");
+
+            Program.Run("call HomeController SelectTabFight");
+            Program.Run("call HomeController SelectTabHeroes");
+            AssertOnlyTab("heroesTab", "_btnHeroes", "_bgHeroes");
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void StartPopupOffersStarterPackThenSpecialPackAndDailyGiftOnANewDay()
+        {
+            string dir = TestGame.StartNew();
+            Assert.Equal("Starter Pack", Label("popupBonusPack/lblName"));
+            Assert.False(Shown("popupDailyGift"));
+
+            AppStore.StoreStandIn.SetTestPurchaseResult(true);
+            Program.Run("call PopupBonusPackUI BuyPackBonus");
+            Assert.Equal(1000 + 5000, Player.money);
+            Restart(dir, p => { });
+            Assert.Equal("Special Pack", Label("popupBonusPack/lblName"));
+
+            Restart(dir, p => p.lastTimePlay = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd"));
+            Assert.True(Shown("popupDailyGift"));
+            Assert.False(Shown("popupBonusPack"));
+            Assert.Equal(1, Player.loginDay);
+            Program.Run("call DailyGiftController ClaimAction");
+            Assert.Equal(2, Player.loginDay);
+
+            GameHost.Start(dir);
+            Assert.False(Shown("popupDailyGift"));
+            Assert.Equal(2, Player.loginDay);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void ResetFromHomeStartsOverAsANewPlayer()
+        {
+            string dir = TestGame.StartNew();
+            Restart(dir, p => p.money = 9999);
+            Program.Run("call HomeController ResetData");
+            Assert.True(GameHost.RunUntil(() => SceneManager.GetActiveScene().name == "HomeScene" && Shown("lblMoney"), 10f));
+            EngineLoop.Advance(1f);
+            Assert.Equal("1000", Label("lblMoney"));
+            Assert.Equal(0, PlayerManager.GetInstance().ds._connection.Find<PlayerDataModel>(1).Tutorial);
+            Assert.Equal("Starter Pack", Label("popupBonusPack/lblName"));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void AlertsAndMoneyPopups()
+        {
+            TestGame.StartNew();
+            Program.Run("call MainController ShowAlert Note Hello");
+            Assert.Equal(("Note", "Hello"), (Label("popupAlert/lblTitle"), Label("popupAlert/lblContent")));
+            Assert.False(Shown("btnAlertShop"));
+
+            Program.Run("call MainController ShowAlertNoGem Gems Short");
+            Assert.Equal("Gems", Label("popupAlert/lblTitle"));
+            Program.Run("call MainController ShowAlertNoCoins Coins Short");
+            Assert.Equal("Coins", Label("popupAlert/lblTitle"));
+            Program.Run("click btnAlertShop");
+            Assert.False(Shown("popupAlert"));
+            Assert.True(Shown("popupMoney"));
+
+            Program.Run("call MainController ShowPopupAddMoney 100 5 0 0");
+            Assert.Equal(("+100", "+5"), (Label("lblAddCoins"), Label("lblAddGems")));
+            Assert.False(Shown("lblAddStamina"));
+            Assert.Empty(EngineLoop.Errors);
+        }
+    }
+}
