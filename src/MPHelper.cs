@@ -1,5 +1,4 @@
 using System.Globalization;
-using System.Net.NetworkInformation;
 using UnityEngine;
 
 /// <summary>
@@ -43,6 +42,6 @@ public static class MPHelper
 
     public static bool checkInternetAvail()
     {
-        return NetworkInterface.GetIsNetworkAvailable();
+        return Application.internetReachability != NetworkReachability.NotReachable;
     }
 }

@@ -68,7 +68,7 @@ public class MainController : MonoBehaviour
 
         btnAlertShop.onClick.AddListener(() =>
         {
-            ClosePopup(popupAlert.gameObject);
+            popupAlert.gameObject.SetActive(false);
             ShowPopupMoney();
         });
         btnConfirmOk.onClick.AddListener(ConfirmOk);
@@ -119,7 +119,7 @@ public class MainController : MonoBehaviour
     {
         btnAlertShop.gameObject.SetActive(false);
         popupAlert.ShowAlert(title, content);
-        ShowPopup(popupAlert.gameObject);
+        popupAlert.gameObject.SetActive(true);
     }
 
     /// <summary>
@@ -133,8 +133,7 @@ public class MainController : MonoBehaviour
 
     public void ShowAlertNoGem(string title, string content)
     {
-        ShowAlert(title, content);
-        btnAlertShop.gameObject.SetActive(true);
+        ShowAlertNoCoins(title, content);
     }
 
     /// <summary>
@@ -153,10 +152,7 @@ public class MainController : MonoBehaviour
 
     private void ConfirmOk()
     {
-        if (confirmOk != null)
-        {
-            confirmOk();
-        }
+        confirmOk?.Invoke();
     }
 
     private void ConfirmCancel()
@@ -165,10 +161,7 @@ public class MainController : MonoBehaviour
         Action cancel = confirmCancel;
         confirmOk = null;
         confirmCancel = null;
-        if (cancel != null)
-        {
-            cancel();
-        }
+        cancel?.Invoke();
     }
 
     /// <summary>
@@ -181,7 +174,7 @@ public class MainController : MonoBehaviour
         SetAmount(lblAddGems, gems);
         SetAmount(lblAddStamina, stamina);
         SetAmount(lblAddRaidTicket, raidTicket);
-        ShowPopup(popupAddMoney);
+        popupAddMoney.SetActive(true);
     }
 
     private void SetAmount(TMP_Text label, long amount)
@@ -192,7 +185,7 @@ public class MainController : MonoBehaviour
 
     public void ShowPopupMoney()
     {
-        ShowPopup(popupMoney);
+        popupMoney.SetActive(true);
     }
 
     public void ShowPopupBonusStartPack()
@@ -215,10 +208,6 @@ public class MainController : MonoBehaviour
         {
             listInAppPack = FileUtils.LoadJsonFile<ListInAppIAPSave>(new fsSerializer(), "BonusPack");
         }
-        if (listInAppPack == null)
-        {
-            return null;
-        }
         foreach (InAppModel pack in listInAppPack.listInAppModel)
         {
             bool isStarter = pack.packID >= 20 && pack.packID < 30;
@@ -236,42 +225,19 @@ public class MainController : MonoBehaviour
         {
             return;
         }
-        ShowPopup(popupBonusPack.gameObject);
+        popupBonusPack.gameObject.SetActive(true);
         popupBonusPack.SetBonusPackData(pack);
     }
 
     public void ShowPopupItemDetail(BonusItems item)
     {
-        ShowPopup(popupItemDetail.gameObject);
+        popupItemDetail.gameObject.SetActive(true);
         popupItemDetail.ShowGameItemDetail(item);
     }
 
     public void OpenLootBox(TreaSureModel lootBox, int numbOpen)
     {
-        ShowPopup(popupItemDetail.gameObject);
+        popupItemDetail.gameObject.SetActive(true);
         popupItemDetail.OpenLootBox(lootBox, numbOpen);
-    }
-
-    private void ShowPopup(GameObject popup)
-    {
-        popup.SetActive(true);
-        PopupController controller = popup.GetComponent<PopupController>();
-        if (controller != null)
-        {
-            controller.ShowPopup();
-        }
-    }
-
-    private void ClosePopup(GameObject popup)
-    {
-        PopupController controller = popup.GetComponent<PopupController>();
-        if (controller != null)
-        {
-            controller.ClosePopup();
-        }
-        else
-        {
-            popup.SetActive(false);
-        }
     }
 }

@@ -49,6 +49,7 @@ namespace Play
                 cells[i] = Fields.Child(mapCollect.transform, "mapCell" + (i + 1)).AddComponent<MapCollectCell>();
             }
             Fields.Set(mapCollect.AddComponent<MapCollectController>(), "listCollectCell", cells);
+            Fields.Child(mapCollect.transform, "btnClose").AddComponent<Button>().onClick.AddListener(() => GamePopupController.GetInstance().ClosePopup());
             mapCollect.SetActive(false);
         }
 

@@ -23,6 +23,8 @@ namespace Play
         private static void EnemyPrefabs(GamePrefabsManager prefabs)
         {
             GameObject thorn = Bullet<ThornBullet>("ThornBullet");
+            thorn.GetComponent<ThornBullet>().dpsDamage = 10;
+            thorn.GetComponent<ThornBullet>().dpsTime = 3;
             prefabs.enemyPrefabs = new GameObject[5];
             for (int i = 0; i < 5; i++)
             {

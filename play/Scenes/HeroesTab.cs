@@ -33,6 +33,8 @@ namespace Play
                 heroes.listHero.Add(SetupHeroPanel(Add<HeroUIController>(scroll.content.gameObject, "heroPage" + i)));
                 heroes.heroSmallIcons[i] = Child(heroes.gameObject, "heroIcon" + i);
             }
+            Fields.Add(heroes, "popupTutorial").SetActive(false);
+            Fields.Add(heroes, "popupTutorialEquipItems").SetActive(false);
             Inventory(parent, heroes);
             AlliesPanel(parent, heroes.gameObject);
         }

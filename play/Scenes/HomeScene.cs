@@ -58,6 +58,7 @@ namespace Play
             PopupLootBoxInfo lootBox = Popup<PopupLootBoxInfo>(popups, "popupLootBoxInfo");
             Fields.Set(lootBox, "listItemResult", SplashScene.Tiles(lootBox.transform, "listItemResult"));
             SplashScene.BuildItemDetail(Popup<DetailGameItemController>(popups, "popupReward"));
+            Fields.Child(popups.transform.Find("popupReward"), "btnClose").AddComponent<Button>().onClick.AddListener(popups.ClosePopup);
             // Area hooks: the insides of dailyGift, tutorial, items, upgradeHero and evolutionHero.
             HeroesTab.SetupPopups(items, upgradeHero, evolutionHero);
 

@@ -1,4 +1,3 @@
-using System;
 using solrezo.BaseController;
 using Solrezo.DK.UI;
 using UnityEngine;
@@ -22,7 +21,7 @@ namespace Solrezo.Base
             {
                 return;
             }
-            GameTabbar.Tabbar tab = (GameTabbar.Tabbar)Enum.Parse(typeof(GameTabbar.Tabbar), home.curHomeTab.ToString());
+            GameTabbar.Tabbar tab = GameTabbar.TabOfHomeTab[(int)home.curHomeTab];
             if (tab != _curTab)
             {
                 UpdateBackground(tab);

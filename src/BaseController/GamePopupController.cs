@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using solrezo.Character;
 using solrezo.DataManager;
 using solrezo.Items;
@@ -9,7 +10,7 @@ namespace solrezo.BaseController
 {
     /// <summary>
     /// Opens the home scene's popups behind the black filter; ClosePopup closes the one opened
-    /// last.
+    /// last, and the filter stays while any is open.
     /// </summary>
     public class GamePopupController : MonoBehaviour
     {
@@ -23,8 +24,9 @@ namespace solrezo.BaseController
         [SerializeField] private GameObject popupEvolutionHero;
         [SerializeField] private PopupLootBoxInfo popupLootBoxInfo;
         [SerializeField] private DetailGameItemController popupReward;
+        [SerializeField] private MapCollectController popupMapCollect;
 
-        private GameObject curPopup;
+        private readonly Stack<GameObject> openPopups = new Stack<GameObject>();
 
         public static GamePopupController GetInstance()
         {
@@ -46,7 +48,7 @@ namespace solrezo.BaseController
 
         private void OpenPopup(GameObject popup)
         {
-            curPopup = popup;
+            openPopups.Push(popup);
             blackFilter.SetActive(true);
             popup.SetActive(true);
             PopupController controller = popup.GetComponent<PopupController>();
@@ -58,8 +60,9 @@ namespace solrezo.BaseController
 
         public void ClosePopup()
         {
-            if (curPopup != null)
+            if (openPopups.Count > 0)
             {
+                GameObject curPopup = openPopups.Pop();
                 PopupController controller = curPopup.GetComponent<PopupController>();
                 if (controller != null)
                 {
@@ -69,9 +72,8 @@ namespace solrezo.BaseController
                 {
                     curPopup.SetActive(false);
                 }
-                curPopup = null;
             }
-            blackFilter.SetActive(false);
+            blackFilter.SetActive(openPopups.Count > 0);
         }
 
         public void ShowPopupDailyGift()
@@ -126,6 +128,12 @@ namespace solrezo.BaseController
             reward.bonusItemTypes = BonusItems.BonusItemType.AllyHero;
             reward.numbItems = 1;
             popupReward.ShowGameItemDetail(reward);
+        }
+
+        public void ShowPopupMapCollect(ItemModel item)
+        {
+            OpenPopup(popupMapCollect.gameObject);
+            popupMapCollect.SetItemId(item);
         }
     }
 }

@@ -24,7 +24,6 @@ namespace solrezo.BaseController
             if (instance == null)
             {
                 instance = new IAPMoneyController();
-                // One tariff per pack of the bonus pack data, paying the coins and gems its tiles show.
                 ListInAppIAPSave listInApp = FileUtils.LoadJsonFile<ListInAppIAPSave>(new fsSerializer(), "BonusPack");
                 foreach (InAppModel pack in listInApp.listInAppModel)
                 {

@@ -28,27 +28,25 @@ namespace solrezo.BaseController
         public void ReloadListLevel()
         {
             PlayerDataModel _player = GameDataManager.GetInstance().playerData._playerdata;
-            List<int> _shownLevel = new List<int>();
+            int _numbShown = 0;
             foreach (LevelSaveModel _levelSave in GameDataManager.GetInstance()._listLevelSave.listLevelSaveModel)
             {
-                // One cell per level id: entries of the same level for other modes are skipped.
-                if (_levelSave.zoneID != _player.zoneID || _shownLevel.Contains(_levelSave.id))
+                if (_levelSave.zoneID != _player.zoneID)
                 {
                     continue;
                 }
                 LevelModel _level = MapManager.GetInstance().GetLevel(_levelSave);
                 GameStageDBModel _stage = GameStageManager.GetInstance().GetGameStage(_level.zoneId, _level.id);
                 int _numbStar = _stage.hardMode == 1 ? 3 : _stage.normalMode == 1 ? 2 : _stage.easyMode == 1 ? 1 : 0;
-                if (_shownLevel.Count >= listLevelCell.Count)
+                if (_numbShown >= listLevelCell.Count)
                 {
                     listLevelCell.Add(Instantiate(levelCellPrefab, listLevel).GetComponent<LevelCellUI>());
                 }
-                LevelCellUI _cell = listLevelCell[_shownLevel.Count];
+                LevelCellUI _cell = listLevelCell[_numbShown++];
                 _cell.gameObject.SetActive(true);
                 _cell.SetLevelData(_level, _levelSave, _numbStar, _level.id > _player.stageID + 1, this);
-                _shownLevel.Add(_levelSave.id);
             }
-            for (int i = _shownLevel.Count; i < listLevelCell.Count; i++)
+            for (int i = _numbShown; i < listLevelCell.Count; i++)
             {
                 listLevelCell[i].gameObject.SetActive(false);
             }

@@ -10,7 +10,8 @@ namespace solrezo.BaseController
 {
     /// <summary>
     /// Item popup: the item's stats and rarity, with equip or unequip for the hero on the current
-    /// page, and selling one piece of an unequipped item for its rarity price.
+    /// page, selling one piece of an unequipped item for its rarity price, and for a material the
+    /// levels that drop it.
     /// </summary>
     public class PopupItemsController : MonoBehaviour
     {
@@ -23,6 +24,7 @@ namespace solrezo.BaseController
         [SerializeField] private Button btnEquip;
         [SerializeField] private Button btnUnEquip;
         [SerializeField] private Button btnSell;
+        [SerializeField] private Button btnMapCollect;
 
         private ItemModel curItem;
         private HeroUIController curHero;
@@ -32,6 +34,7 @@ namespace solrezo.BaseController
             btnEquip.onClick.AddListener(EquipItem);
             btnUnEquip.onClick.AddListener(UnEquipItem);
             btnSell.onClick.AddListener(SellItem);
+            btnMapCollect.onClick.AddListener(() => GamePopupController.GetInstance().ShowPopupMapCollect(curItem));
         }
 
         public void SetItemData(ItemModel item, HeroUIController hero)
@@ -50,6 +53,7 @@ namespace solrezo.BaseController
             btnEquip.gameObject.SetActive(hero != null && wearable && !equipped);
             btnUnEquip.gameObject.SetActive(hero != null && equipped);
             btnSell.gameObject.SetActive(!equipped);
+            btnMapCollect.gameObject.SetActive(!wearable);
         }
 
         /// <summary>

@@ -387,6 +387,7 @@ namespace solrezo.BaseController
                         {
                             btnUnlockMode.gameObject.SetActive(false);
                         }
+                        PlayerManager.GetInstance().SavePlayerData();
                         PlayerPrefs.Save();
                     }
                     MainController.GetInstance().ShowAds();

@@ -55,8 +55,8 @@ namespace solrezo.BaseController
                 lblLevel.text = canUpgrade ? string.Format("Evolution {0} > {1}", hero.evolutionLevel, hero.evolutionLevel + 1) : "Max";
                 if (canUpgrade)
                 {
-                    coins = (int)hero.evolutionList[hero.evolutionLevel].goldEvolution;
-                    gems = (int)hero.evolutionList[hero.evolutionLevel].gemEvolution;
+                    coins = hero.evolutionList[hero.evolutionLevel].goldEvolution;
+                    gems = hero.evolutionList[hero.evolutionLevel].gemEvolution;
                 }
             }
             coinCost.SetActive(coins > 0);
@@ -113,8 +113,8 @@ namespace solrezo.BaseController
                 return;
             }
             EvolutionLevel next = curHero.evolutionList[curHero.evolutionLevel];
-            int coins = (int)next.goldEvolution;
-            int gems = (int)next.gemEvolution;
+            int coins = next.goldEvolution;
+            int gems = next.gemEvolution;
             PlayerDataModel player = GameDataManager.GetInstance().playerData._playerdata;
             if (player.money < coins)
             {

@@ -5,7 +5,8 @@ namespace solrezo.bullet
 {
     /// <summary>
     /// Enemy projectile: on the "Castle" trigger it hits the castle with its damage, stun and damage
-    /// over time (CastleIngameController.EnemyAttack), then goes back to its pool.
+    /// over time (CastleIngameController.EnemyAttack), then goes back to its pool. The damage over
+    /// time is the prefab's; the stun is set per shot, so a spawn clears it.
     /// </summary>
     public class ThornBullet : DirectionBullet
     {
@@ -18,8 +19,6 @@ namespace solrezo.bullet
         {
             base.ResetFromPool();
             stun = 0;
-            dpsDamage = 0;
-            dpsTime = 0;
         }
 
         public override void OnTriggerEnter2D(Collider2D other)

@@ -8,6 +8,5 @@ namespace GoogleMobileAds.Api
     /// </summary>
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message { get; set; }
     }
 }

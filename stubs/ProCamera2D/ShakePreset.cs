@@ -6,7 +6,7 @@ namespace Com.LuisPedroFonseca.ProCamera2D
     /// <summary>
     /// A shake preset, known by its asset name.
     /// </summary>
-    public class ShakePreset : ScriptableObject
+    public class ShakePreset : Object
     {
     }
 }

@@ -6,7 +6,7 @@ namespace Spine.Unity
     /// <summary>
     /// Asset that refers to one animation of a skeleton by the asset's name.
     /// </summary>
-    public class AnimationReferenceAsset : ScriptableObject
+    public class AnimationReferenceAsset : Object
     {
         private Animation animation;
 

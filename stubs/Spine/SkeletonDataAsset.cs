@@ -6,7 +6,7 @@ namespace Spine.Unity
     /// <summary>
     /// Skeleton data asset; holds nothing since nothing is drawn.
     /// </summary>
-    public class SkeletonDataAsset : ScriptableObject
+    public class SkeletonDataAsset : Object
     {
         public void Clear()
         {

@@ -6,7 +6,7 @@ namespace Spine.Unity
     /// <summary>
     /// UI animated skeleton.
     /// </summary>
-    public class SkeletonGraphic : MaskableGraphic
+    public class SkeletonGraphic : Graphic
     {
         public SkeletonDataAsset skeletonDataAsset;
         private AnimationState state;

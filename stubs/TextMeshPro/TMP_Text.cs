@@ -6,7 +6,7 @@ namespace TMPro
     /// <summary>
     /// TextMeshPro label base (concrete here so a TMP_Text field can be filled); keeps the text.
     /// </summary>
-    public class TMP_Text : MaskableGraphic
+    public class TMP_Text : Graphic
     {
         public virtual string text { get; set; }
     }

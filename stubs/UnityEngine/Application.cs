@@ -8,16 +8,10 @@ namespace UnityEngine
     public static class Application
     {
         public static int targetFrameRate = -1;
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
-        public static string version => "1.0";
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 
         /// <summary>Set by Quit(); play/ ends when it sees it.</summary>
         public static bool QuitRequested { get; set; }
-
-        /// <summary>The last URL passed to OpenURL.</summary>
-        public static string OpenedURL { get; set; }
 
         /// <summary>env GAME_DATA_DIR, read at each access, else &lt;AppContext.BaseDirectory&gt;/save; created if missing.</summary>
         public static string persistentDataPath
@@ -37,11 +31,6 @@ namespace UnityEngine
         public static void Quit()
         {
             QuitRequested = true;
-        }
-
-        public static void OpenURL(string url)
-        {
-            OpenedURL = url;
         }
     }
 }

@@ -16,19 +16,18 @@ namespace UnityEngine
         private static readonly List<GameObject> objects = new List<GameObject>();
         private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        private static readonly List<(MonoBehaviour owner, string method, double at, float repeat)> invokes = new List<(MonoBehaviour, string, double, float)>();
+        private static readonly List<(MonoBehaviour owner, string method, double at)> invokes = new List<(MonoBehaviour, string, double)>();
         private static readonly List<(Object obj, double at)> pendingDestroy = new List<(Object, double)>();
         private static readonly List<(Collider2D a, Collider2D b)> touching = new List<(Collider2D, Collider2D)>();
         private static readonly List<MonoBehaviour> loadQueue = new List<MonoBehaviour>();
         private static readonly HashSet<Type> filling = new HashSet<Type>();
         private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         private static double now;
-        private static double unscaledNow;
         private static double fixedAccum;
         private static int loading;
         private static int busy;
 
-        /// <summary>Raised once per frame after Update, coroutines and LateUpdate.</summary>
+        /// <summary>Raised once per frame after Update and coroutines.</summary>
         public static event Action Frame;
 
         /// <summary>Exceptions thrown by game code during engine calls (Unity logs and goes on).</summary>
@@ -56,9 +55,7 @@ namespace UnityEngine
                 Time.unscaledDeltaTime = FrameTime;
                 Time.deltaTime = FrameTime * Time.timeScale;
                 now += Time.deltaTime;
-                unscaledNow += FrameTime;
                 Time.time = (float)now;
-                Time.unscaledTime = (float)unscaledNow;
                 foreach (MonoBehaviour m in behaviours.ToArray())
                 {
                     if (m.awoken && !m.started && m.enabled && !m.destroyed && Running(m.gameObject))
@@ -71,19 +68,17 @@ namespace UnityEngine
                     }
                 }
                 fixedAccum += Time.deltaTime;
-                while (fixedAccum >= Time.fixedDeltaTime - 1e-6)
+                while (fixedAccum >= FrameTime - 1e-6)
                 {
-                    fixedAccum -= Time.fixedDeltaTime;
+                    fixedAccum -= FrameTime;
                     float dt = Time.deltaTime;
-                    Time.deltaTime = Time.fixedDeltaTime;
-                    Broadcast("FixedUpdate");
+                    Time.deltaTime = FrameTime;
                     Physics();
                     Time.deltaTime = dt;
                 }
                 Broadcast("Update");
                 RunInvokes();
                 ResumeCoroutines(false);
-                Broadcast("LateUpdate");
                 Visibility();
                 foreach (Action handler in Frame?.GetInvocationList() ?? Array.Empty<Delegate>())
                 {
@@ -133,10 +128,9 @@ namespace UnityEngine
             Errors.Clear();
             InFrame = false;
             loading = busy = 0;
-            now = unscaledNow = fixedAccum = 0;
+            now = fixedAccum = 0;
             Time.timeScale = 1f;
-            Time.deltaTime = Time.unscaledDeltaTime = Time.time = Time.unscaledTime = 0f;
-            Time.fixedDeltaTime = FrameTime;
+            Time.deltaTime = Time.unscaledDeltaTime = Time.time = 0f;
             Time.frameCount = 0;
             Resources.Clear();
             SceneManager.Clear();
@@ -354,10 +348,18 @@ namespace UnityEngine
                 m.awoken = true;
                 Call(m, "Awake", null);
             }
-            if (m.enabled && !m.onEnabled && !m.destroyed && Running(m.gameObject))
+            if (m.enabled && !m.destroyed && Running(m.gameObject))
             {
-                m.onEnabled = true;
-                Call(m, "OnEnable", null);
+                SetOnEnabled(m, true);
+            }
+        }
+
+        private static void SetOnEnabled(MonoBehaviour m, bool on)
+        {
+            if (m.onEnabled != on)
+            {
+                m.onEnabled = on;
+                Call(m, on ? "OnEnable" : "OnDisable", null);
             }
         }
 
@@ -408,11 +410,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour m)
                 {
                     StopCoroutines(m, null);
-                    if (m.onEnabled)
-                    {
-                        m.onEnabled = false;
-                        Call(m, "OnDisable", null);
-                    }
+                    SetOnEnabled(m, false);
                 }
             }
             foreach (Transform child in go.transform)
@@ -425,16 +423,7 @@ namespace UnityEngine
         {
             if (b is MonoBehaviour m && m.awoken && !m.destroyed && Running(m.gameObject))
             {
-                if (m.enabled && !m.onEnabled)
-                {
-                    m.onEnabled = true;
-                    Call(m, "OnEnable", null);
-                }
-                else if (!m.enabled && m.onEnabled)
-                {
-                    m.onEnabled = false;
-                    Call(m, "OnDisable", null);
-                }
+                SetOnEnabled(m, m.enabled);
             }
         }
 
@@ -493,11 +482,7 @@ namespace UnityEngine
             {
                 if (comp is MonoBehaviour m)
                 {
-                    if (m.onEnabled)
-                    {
-                        m.onEnabled = false;
-                        Call(m, "OnDisable", null);
-                    }
+                    SetOnEnabled(m, false);
                     if (m.awoken)
                     {
                         Call(m, "OnDestroy", null);
@@ -604,7 +589,7 @@ namespace UnityEngine
             {
                 if (Running(g) && g.GetComponent<Rigidbody2D>() is Rigidbody2D body)
                 {
-                    body.Step(Time.fixedDeltaTime);
+                    body.Step(FrameTime);
                 }
             }
             List<Collider2D> cols = LiveColliders();
@@ -664,17 +649,17 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray())
             {
                 bool shown = Running(go);
-                if (shown != go.visible)
+                if (shown && !go.visible)
                 {
-                    go.visible = shown;
                     foreach (Component c in go.components.ToArray())
                     {
                         if (c is MonoBehaviour m && !m.destroyed)
                         {
-                            Call(m, shown ? "OnBecameVisible" : "OnBecameInvisible", null);
+                            Call(m, "OnBecameVisible", null);
                         }
                     }
                 }
+                go.visible = shown;
             }
         }
 
@@ -737,7 +722,7 @@ namespace UnityEngine
                     co.stack.Push(nested);
                     continue;
                 }
-                else if ((y is Coroutine c && c.done) || (y is AsyncOperation op && op.isDone))
+                else if (y is Coroutine c && c.done)
                 {
                     continue;
                 }
@@ -770,7 +755,6 @@ namespace UnityEngine
                 {
                     WaitForSeconds _ => now >= co.resumeAt - 1e-5,
                     Coroutine c => c.done,
-                    AsyncOperation op => op.isDone,
                     _ => true
                 };
                 if (ready)
@@ -784,7 +768,7 @@ namespace UnityEngine
         {
             foreach (Coroutine co in coroutines.ToArray())
             {
-                if (co.owner == owner && (which == null || which == co || which == co.root))
+                if (co.owner == owner && (which == null || which == co.root))
                 {
                     co.done = true;
                     coroutines.Remove(co);
@@ -792,9 +776,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            invokes.Add((owner, method, now + time, repeat));
+            invokes.Add((owner, method, now + time));
         }
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
@@ -802,29 +786,14 @@ namespace UnityEngine
             invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Exists(i => i.owner == owner && (method == null || i.method == method));
-        }
-
         private static void RunInvokes()
         {
             foreach (var call in invokes.ToArray())
             {
-                int index = invokes.IndexOf(call);
-                if (index < 0 || now < call.at - 1e-5)
+                if (now >= call.at - 1e-5 && invokes.Remove(call))
                 {
-                    continue;
+                    Call(call.owner, call.method, null);
                 }
-                if (call.repeat >= 0f)
-                {
-                    invokes[index] = (call.owner, call.method, call.at + Math.Max(call.repeat, FrameTime), call.repeat);
-                }
-                else
-                {
-                    invokes.RemoveAt(index);
-                }
-                Call(call.owner, call.method, null);
             }
         }
 

@@ -38,8 +38,6 @@ namespace UnityEngine
 
         public bool activeInHierarchy => _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        public bool CompareTag(string tag) => this.tag == tag;
-
         public void SetActive(bool value)
         {
             if (_active == value)
@@ -61,19 +59,17 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => components.Find(c => type.IsInstanceOfType(c) && !c.destroyed);
 
-        public T[] GetComponents<T>() => Collect<T>(false, false, true).ToArray();
-
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 
         public T GetComponentInChildren<T>(bool includeInactive)
         {
-            List<T> all = Collect<T>(true, includeInactive, false);
+            List<T> all = Collect<T>(includeInactive, false);
             return all.Count > 0 ? all[0] : default;
         }
 
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => Collect<T>(true, includeInactive, true).ToArray();
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => Collect<T>(includeInactive, true).ToArray();
 
         public T GetComponentInParent<T>()
         {
@@ -88,16 +84,16 @@ namespace UnityEngine
             return default;
         }
 
-        private List<T> Collect<T>(bool children, bool includeInactive, bool all)
+        private List<T> Collect<T>(bool includeInactive, bool all)
         {
             List<T> list = new List<T>();
-            Walk(this, list, children, includeInactive, all, true);
+            Walk(this, list, includeInactive, all);
             return list;
         }
 
-        private static void Walk<T>(GameObject go, List<T> list, bool children, bool includeInactive, bool all, bool top)
+        private static void Walk<T>(GameObject go, List<T> list, bool includeInactive, bool all)
         {
-            if (!includeInactive && children && !go.activeInHierarchy)
+            if (!includeInactive && !go.activeInHierarchy)
             {
                 return;
             }
@@ -112,39 +108,14 @@ namespace UnityEngine
                     }
                 }
             }
-            if (children)
+            foreach (Transform child in go.transform)
             {
-                foreach (Transform child in go.transform)
+                Walk(child.gameObject, list, includeInactive, all);
+                if (!all && list.Count > 0)
                 {
-                    Walk(child.gameObject, list, true, includeInactive, all, false);
-                    if (!all && list.Count > 0)
-                    {
-                        return;
-                    }
+                    return;
                 }
             }
         }
-
-        public static GameObject Find(string name)
-        {
-            if (name.Contains('/'))
-            {
-                string[] parts = name.TrimStart('/').Split('/', 2);
-                foreach (GameObject root in EngineLoop.RootObjects())
-                {
-                    if (root.name == parts[0] && root.activeInHierarchy)
-                    {
-                        Transform t = root.transform.Find(parts[1]);
-                        if (t != null && t.gameObject.activeInHierarchy)
-                        {
-                            return t.gameObject;
-                        }
-                    }
-                }
-                return null;
-            }
-            return EngineLoop.Live().Find(g => g.name == name && g.activeInHierarchy);
-        }
-
     }
 }

@@ -4,10 +4,6 @@ namespace UnityEngine
     /// <summary>Keyboard keys (subset, Unity's values).</summary>
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Return = 13,
-        Escape = 27,
-        Space = 32
+        Escape = 27
     }
 }

@@ -1,21 +1,8 @@
-// Stand-in for Unity's UnityEngine.Material (engine not rebuilt): holds its shader and colour.
+// Stand-in for Unity's UnityEngine.Material (engine not rebuilt): a blank placeholder.
 namespace UnityEngine
 {
-    /// <summary>Material placeholder holding its values.</summary>
+    /// <summary>Material placeholder; nothing is drawn.</summary>
     public class Material : Object
     {
-        public Shader shader;
-        public Color color = Color.white;
-
-        public Material(Shader shader)
-        {
-            this.shader = shader;
-        }
-
-        public Material(Material source)
-        {
-            shader = source.shader;
-            color = source.color;
-        }
     }
 }

@@ -15,17 +15,11 @@ namespace UnityEngine
 
         public void StopCoroutine(IEnumerator routine) => EngineLoop.StopCoroutines(this, routine);
 
-        public void StopCoroutine(Coroutine routine) => EngineLoop.StopCoroutines(this, routine);
-
         public void StopAllCoroutines() => EngineLoop.StopCoroutines(this, null);
 
-        public void Invoke(string methodName, float time) => EngineLoop.AddInvoke(this, methodName, time, -1f);
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineLoop.AddInvoke(this, methodName, time, repeatRate);
+        public void Invoke(string methodName, float time) => EngineLoop.AddInvoke(this, methodName, time);
 
         public void CancelInvoke(string methodName) => EngineLoop.CancelInvoke(this, methodName);
-
-        public bool IsInvoking(string methodName) => EngineLoop.IsInvoking(this, methodName);
 
         public static void print(object message) => Debug.Log(message);
     }

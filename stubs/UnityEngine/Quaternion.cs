@@ -1,10 +1,8 @@
 // Stand-in for Unity's UnityEngine.Quaternion (engine not rebuilt): holds Euler angles only.
-using System;
-
 namespace UnityEngine
 {
     /// <summary>A rotation kept as Euler angles in degrees.</summary>
-    public struct Quaternion : IEquatable<Quaternion>
+    public struct Quaternion
     {
         public Vector3 eulerAngles;
 
@@ -17,20 +15,10 @@ namespace UnityEngine
             return new Quaternion { eulerAngles = new Vector3(Wrap(euler.x), Wrap(euler.y), Wrap(euler.z)) };
         }
 
-        public static Quaternion AngleAxis(float angle, Vector3 axis) => Euler(axis.normalized * angle);
-
         private static float Wrap(float a)
         {
             a %= 360f;
             return a < 0f ? a + 360f : a;
         }
-
-        public static bool operator ==(Quaternion a, Quaternion b) => a.eulerAngles == b.eulerAngles;
-        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-
-        public bool Equals(Quaternion other) => eulerAngles.Equals(other.eulerAngles);
-        public override bool Equals(object obj) => obj is Quaternion q && Equals(q);
-        public override int GetHashCode() => eulerAngles.GetHashCode();
-        public override string ToString() => "Euler" + eulerAngles;
     }
 }

@@ -1,9 +1,8 @@
-// Stand-in for Unity's UnityEngine.Shader (engine not rebuilt): a named placeholder.
+// Stand-in for Unity's UnityEngine.Shader (engine not rebuilt): a blank placeholder.
 namespace UnityEngine
 {
-    /// <summary>Shader placeholder; Find gives a new one with that name.</summary>
+    /// <summary>Shader placeholder; nothing is drawn.</summary>
     public class Shader : Object
     {
-        public static Shader Find(string name) => new Shader { name = name };
     }
 }

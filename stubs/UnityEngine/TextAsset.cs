@@ -12,8 +12,5 @@ namespace UnityEngine
         }
 
         public string text => content;
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(content);
-
-        public override string ToString() => content;
     }
 }

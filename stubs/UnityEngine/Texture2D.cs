@@ -1,13 +1,8 @@
-// Stand-in for Unity's UnityEngine.Texture2D (engine not rebuilt): size only.
+// Stand-in for Unity's UnityEngine.Texture2D (engine not rebuilt): a blank placeholder.
 namespace UnityEngine
 {
     /// <summary>2D texture placeholder.</summary>
-    public class Texture2D : Texture
+    public class Texture2D : Object
     {
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
     }
 }

@@ -12,12 +12,6 @@ namespace UnityEngine
 
         public static float time { get; internal set; }
 
-        public static float unscaledTime { get; internal set; }
-
-        public static float realtimeSinceStartup => unscaledTime;
-
-        public static float fixedDeltaTime { get; set; } = EngineLoop.FrameTime;
-
         public static int frameCount { get; internal set; }
     }
 }

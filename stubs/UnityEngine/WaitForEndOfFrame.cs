@@ -2,7 +2,7 @@
 namespace UnityEngine
 {
     /// <summary>Resumes a coroutine after the frame's updates.</summary>
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
     }
 }

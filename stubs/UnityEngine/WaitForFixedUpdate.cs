@@ -2,7 +2,7 @@
 namespace UnityEngine
 {
     /// <summary>Resumes a coroutine after the next fixed step (one frame here).</summary>
-    public sealed class WaitForFixedUpdate : YieldInstruction
+    public sealed class WaitForFixedUpdate
     {
     }
 }

@@ -2,7 +2,7 @@
 namespace UnityEngine
 {
     /// <summary>Resumes a coroutine after the given scaled seconds.</summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 

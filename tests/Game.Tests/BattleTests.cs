@@ -1,12 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Object = UnityEngine.Object;
 using Play;
+using solrezo;
 using solrezo.BaseController;
 using solrezo.bullet;
 using solrezo.Character;
 using solrezo.DataManager;
 using solrezo.enemy;
+using solrezo.hero;
 using solrezo.model;
 using solrezo.UI;
 using Solrezo.DK.Hero;
@@ -191,23 +194,77 @@ namespace Game.Tests
             Assert.Empty(EngineLoop.Errors);
         }
 
+        private static object Private(Type type, object target, string name)
+        {
+            return type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
+        }
+
+        /// <summary>Each frame's castle HP drop over the given seconds.</summary>
+        private static List<float> CastleDrops(float seconds)
+        {
+            var drops = new List<float>();
+            for (float t = 0; t < seconds; t += EngineLoop.FrameTime)
+            {
+                float before = Castle();
+                EngineLoop.RunFrame();
+                if (Castle() < before)
+                {
+                    drops.Add(MathF.Round(before - Castle(), 1));
+                }
+            }
+            return drops;
+        }
+
+        /// <summary>A drop of the value, or of the value less one regen tick landing in the same frame.</summary>
+        private static void AssertDrop(float value, float drop)
+        {
+            float regen = CastleManager.GetInstance().curCastleModel.listLevelUp[0].regain;
+            Assert.Contains(drop, new[] { MathF.Round(value, 1), MathF.Round(value - regen, 1) });
+        }
+
         [Fact]
-        public void TombKeeperWalksCastsThornsAndAttacksWhileTheWhiteMageHealsTheCastle()
+        public void TombKeeperCastsThornDotStunAndShieldThenAttacksWhileTheWhiteMageHealsTheCastle()
         {
             TestGame.StartNew();
             Play(2, LevelMode.Easy, 6);
+            Program.Run("click toggleAutoSkill");
+            Assert.True(GameHost.RunUntil(() => Enemies().Length == 1 && Enemies()[0] is BossTombKeeper, 20f));
             Program.Run("call InGameAreaClick OnHoldDownTouch");
-            Assert.True(GameHost.RunUntil(() => Enemies().OfType<BossTombKeeper>().Any(), 10f));
-            BossTombKeeper boss = Enemies().OfType<BossTombKeeper>().First();
+            BossTombKeeper boss = (BossTombKeeper)Enemies()[0];
             float y = boss.transform.position.y;
+            float armor = 1f + 0.005f * (GameDataManager.GetInstance().playerData._mainHeroData.GetHeroArmor() + CastleManager.GetInstance().curCastleModel.listLevelUp[0].armor);
+            ThornBullet prefab = ((GameObject)Private(typeof(BossTombKeeper), boss, "bulletPrefab")).GetComponent<ThornBullet>();
+
             Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType<ThornBullet>() != null, 25f));
             Assert.True(boss.transform.position.y < y);
-            Assert.True(GameHost.RunUntil(() => boss.enemyStatus == Enemy.EnemyStatus.Attack, 10f));
+            List<float> drops = CastleDrops(1.5f + prefab.dpsTime + 1);
+            Assert.Equal(1 + prefab.dpsTime + 1, drops.Count);
+            AssertDrop(boss._curEnemy.damage * 2 / armor, drops[0]);
+            Assert.All(drops.Skip(1), d => AssertDrop(prefab.dpsDamage, d));
 
+            MainHeroIngameController hero = GameHost.Find("MainHero/MainHero1(Clone)").GetComponent<MainHeroIngameController>();
+            SupportHeroInGameController mage = GameHost.Find("leftHero1/WhiteMageHero(Clone)").GetComponent<SupportHeroInGameController>();
+            Func<object, bool> stunned = h => (MainHeroStatus)Private(h.GetType() == typeof(MainHeroIngameController) ? h.GetType() : typeof(SupportHeroInGameController), h, "_curHeroStatus") == MainHeroStatus.TiedUp;
+            Assert.False(stunned(hero));
+            Assert.True(GameHost.RunUntil(() => stunned(hero), 20f));
+            Assert.True(stunned(mage));
+            EngineLoop.Advance(2.1f);
+            Assert.False(stunned(hero) || stunned(mage));
+
+            Assert.True(GameHost.RunUntil(() => (float)Private(typeof(Enemy), boss, "shield") > 0, 15f));
+            float before = Hp(boss);
+            Program.Run("call InGameAreaClick OnReleaseTouch");
+            Assert.True(GameHost.RunUntil(() => Hp(boss) < before, 5f));
+            HeroDataModel[] shooters = { (HeroDataModel)Private(typeof(MainHeroIngameController), hero, "_heroDataModel"), mage.GetHeroDataModel() };
+            var halfHits = shooters.SelectMany(m => new[] { m.damage, m.damage * (1 + m.crit / 100f) }).Select(d => MathF.Round(d / (1f + 0.005f * boss._curEnemy.armor) * 0.5f, 1));
+            Assert.Contains(MathF.Round(before - Hp(boss), 1), halfHits);
+            Program.Run("call InGameAreaClick OnHoldDownTouch");
+
+            Assert.True(GameHost.RunUntil(() => boss.enemyStatus == Enemy.EnemyStatus.Attack, 20f));
             Assert.True(GameHost.RunUntil(() => CastleIngameController.GetInstance().IsCastleHPDown(), 20f));
             EngineLoop.Advance(0.02f);
             float healing = GameHost.Find("leftHero1").GetComponent<AlliesHeroIngame>().GetHeroDataModel().damage / 2f;
-            Assert.Equal(healing, (float)typeof(CastleIngameController).GetField("_additionRegenHP", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(CastleIngameController.GetInstance()));
+            Assert.Equal(healing, (float)Private(typeof(CastleIngameController), CastleIngameController.GetInstance(), "_additionRegenHP"));
             Assert.Empty(EngineLoop.Errors);
         }
 

@@ -88,6 +88,16 @@ namespace Game.Tests
                 int before = Held(gift);
 
                 Program.Run("call DailyGiftController ClaimAction");
+                if (gift.bonusItemTypes == BonusItems.BonusItemType.Material)
+                {
+                    // The reward popup opens over the daily gift: the player closes it, and the gift's
+                    // flight then closes the daily gift and the dark filter.
+                    Assert.Equal("ok", Program.Run("click popupReward/btnClose"));
+                    EngineLoop.Advance(3f);
+                    Assert.Null(GameHost.Find("popupReward"));
+                    Assert.Null(GameHost.Find("popupDailyGift"));
+                    Assert.Null(GameHost.Find("blackFilter"));
+                }
                 EngineLoop.Advance(3f);
                 Assert.False(GameHost.Find("popupDailyGift/btnClaim", false).GetComponent<Button>().interactable);
                 Assert.True(GameHost.Find("day" + day + "/hasCollectObj", false).activeSelf);

@@ -22,7 +22,7 @@ namespace Game.Tests
         {
             string dir = TestGame.StartNew();
             int money = Player.money, gems = Player.diamond;
-            PlayLevel1();
+            PlayLevel(1);
             KillAll();
             EngineLoop.Advance(3f);
 
@@ -53,14 +53,14 @@ namespace Game.Tests
             Program.Run("call HomeController SelectTabFight");
             string[] levels = Object.FindObjectsOfType<LevelCellUI>().Select(c => c.GetComponentInChildren<TMPro.TMP_Text>().text
                 + (c.GetComponentsInChildren<Button>().Any(b => b.interactable) ? " open" : " locked")).ToArray();
-            Assert.Equal(new[] { "Level 1 open", "Level 2 open", "Level 3 locked" }, levels);
+            Assert.Equal(new[] { "Level 1 open", "Level 2 open", "Level 3 locked", "Level 4 locked", "Level 5 locked" }, levels);
         }
 
         [Fact]
         public void WinButtonsPlayNextModeNextStageWithAllyUnlockAndReplay()
         {
             string dir = TestGame.StartNew();
-            PlayLevel1();
+            PlayLevel(1);
             KillAll();
             EngineLoop.Advance(3f);
             Program.Run("call PopupWinController PlayNewMode");
@@ -93,7 +93,7 @@ namespace Game.Tests
         {
             string dir = TestGame.StartNew();
             int money = Player.money, gems = Player.diamond;
-            PlayLevel1();
+            PlayLevel(1);
             EnemyWaveManager waves = EnemyWaveManager.Instance;
             GameHost.RunUntil(() => Object.FindObjectsOfType<Enemy>().Length > 0, 5f);
             Object.FindObjectsOfType<Enemy>()[0].AttachByHero(new HeroDataModel { damage = 1e6f }, true);
@@ -146,11 +146,63 @@ namespace Game.Tests
             Assert.Equal((1, 1), (Player.Tutorial, Player.mainHero));
         }
 
-        /// <summary>Fight tab, the first level's cell, then Play.</summary>
-        private static void PlayLevel1()
+        [Fact]
+        public void LevelWinsLeadToCraftThenEquipItemsStepsThatResumeAfterRestart()
+        {
+            string dir = TestGame.StartNew();
+            WinLevelGoHome(1);
+            WinLevelGoHome(2);
+            Assert.Equal(3, Player.Tutorial);
+            Assert.Null(GameHost.Find("popupTutorialEquipHero"));
+            WinLevelGoHome(3);
+            SeeStep(dir, 4, "SelectTabCraft", "tutorialCraft", "SelectTabHeroes", "popupTutorialEquipItems");
+            WinLevelGoHome(4);
+            SeeStep(dir, 6, "SelectTabHeroes", "popupTutorialEquipItems", "SelectTabCraft", "tutorialCraft");
+            WinLevelGoHome(5);
+            GameHost.Start(dir);
+            Assert.Equal(7, Player.Tutorial);
+            Assert.NotNull(GameHost.Find("popupTutorialEquipHero"));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        /// <summary>At the step, now and after a restart: the home popup shows, the step's tab shows its popup, the other tab doesn't.</summary>
+        private static void SeeStep(string dir, int step, string tab, string popup, string otherTab, string other)
+        {
+            foreach (bool restart in new[] { false, true })
+            {
+                if (restart)
+                {
+                    GameHost.Start(dir);
+                }
+                Assert.Equal(step, Player.Tutorial);
+                EngineLoop.Advance(0.5f);
+                Assert.NotNull(GameHost.Find("popupTutorialEquipHero"));
+                Program.Run("call HomeController " + otherTab);
+                EngineLoop.Advance(0.6f);
+                Assert.Null(GameHost.Find(other));
+                Program.Run("call HomeController " + tab);
+                EngineLoop.Advance(0.6f);
+                Assert.NotNull(GameHost.Find(popup));
+            }
+        }
+
+        private static void WinLevelGoHome(int id)
+        {
+            PlayLevel(id);
+            KillAll();
+            EngineLoop.Advance(3f);
+            Assert.Equal("ok", Program.Run("click btnHome"));
+        }
+
+        /// <summary>Fight tab, the level's cell, then Play.</summary>
+        private static void PlayLevel(int id)
         {
             Program.Run("call HomeController SelectTabFight");
-            Program.Run("call LevelCellUI SelectLevel");
+            Button cell = Object.FindObjectsOfType<LevelCellUI>().Single(c => c.GetComponentInChildren<TMPro.TMP_Text>().text == "Level " + id)
+                .GetComponentInChildren<Button>();
+            Assert.True(cell.interactable);
+            cell.onClick.Invoke();
+            EngineLoop.Advance(1f);
             Assert.Equal("ok", Program.Run("click _btnPlay"));
             Assert.Equal("GamePlayScene", SceneManager.GetActiveScene().name);
         }

@@ -148,14 +148,18 @@ namespace Game.Tests
         public void MaterialDetail_ListsTheLevelsThatDropIt()
         {
             TestGame.StartNew();
-            MapCollectController mapCollect = (MapCollectController)GameHost.FindScript("MapCollectController");
-            mapCollect.gameObject.SetActive(true);
-
-            mapCollect.SetItemId(GameDataManager.GetInstance().GetItemWithId(602));
+            GameItemManager.GetInstance().ClaimBonusItem(new BonusItems { bonusItemTypes = BonusItems.BonusItemType.Material, itemID = 602, numbItems = 1 }, false);
+            Program.Run("call HomeController SelectTabHeroes");
+            Program.Run("click listItemTab/btnMaterial");
+            Program.Run("click listItemMetarial/listItemUI/itemCell(Clone)/btnItem");
+            Assert.Equal("ok", Program.Run("click popupItems/btnMapCollect"));
 
             List<string> rows = GameHost.AllObjects(true).Where(g => g.name.StartsWith("mapCell"))
                 .Select(g => Label(g.name + "/lblMapName") + " " + Label(g.name + "/lblStamina") + " " + Label(g.name + "/lblRate")).ToList();
-            Assert.Equal(new[] { "Zone: 1 Map: 2 5 80%", "Zone: 1 Map: 3 5 80%", "Zone: 2 Map: 1 5 80%" }, rows);
+            Assert.Equal(new[] { "Zone: 1 Map: 2 5 80%", "Zone: 1 Map: 3 5 80%", "Zone: 1 Map: 4 5 80%" }, rows);
+            Program.Run("click MapCollect/btnClose");
+            Assert.Null(GameHost.Find("MapCollect"));
+            Assert.NotNull(GameHost.Find("popupItems"));
             Assert.Empty(EngineLoop.Errors);
         }
 

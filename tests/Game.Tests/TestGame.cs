@@ -19,11 +19,15 @@ namespace Game.Tests
             return dir;
         }
 
-        /// <summary>Starts a new player's game and returns its save folder.</summary>
+        /// <summary>
+        /// Starts a new player's game and returns its save folder. The engine's random numbers are
+        /// seeded so that each test's battle plays the same way on every run.
+        /// </summary>
         public static string StartNew()
         {
             string dir = NewSaveFolder();
             GameHost.Start(dir);
+            UnityEngine.Random.InitState(1);
             return dir;
         }
     }

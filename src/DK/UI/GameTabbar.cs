@@ -25,7 +25,7 @@ namespace Solrezo.DK.UI
         /// <summary>
         /// Tabbar value of each HomeController.HomeTab, by HomeTab's int value.
         /// </summary>
-        private static readonly Tabbar[] TabOfHomeTab = { Tabbar.Heroes, Tabbar.Craft, Tabbar.Fight, Tabbar.Shop, Tabbar.Upgrade };
+        public static readonly Tabbar[] TabOfHomeTab = { Tabbar.Heroes, Tabbar.Craft, Tabbar.Fight, Tabbar.Shop, Tabbar.Upgrade };
 
         [SerializeField] private Button _btnShop, _btnCraft, _btnFight, _btnHeroes, _btnUpgrade;
 

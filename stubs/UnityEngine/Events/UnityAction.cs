@@ -6,7 +6,4 @@ namespace UnityEngine.Events
 
     /// <summary>Listener with one argument.</summary>
     public delegate void UnityAction<T0>(T0 arg0);
-
-    /// <summary>Listener with two arguments.</summary>
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 }

@@ -7,42 +7,29 @@ namespace UnityEngine.SceneManagement
     /// <summary>Loads a scene by destroying the old scene's objects and running its registered builder at frame end.</summary>
     public static class SceneManager
     {
-        private static readonly List<string> names = new List<string>();
         private static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         private static Scene _active;
         private static string _pending;
-        private static AsyncOperation _pendingOp;
         private static bool _applying;
 
         public static void Register(string name, Action build)
         {
-            if (!names.Contains(name))
-            {
-                names.Add(name);
-            }
             builders[name] = build;
         }
 
         public static Scene GetActiveScene() => _active;
 
-        public static void LoadScene(string sceneName) => LoadSceneAsync(sceneName);
-
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(names[sceneBuildIndex]);
-
-        public static AsyncOperation LoadSceneAsync(string sceneName)
+        public static void LoadScene(string sceneName)
         {
             if (!builders.ContainsKey(sceneName))
             {
                 throw new ArgumentException("Scene '" + sceneName + "' is not registered");
             }
             _pending = sceneName;
-            _pendingOp = new AsyncOperation();
-            AsyncOperation op = _pendingOp;
             if (!EngineLoop.Deferring && !_applying)
             {
                 ApplyPending();
             }
-            return op;
         }
 
         internal static void ApplyPending()
@@ -64,20 +51,16 @@ namespace UnityEngine.SceneManagement
         private static void Apply()
         {
             string name = _pending;
-            AsyncOperation op = _pendingOp;
             _pending = null;
-            _pendingOp = null;
             EngineLoop.UnloadScene();
             _active = new Scene { name = name };
             EngineLoop.Build(builders[name]);
-            op.isDone = true;
         }
 
         internal static void Clear()
         {
             _active = default;
             _pending = null;
-            _pendingOp = null;
             _applying = false;
         }
     }

@@ -6,11 +6,6 @@ namespace UnityEngine.UI
     /// <summary>Push button.</summary>
     public class Button : Selectable
     {
-        /// <summary>The click event type, as Unity names it.</summary>
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
-
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public UnityEvent onClick { get; set; } = new UnityEvent();
     }
 }

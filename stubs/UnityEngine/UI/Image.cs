@@ -2,7 +2,7 @@
 namespace UnityEngine.UI
 {
     /// <summary>UI image placeholder.</summary>
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         private float fill = 1f;
 

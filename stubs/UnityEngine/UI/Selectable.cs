@@ -5,8 +5,5 @@ namespace UnityEngine.UI
     public class Selectable : MonoBehaviour
     {
         public bool interactable { get; set; } = true;
-
-        /// <summary>True when a tap would reach it: interactable, enabled and active in the hierarchy.</summary>
-        public bool IsInteractable() => interactable && isActiveAndEnabled;
     }
 }

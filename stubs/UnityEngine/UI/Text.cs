@@ -2,9 +2,8 @@
 namespace UnityEngine.UI
 {
     /// <summary>UI label; play/'s tree shows its text.</summary>
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public virtual string text { get; set; } = "";
-        public int fontSize { get; set; } = 14;
     }
 }

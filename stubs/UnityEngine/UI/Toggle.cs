@@ -6,14 +6,9 @@ namespace UnityEngine.UI
     /// <summary>On/off switch.</summary>
     public class Toggle : Selectable
     {
-        /// <summary>The value-changed event type, as Unity names it.</summary>
-        public class ToggleEvent : UnityEvent<bool>
-        {
-        }
-
         private bool on = true;
 
-        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        public UnityEvent<bool> onValueChanged { get; set; } = new UnityEvent<bool>();
 
         public bool isOn
         {
