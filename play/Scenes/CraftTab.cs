@@ -10,15 +10,12 @@ namespace Play
     {
         public static void Build(GameObject parent)
         {
-            GameObject recipeItem = EngineLoop.MakePrefab(new GameObject("recipeItem"));
-            recipeItem.AddComponent<ItemRecipeUI>();
-
             CraftTabController craft = parent.AddComponent<CraftTabController>();
             // The recipe button shows the current tab's recipes; the tab buttons' events call
             // SelectTabWeapon/Armor/Artifact/Material.
             Fields.Add<Button>(craft, "btnRecipe").onClick.AddListener(craft.ReloadListRecipe);
-            Fields.Set(craft, "recipeItemPrefab", recipeItem);
-            Fields.Add(craft, "tutorialCraft").SetActive(false);
+            Fields.Set(craft, "recipeItemPrefab", Fields.Prefab<ItemRecipeUI>("recipeItem"));
+            Fields.Hidden(craft, "tutorialCraft");
         }
     }
 }

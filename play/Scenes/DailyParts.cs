@@ -16,13 +16,11 @@ namespace Play
             GameObject cells = Fields.Add(daily, "listItemUIObj");
             for (int day = 1; day <= 30; day++)
             {
-                Fields.Child(cells.transform, "day" + day).AddComponent<DailyBonusItemUI>();
+                Fields.Child<DailyBonusItemUI>(cells.transform, "day" + day);
             }
-            GameObject fly = Fields.Add(daily, "bonusItemObj");
-            fly.AddComponent<DailyBonusItemUI>();
-            fly.SetActive(false);
+            Fields.Hidden(daily, "bonusItemObj").AddComponent<DailyBonusItemUI>();
 
-            BonusStarUI star = Fields.Child(homeRoot.transform, "BonusStarUI").AddComponent<BonusStarUI>();
+            BonusStarUI star = Fields.Child<BonusStarUI>(homeRoot.transform, "BonusStarUI");
             Fields.Set(star, "sprLootBox", new[] { Resources.Load<Sprite>("Wooden"), Resources.Load<Sprite>("Silver"), Resources.Load<Sprite>("Gold") });
         }
     }

@@ -1,11 +1,4 @@
-using System;
-using System.Linq;
-using System.Reflection;
 using solrezo.BaseController;
-using solrezo.Character;
-using solrezo.Items;
-using Solrezo.DK.Hero;
-using Spine.Unity;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -19,91 +12,46 @@ namespace Play
         {
             GamePopupInGameController control = popups.GetComponent<GamePopupInGameController>();
 
-            GameObject win = Popup(popups, "popupWin");
+            GameObject win = Fields.Hidden(control, "popupWin");
+            win.AddComponent<PopupController>();
             PopupWinController winControl = win.AddComponent<PopupWinController>();
-            Set(control, "popupWin", win);
             GameObject[] stars = new GameObject[3];
             GameObject[] sparks = new GameObject[3];
             for (int i = 0; i < 3; i++)
             {
-                stars[i] = Child(win, "star" + (i + 1));
+                stars[i] = Fields.Child(win.transform, "star" + (i + 1));
                 stars[i].AddComponent<Animator>();
-                sparks[i] = Child(stars[i], "starParticle");
+                sparks[i] = Fields.Child(stars[i].transform, "starParticle");
                 sparks[i].SetActive(false);
             }
-            Set(winControl, "listStar", stars);
-            Set(winControl, "listStarParticle", sparks);
-            GameObject reward = Child(win, "rewardObj");
-            Set(winControl, "rewardObj", reward);
-            Set(winControl, "itemCoins", Cell(reward, "itemCoins"));
-            Set(winControl, "itemGems", Cell(reward, "itemGems"));
-            Set(winControl, "listBonusRecipeUI", new[] { Cell(reward, "recipe1"), Cell(reward, "recipe2") });
-            Set(winControl, "listMaterialsItemUI", new[] { Cell(reward, "material1"), Cell(reward, "material2"), Cell(reward, "material3") });
-            GameObject footer = Child(win, "buttonObj");
-            Set(winControl, "buttonObj", footer);
-            Button(footer, "btnReplay", winControl.ReplayAction);
-            Button(footer, "btnNextStage", winControl.NextStageAction);
-            Button(footer, "btnHome", winControl.HomeAction);
-            GameObject newMode = Button(win, "btnUnlockMode", winControl.PlayNewMode).gameObject;
-            Set(winControl, "btnUnlockMode", newMode);
-            Set(winControl, "lblUnlockMode", Child(newMode, "lblUnlockMode").AddComponent<TextMeshProUGUI>());
-            Set(winControl, "btnX2Coins", Button(win, "btnX2Coins", winControl.X2GoldAction).gameObject);
-            GameObject unlock = popups.transform.Find("popupUnlockSupport").gameObject;
-            HeroSupportDetailUI ally = Child(unlock, "heroUnlock").AddComponent<HeroSupportDetailUI>();
-            Set(winControl, "_heroUnlock", ally);
-            HeroOutGameUI figure = Child(ally.gameObject, "heroFigure").AddComponent<HeroOutGameUI>();
-            Set(ally, "_heroUI", figure);
-            Set(figure, "_skeletonGraphic", figure.gameObject.AddComponent<SkeletonGraphic>());
-            figure.GetComponent<SkeletonGraphic>().skeletonDataAsset = new SkeletonDataAsset();
-            HeroWeaponManager weapon = figure.gameObject.AddComponent<HeroWeaponManager>();
-            Set(weapon, "_defaultWeapon", new Sprite { name = "defaultWeapon" });
-            Set(figure, "_weaponManager", weapon);
-            GameObject equip = Child(ally.gameObject, "btnEquip");
-            Child(equip, "label").AddComponent<Text>();
-            Set(ally, "btnEquip", equip);
-            Set(figure, "listHeroDataAsset", Enumerable.Range(0, 9).Select(i => new SkeletonDataAsset()).ToList());
+            Fields.Set(winControl, "listStar", stars);
+            Fields.Set(winControl, "listStarParticle", sparks);
+            Transform reward = Fields.Add(winControl, "rewardObj").transform;
+            Fields.Set(winControl, "itemCoins", Fields.Reward(reward, "itemCoins"));
+            Fields.Set(winControl, "itemGems", Fields.Reward(reward, "itemGems"));
+            Fields.Set(winControl, "listBonusRecipeUI", new[] { Fields.Reward(reward, "recipe1"), Fields.Reward(reward, "recipe2") });
+            Fields.Set(winControl, "listMaterialsItemUI", new[] { Fields.Reward(reward, "material1"), Fields.Reward(reward, "material2"), Fields.Reward(reward, "material3") });
+            Transform footer = Fields.Add(winControl, "buttonObj").transform;
+            Fields.Button(footer, "btnReplay", winControl.ReplayAction);
+            Fields.Button(footer, "btnNextStage", winControl.NextStageAction);
+            Fields.Button(footer, "btnHome", winControl.HomeAction);
+            GameObject newMode = Fields.Button(win.transform, "btnUnlockMode", winControl.PlayNewMode).gameObject;
+            Fields.Set(winControl, "btnUnlockMode", newMode);
+            Fields.Set(winControl, "lblUnlockMode", Fields.Child<TextMeshProUGUI>(newMode.transform, "lblUnlockMode"));
+            Fields.Set(winControl, "btnX2Coins", Fields.Button(win.transform, "btnX2Coins", winControl.X2GoldAction).gameObject);
+            HeroSupportDetailUI ally = Fields.Child<HeroSupportDetailUI>(popups.transform.Find("popupUnlockSupport"), "heroUnlock");
+            Fields.Set(winControl, "_heroUnlock", ally);
+            Fields.Set(ally, "_heroUI", Fields.Figure(ally.transform, 9));
+            Fields.Child<Text>(Fields.Add(ally, "btnEquip").transform, "label");
 
-            GameObject lose = Popup(popups, "popupLose");
+            GameObject lose = Fields.Hidden(control, "popupLose");
+            lose.AddComponent<PopupController>();
             PopupLoseController loseControl = lose.AddComponent<PopupLoseController>();
-            Set(control, "popupLose", lose);
-            Set(loseControl, "itemCoins", Cell(lose, "itemCoins"));
-            Set(loseControl, "itemGems", Cell(lose, "itemGems"));
-            Set(loseControl, "btnX2Coins", Button(lose, "btnX2Coins", loseControl.X2GoldAction).gameObject);
-            Button(lose, "btnReplay", loseControl.ReplayAction);
-            Button(lose, "btnHome", loseControl.HomeAction);
-        }
-
-        private static GameObject Popup(GameObject parent, string name)
-        {
-            GameObject popup = Child(parent, name);
-            popup.AddComponent<PopupController>();
-            popup.SetActive(false);
-            return popup;
-        }
-
-        private static GameObject Child(GameObject parent, string name)
-        {
-            GameObject child = new GameObject(name);
-            child.transform.SetParent(parent.transform);
-            return child;
-        }
-
-        private static ItemEndGameRewardUI Cell(GameObject parent, string name)
-        {
-            return Child(parent, name).AddComponent<ItemEndGameRewardUI>();
-        }
-
-        private static Button Button(GameObject parent, string name, Action click)
-        {
-            Button button = Child(parent, name).AddComponent<Button>();
-            button.onClick.AddListener(() => click());
-            return button;
-        }
-
-        /// <summary>Sets a script's serialized field, as a saved scene does.</summary>
-        private static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+            Fields.Set(loseControl, "itemCoins", Fields.Reward(lose.transform, "itemCoins"));
+            Fields.Set(loseControl, "itemGems", Fields.Reward(lose.transform, "itemGems"));
+            Fields.Set(loseControl, "btnX2Coins", Fields.Button(lose.transform, "btnX2Coins", loseControl.X2GoldAction).gameObject);
+            Fields.Button(lose.transform, "btnReplay", loseControl.ReplayAction);
+            Fields.Button(lose.transform, "btnHome", loseControl.HomeAction);
         }
     }
 }

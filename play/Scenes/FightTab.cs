@@ -17,39 +17,37 @@ namespace Play
             GameObject cell = EngineLoop.MakePrefab(new GameObject("LevelCell"));
             Fields.Set(cell.AddComponent<LevelCellUI>(), "listStar", Children(cell.transform, "star", 3));
 
-            PopupRaid popup = Fields.Child(parent.transform, "PopupRaid").AddComponent<PopupRaid>();
-            Fields.Set(popup, "listRewardUI", new List<ItemEndGameRewardUI> { Reward(popup.transform, "reward") });
+            PopupRaid popup = Fields.Child<PopupRaid>(parent.transform, "PopupRaid");
+            Fields.Set(popup, "listRewardUI", new List<ItemEndGameRewardUI> { Fields.Reward(popup.transform, "reward") });
             popup.gameObject.SetActive(false);
 
-            RaidLevelController raid = Fields.Child(parent.transform, "RaidLevel").AddComponent<RaidLevelController>();
+            RaidLevelController raid = Fields.Child<RaidLevelController>(parent.transform, "RaidLevel");
             Image[] stars = new Image[3];
             for (int i = 0; i < 3; i++)
             {
-                stars[i] = Fields.Child(raid.transform, "star" + (i + 1)).AddComponent<Image>();
+                stars[i] = Fields.Child<Image>(raid.transform, "star" + (i + 1));
             }
             Fields.Set(raid, "_stars", stars);
             Fields.Set(raid, "_starOn", new Sprite { name = "starOn" });
             Fields.Set(raid, "_starOff", new Sprite { name = "starOff" });
-            Fields.Set(raid, "itemCoins", Reward(raid.transform, "itemCoins"));
-            Fields.Set(raid, "itemGems", Reward(raid.transform, "itemGems"));
-            Fields.Set(raid, "listBonusRecipeUI", new[] { Reward(raid.transform, "recipe1"), Reward(raid.transform, "recipe2") });
-            Fields.Set(raid, "listMaterialsItemUI", new[] { Reward(raid.transform, "material1"), Reward(raid.transform, "material2") });
+            Fields.Set(raid, "itemCoins", Fields.Reward(raid.transform, "itemCoins"));
+            Fields.Set(raid, "itemGems", Fields.Reward(raid.transform, "itemGems"));
+            Fields.Set(raid, "listBonusRecipeUI", new[] { Fields.Reward(raid.transform, "recipe1"), Fields.Reward(raid.transform, "recipe2") });
+            Fields.Set(raid, "listMaterialsItemUI", new[] { Fields.Reward(raid.transform, "material1"), Fields.Reward(raid.transform, "material2") });
             Fields.Set(raid, "listLevelModeSelect", Children(raid.transform, "modeSelect", 3));
-            Fields.Set(raid, "_raidPopup", popup);
             raid.gameObject.SetActive(false);
 
-            LevelListController list = Fields.Child(parent.transform, "LevelList").AddComponent<LevelListController>();
+            LevelListController list = Fields.Child<LevelListController>(parent.transform, "LevelList");
             Fields.Set(list, "levelCellPrefab", cell);
-            Fields.Set(list, "raidLevelController", raid);
 
             GameObject mapCollect = new GameObject("MapCollect");
             MapCollectCell[] cells = new MapCollectCell[4];
             for (int i = 0; i < cells.Length; i++)
             {
-                cells[i] = Fields.Child(mapCollect.transform, "mapCell" + (i + 1)).AddComponent<MapCollectCell>();
+                cells[i] = Fields.Child<MapCollectCell>(mapCollect.transform, "mapCell" + (i + 1));
             }
             Fields.Set(mapCollect.AddComponent<MapCollectController>(), "listCollectCell", cells);
-            Fields.Child(mapCollect.transform, "btnClose").AddComponent<Button>().onClick.AddListener(() => GamePopupController.GetInstance().ClosePopup());
+            Fields.Button(mapCollect.transform, "btnClose", () => GamePopupController.GetInstance().ClosePopup());
             mapCollect.SetActive(false);
         }
 
@@ -61,11 +59,6 @@ namespace Play
                 list[i] = Fields.Child(parent, name + (i + 1));
             }
             return list;
-        }
-
-        private static ItemEndGameRewardUI Reward(Transform parent, string name)
-        {
-            return Fields.Child(parent, name).AddComponent<ItemEndGameRewardUI>();
         }
     }
 }

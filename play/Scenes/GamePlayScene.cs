@@ -43,8 +43,7 @@ namespace Play
                     Transform[] spots = new Transform[3];
                     for (int p = 0; p < 3; p++)
                     {
-                        spots[p] = new GameObject("AttackPos" + p).transform;
-                        spots[p].SetParent(g.transform);
+                        spots[p] = Fields.Child(g.transform, "AttackPos" + p).transform;
                     }
                     Fields.Set(boss, "listPosAtackNomalPos", spots);
                 }
@@ -85,7 +84,8 @@ namespace Play
                 mains[i] = EngineLoop.MakePrefab(g);
             }
             Type[] kinds = { typeof(ElftArcherHero), typeof(IceMageHero), typeof(MonkHero), typeof(FireSupportHeroController), typeof(GreenDragonHeroController), typeof(WhiteMageHero), typeof(GiantGuardianController), typeof(EntHeroController), typeof(SeraphHero) };
-            GameObject[] shots = { bullet, bullet, bullet, Bullet<FireMageBallByDirection>("FireMageBall"), bullet, bullet, Lightning(), Bullet<EntRockByDirection>("EntRock"), bullet };
+            GameObject lightning = Fields.Prefab<solrezo.VFX.GiantGuardianLighting>("GiantGuardianLighting");
+            GameObject[] shots = { bullet, bullet, bullet, Bullet<FireMageBallByDirection>("FireMageBall"), bullet, bullet, lightning, Bullet<EntRockByDirection>("EntRock"), bullet };
             GameObject[] allies = new GameObject[9];
             for (int i = 0; i < 9; i++)
             {
@@ -122,25 +122,21 @@ namespace Play
 
             GameObject popups = new GameObject("GamePopupInGameController");
             GamePopupInGameController popupControl = popups.AddComponent<GamePopupInGameController>();
-            GameObject filter = new GameObject("blackFilter");
-            filter.AddComponent<Image>();
-            filter.transform.SetParent(popups.transform);
-            filter.SetActive(false);
-            Fields.Set(popupControl, "blackFilter", filter);
+            Fields.Hidden(popupControl, "blackFilter").AddComponent<Image>();
             GamePlayController game = new GameObject("GamePlayController").AddComponent<GamePlayController>();
-            Fields.Set(game, "_textDamagePrefab", EngineLoop.MakePrefab(Make<Solrezo.Base.TextDamage>("TextDamage")));
+            Fields.Set(game, "_textDamagePrefab", Fields.Prefab<Solrezo.Base.TextDamage>("TextDamage"));
             Fields.Set(game, "_autoAttack", Toggle("toggleAutoAttack", game.transform, range.OnChangeAutoAttack));
             Fields.Set(game, "_autoSkill", Toggle("toggleAutoSkill", game.transform, on => mainHero.OnChangeAuto()));
             GameObject bg = new GameObject("bgParent");
-            new GameObject("bgZone1").transform.SetParent(bg.transform);
+            Fields.Child(bg.transform, "bgZone1");
             Fields.Set(game, "bgParent", bg);
             Fields.Set(game, "bgPrefabs", new[] { null, EngineLoop.MakePrefab(new GameObject("bgZone2")) });
-            GameObject pause = Popup(popups.transform, "popupPause");
-            Fields.Set(popupControl, "popupPause", pause);
-            PopupButton(pause, "btnContinue", () => { popupControl.ClosePopup(); game.ContinueGame(); });
-            PopupButton(pause, "btnReplay", game.ReplayGame);
-            PopupButton(pause, "btnHome", game.HomeScene);
-            Fields.Set(popupControl, "popupUnlockSupport", Popup(popups.transform, "popupUnlockSupport"));
+            Transform pause = Fields.Hidden(popupControl, "popupPause").transform;
+            pause.gameObject.AddComponent<PopupController>();
+            Fields.Button(pause, "btnContinue", () => { popupControl.ClosePopup(); game.ContinueGame(); });
+            Fields.Button(pause, "btnReplay", game.ReplayGame);
+            Fields.Button(pause, "btnHome", game.HomeScene);
+            Fields.Hidden(popupControl, "popupUnlockSupport").AddComponent<PopupController>();
             EndPopups.Build(popups);
 
             GameObject waves = new GameObject("EnemyWaveManager");
@@ -148,57 +144,27 @@ namespace Play
             {
                 for (int x = 0; x < 21; x++)
                 {
-                    Transform cell = new GameObject("cell" + x + "_" + y).transform;
-                    cell.SetParent(waves.transform);
-                    cell.position = new Vector3(-5 + x * 0.5f, 6 + y * 0.5f, 0);
+                    Fields.Child(waves.transform, "cell" + x + "_" + y).transform.position = new Vector3(-5 + x * 0.5f, 6 + y * 0.5f, 0);
                 }
             }
             EnemyWaveManager waveManager = waves.AddComponent<EnemyWaveManager>();
-            Fields.Set(waveManager, "_coinPrefab", EngineLoop.MakePrefab(Make<Solrezo.UI.Ingame.EnemyCoin>("EnemyCoin")));
-        }
-
-        private static GameObject Popup(Transform parent, string name)
-        {
-            GameObject popup = Make<PopupController>(name);
-            popup.transform.SetParent(parent);
-            popup.SetActive(false);
-            return popup;
-        }
-
-        private static void PopupButton(GameObject popup, string name, Action click)
-        {
-            GameObject button = new GameObject(name);
-            button.transform.SetParent(popup.transform);
-            button.AddComponent<Button>().onClick.AddListener(() => click());
+            Fields.Set(waveManager, "_coinPrefab", Fields.Prefab<Solrezo.UI.Ingame.EnemyCoin>("EnemyCoin"));
         }
 
         private static Toggle Toggle(string name, Transform parent, Action<bool> changed)
         {
-            Toggle toggle = new GameObject(name).AddComponent<Toggle>();
-            toggle.transform.SetParent(parent);
+            Toggle toggle = Fields.Child<Toggle>(parent, name);
             toggle.onValueChanged.AddListener(on => changed(on));
             return toggle;
         }
 
-        private static GameObject Make<T>(string name) where T : Component
-        {
-            GameObject g = new GameObject(name);
-            g.AddComponent<T>();
-            return g;
-        }
-
         private static GameObject Bullet<T>(string name) where T : Component
         {
-            GameObject g = Make<T>(name);
+            GameObject g = Fields.Prefab<T>(name);
             CircleCollider2D hit = g.AddComponent<CircleCollider2D>();
             hit.isTrigger = true;
             hit.radius = 0.2f;
-            return EngineLoop.MakePrefab(g);
-        }
-
-        private static GameObject Lightning()
-        {
-            return EngineLoop.MakePrefab(Make<solrezo.VFX.GiantGuardianLighting>("GiantGuardianLighting"));
+            return g;
         }
 
         private static AnimationReferenceAsset Anim(string name)

@@ -34,32 +34,26 @@ namespace Play
             HomeCanvasBackground background = Fields.Add<HomeCanvasBackground>(home, "_canvasBackground");
             foreach (string bg in new[] { "_bgShop", "_bgCraft", "_bgFight", "_bgUpgrade" })
             {
-                Fields.Add(background, bg).SetActive(false);
+                Fields.Hidden(background, bg);
             }
-            Fields.Add<GameTabbar>(home, "_tabbar");
 
-            QuestPanel quests = Fields.Add<QuestPanel>(home, "_questPanel");
-            quests.gameObject.SetActive(false);
-            GameObject questCell = EngineLoop.MakePrefab(new GameObject("QuestCell"));
-            questCell.AddComponent<QuestCellUI>();
-            Fields.Set(quests, "questCellPrefab", questCell);
+            QuestPanel quests = Fields.Popup<QuestPanel>(home, "_questPanel");
+            Fields.Set(quests, "questCellPrefab", Fields.Prefab<QuestCellUI>("QuestCell"));
 
             new GameObject("PlayerController").AddComponent<PlayerController>();
 
             GamePopupController popups = new GameObject("GamePopupController").AddComponent<GamePopupController>();
-            Fields.Add(popups, "blackFilter").SetActive(false);
-            DailyGiftController dailyGift = Popup<DailyGiftController>(popups, "popupDailyGift");
-            TutorialEquipHero tutorial = Popup<TutorialEquipHero>(popups, "popupTutorialEquipHero");
-            PopupItemsController items = Popup<PopupItemsController>(popups, "popupItems");
-            GameObject upgradeHero = Fields.Add(popups, "popupUpgradeHero");
-            upgradeHero.SetActive(false);
-            GameObject evolutionHero = Fields.Add(popups, "popupEvolutionHero");
-            evolutionHero.SetActive(false);
-            PopupLootBoxInfo lootBox = Popup<PopupLootBoxInfo>(popups, "popupLootBoxInfo");
+            Fields.Hidden(popups, "blackFilter");
+            Fields.Popup<DailyGiftController>(popups, "popupDailyGift");
+            Fields.Popup<TutorialEquipHero>(popups, "popupTutorialEquipHero");
+            PopupItemsController items = Fields.Popup<PopupItemsController>(popups, "popupItems");
+            GameObject upgradeHero = Fields.Hidden(popups, "popupUpgradeHero");
+            GameObject evolutionHero = Fields.Hidden(popups, "popupEvolutionHero");
+            PopupLootBoxInfo lootBox = Fields.Popup<PopupLootBoxInfo>(popups, "popupLootBoxInfo");
             Fields.Set(lootBox, "listItemResult", SplashScene.Tiles(lootBox.transform, "listItemResult"));
-            SplashScene.BuildItemDetail(Popup<DetailGameItemController>(popups, "popupReward"));
-            Fields.Child(popups.transform.Find("popupReward"), "btnClose").AddComponent<Button>().onClick.AddListener(popups.ClosePopup);
-            // Area hooks: the insides of dailyGift, tutorial, items, upgradeHero and evolutionHero.
+            DetailGameItemController reward = Fields.Popup<DetailGameItemController>(popups, "popupReward");
+            SplashScene.BuildItemDetail(reward);
+            Fields.Button(reward.transform, "btnClose", popups.ClosePopup);
             HeroesTab.SetupPopups(items, upgradeHero, evolutionHero);
 
             HeroesTab.Build(home.heroesTab);
@@ -68,14 +62,6 @@ namespace Play
             ShopTab.Build(home.shopTab);
             UpgradeTab.Build(home.upgradeTab);
             DailyParts.Build(home.gameObject);
-        }
-
-        /// <summary>A home popup under GamePopupController, inactive until shown.</summary>
-        private static T Popup<T>(GamePopupController popups, string field) where T : Component
-        {
-            T popup = Fields.Add<T>(popups, field);
-            popup.gameObject.SetActive(false);
-            return popup;
         }
     }
 }

@@ -5,7 +5,6 @@ using solrezo.model;
 using solrezo.ui;
 using solrezo.UI;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Play
@@ -23,12 +22,12 @@ namespace Play
             {
                 LootBoxItemUI cell = null;
                 // Built on its own so its labels exist before the box is set.
-                EngineLoop.Build(() => cell = Fields.Child(parent.transform, "lootBox" + id).AddComponent<LootBoxItemUI>());
+                EngineLoop.Build(() => cell = Fields.Child<LootBoxItemUI>(parent.transform, "lootBox" + id));
                 cell.SetLootBoxData(LootBoxManager.GetInstance().GetTreaSureModelWithID(id));
-                Button(cell.gameObject, "btnInfo", cell.LootBoxInfo);
+                Fields.Button(cell.transform, "btnInfo", cell.LootBoxInfo);
             }
 
-            DetailBlackMarketItem market = Fields.Child(parent.transform, "blackMarket").AddComponent<DetailBlackMarketItem>();
+            DetailBlackMarketItem market = Fields.Child<DetailBlackMarketItem>(parent.transform, "blackMarket");
             SplashScene.BuildItemDetail(market);
             // The detail panels stay hidden until an offer shows one.
             foreach (string panel in new[] { "itemDetailObj", "heroDetailObj", "alliesDetailObj", "lootBoxDetail", "recipeDetail" })
@@ -41,37 +40,32 @@ namespace Play
             }
             foreach (string field in new[] { "lblGems", "lblCoins", "lblSale" })
             {
-                Fields.Set(market, field, new[] { Fields.Child(market.transform, field).AddComponent<Text>() });
+                Fields.Set(market, field, new[] { Fields.Child<Text>(market.transform, field) });
             }
-            Button(market.gameObject, "btnBuy", market.BuyItem);
+            Fields.Button(market.transform, "btnBuy", market.BuyItem);
             foreach (BlackMarketItemModel offer in BlackMarketManager.GetInstance().blackMarketModel.listItems)
             {
-                Button(parent, "offer" + offer.itemID, () => market.ShowGameItemDetail(offer));
+                Fields.Button(parent.transform, "offer" + offer.itemID, () => market.ShowGameItemDetail(offer));
             }
 
-            ExchangeGame exchange = Fields.Child(parent.transform, "exchange").AddComponent<ExchangeGame>();
+            ExchangeGame exchange = Fields.Child<ExchangeGame>(parent.transform, "exchange");
             Fields.Add<ExchangeItemUI>(exchange, "staminaUI");
             Fields.Add<ExchangeItemUI>(exchange, "raidTicketUI");
             Fields.Set(exchange, "coinsUI", exchange.coins
-                .Select((c, i) => Fields.Child(exchange.transform, "coinsUI" + i).AddComponent<ExchangeItemUI>()).ToArray());
+                .Select((c, i) => Fields.Child<ExchangeItemUI>(exchange.transform, "coinsUI" + i)).ToArray());
 
             GameObject wheel = Fields.Child(parent.transform, "luckySpin");
             wheel.AddComponent<AudioSource>();
             LuckySpinWheel spin = wheel.AddComponent<LuckySpinWheel>();
             spin._rigbody = wheel.AddComponent<Rigidbody2D>();
-            Button(wheel, "btnSpin", spin.SpinAction);
+            Fields.Button(wheel.transform, "btnSpin", spin.SpinAction);
 
             foreach (int packType in new[] { 0, 1 })
             {
-                StartPackUI pack = Fields.Child(parent.transform, packType == 0 ? "startPack" : "specialPack").AddComponent<StartPackUI>();
+                StartPackUI pack = Fields.Child<StartPackUI>(parent.transform, packType == 0 ? "startPack" : "specialPack");
                 pack.packType = packType;
-                Button(pack.gameObject, "btnPack", pack.ShowStartPack);
+                Fields.Button(pack.transform, "btnPack", pack.ShowStartPack);
             }
-        }
-
-        private static void Button(GameObject parent, string name, UnityAction onClick)
-        {
-            Fields.Child(parent.transform, name).AddComponent<Button>().onClick.AddListener(onClick);
         }
     }
 }

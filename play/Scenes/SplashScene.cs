@@ -20,12 +20,10 @@ namespace Play
         {
             MainController main = new GameObject("MainController").AddComponent<MainController>();
 
-            AlertController alert = Popup<AlertController>(main, "popupAlert");
-            Fields.Add<TextMeshProUGUI>(alert, "lblTitle");
-            Fields.Add<TextMeshProUGUI>(alert, "lblContent");
+            AlertController alert = Fields.Popup<AlertController>(main, "popupAlert");
             Fields.Add<Button>(main, "btnAlertShop", alert.transform);
 
-            PopupController confirm = Popup<PopupController>(main, "popupConfirm");
+            PopupController confirm = Fields.Popup<PopupController>(main, "popupConfirm");
             foreach (string label in new[] { "lblConfirmTitle", "lblConfirmContent", "lblConfirmOk" })
             {
                 Fields.Add<TextMeshProUGUI>(main, label, confirm.transform);
@@ -33,24 +31,22 @@ namespace Play
             Fields.Add<Button>(main, "btnConfirmOk", confirm.transform);
             Fields.Add<Button>(main, "btnConfirmCancel", confirm.transform);
 
-            GameObject addMoney = Fields.Add(main, "popupAddMoney");
-            addMoney.SetActive(false);
+            GameObject addMoney = Fields.Hidden(main, "popupAddMoney");
             foreach (string label in new[] { "lblAddCoins", "lblAddGems", "lblAddStamina", "lblAddRaidTicket" })
             {
                 Fields.Add<TextMeshProUGUI>(main, label, addMoney.transform);
             }
-            Fields.Add(main, "popupMoney").SetActive(false);
+            Fields.Hidden(main, "popupMoney");
 
-            PopupBonusPackUI pack = Popup<PopupBonusPackUI>(main, "popupBonusPack");
+            PopupBonusPackUI pack = Fields.Popup<PopupBonusPackUI>(main, "popupBonusPack");
             Fields.Add<ItemBonusPackUI>(pack, "itemBonusCoins");
             Fields.Add<ItemBonusPackUI>(pack, "itemBonusGem");
-            GameObject claim = Fields.Add(pack, "popupClaim");
-            claim.SetActive(false);
+            GameObject claim = Fields.Hidden(pack, "popupClaim");
             Fields.Set(pack, "listItemBonus", Tiles(pack.transform, "listItemBonus"));
             Fields.Set(pack, "listItemBonusClaim", Tiles(claim.transform, "listItemBonusClaim"));
 
-            BuildItemDetail(Popup<DetailGameItemController>(main, "popupItemDetail"));
-            BuildPrefabsManager(Fields.Child(main.transform, "GamePrefabsManager").AddComponent<GamePrefabsManager>());
+            BuildItemDetail(Fields.Popup<DetailGameItemController>(main, "popupItemDetail"));
+            BuildPrefabsManager(Fields.Child<GamePrefabsManager>(main.transform, "GamePrefabsManager"));
         }
 
         /// <summary>
@@ -61,7 +57,7 @@ namespace Play
         {
             GameItemDetail item = Fields.Add(detail, "itemDetailObj").AddComponent<GameItemDetail>();
             Fields.Set(item, "listItemLineUI", Enumerable.Range(0, 5)
-                .Select(i => Fields.Child(item.transform, "line" + i).AddComponent<ItemLineUI>()).ToArray());
+                .Select(i => Fields.Child<ItemLineUI>(item.transform, "line" + i)).ToArray());
 
             HeroUIController hero = Fields.Add(detail, "heroDetailObj").AddComponent<HeroUIController>();
             HeroSupportDetailUI ally = Fields.Add(detail, "alliesDetailObj").AddComponent<HeroSupportDetailUI>();
@@ -88,7 +84,6 @@ namespace Play
             {
                 Fields.Set(prefabs, sprite, new Sprite());
             }
-            // Battle hook: enemyPrefabs (by enemy id - 1).
         }
 
         private static List<Sprite> Sprites(int count)
@@ -100,15 +95,7 @@ namespace Play
         public static List<ItemBonusPackUI> Tiles(Transform parent, string name)
         {
             GameObject list = Fields.Child(parent, name);
-            return new List<ItemBonusPackUI> { Fields.Child(list.transform, "tile0").AddComponent<ItemBonusPackUI>() };
-        }
-
-        /// <summary>A popup under MainController, inactive until shown.</summary>
-        private static T Popup<T>(MainController main, string field) where T : Component
-        {
-            T popup = Fields.Add<T>(main, field);
-            popup.gameObject.SetActive(false);
-            return popup;
+            return new List<ItemBonusPackUI> { Fields.Child<ItemBonusPackUI>(list.transform, "tile0") };
         }
     }
 }

@@ -1,8 +1,5 @@
-using System.Collections.Generic;
 using solrezo.BaseController;
 using solrezo.Character;
-using Solrezo.DK.Hero;
-using Spine.Unity;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,53 +18,43 @@ namespace Play
             {
                 new GameObject("Main Camera").AddComponent<Camera>();
             }
-            CastleController castle = Child(parent, "CastleController").AddComponent<CastleController>();
-            CastleSlotUI slots = Child(parent, "CastleSlotUI").AddComponent<CastleSlotUI>();
-            ListMainHeroTabCastleUI heroList = Child(parent, "heroTab").AddComponent<ListMainHeroTabCastleUI>();
-            GameObject supportTab = Child(parent, "supportTab");
+            CastleController castle = Fields.Child<CastleController>(parent.transform, "CastleController");
+            CastleSlotUI slots = Fields.Child<CastleSlotUI>(parent.transform, "CastleSlotUI");
+            ListMainHeroTabCastleUI heroList = Fields.Child<ListMainHeroTabCastleUI>(parent.transform, "heroTab");
+            GameObject supportTab = Fields.Child(parent.transform, "supportTab");
             supportTab.SetActive(false);
             ListAlliesUI allyList = supportTab.AddComponent<ListAlliesUI>();
 
             HeroUIController heroUI = HeroPanel(parent, slots);
-            Set(castle, "heroUISelect", heroUI);
-            Set(castle, "castleSlotUI", slots);
-            Set(castle, "lblUpgradeGem", Label(Child(castle.gameObject, "upgradeGem"), "lblUpgradeGem"));
-            Set(castle, "lblUpgradeCoin", Label(Child(castle.gameObject, "upgradeCoin"), "lblUpgradeCoin"));
-            GameObject heroSelect = Child(castle.gameObject, "heroSelect");
-            heroSelect.AddComponent<MoveHeroUI>();
-            heroSelect.SetActive(false);
-            Set(castle, "heroSelect", heroSelect);
-            Child(castle.gameObject, "btnUpgrade").AddComponent<Button>().onClick.AddListener(castle.UpgradeCastle);
+            Fields.Set(castle, "heroUISelect", heroUI);
+            Fields.Set(castle, "lblUpgradeGem", Fields.Child<Text>(Fields.Child(castle.transform, "upgradeGem").transform, "lblUpgradeGem"));
+            Fields.Set(castle, "lblUpgradeCoin", Fields.Child<Text>(Fields.Child(castle.transform, "upgradeCoin").transform, "lblUpgradeCoin"));
+            Fields.Hidden(castle, "heroSelect").AddComponent<MoveHeroUI>();
+            Fields.Button(castle.transform, "btnUpgrade", castle.UpgradeCastle);
 
-            Set(heroList, "heroUI", heroUI);
-            Set(heroList, "mainHeroCellPrefabs", Cell("mainHeroCell"));
-            Set(allyList, "alliesCellPrefabs", Cell("allyCell"));
-            HeroSupportDetailUI allyUI = Child(supportTab, "alliesUI").AddComponent<HeroSupportDetailUI>();
-            Set(allyUI, "_heroUI", Figure(allyUI.gameObject));
-            GameObject allyEquip = EquipButton(allyUI.gameObject, () => slots.EquipAlliesHero(allyUI));
-            Label(allyEquip, "label");
-            Set(allyUI, "btnEquip", allyEquip);
-            Set(allyList, "alliesUI", allyUI);
+            Fields.Set(heroList, "heroUI", heroUI);
+            Fields.Set(heroList, "mainHeroCellPrefabs", Cell("mainHeroCell"));
+            Fields.Set(allyList, "alliesCellPrefabs", Cell("allyCell"));
+            HeroSupportDetailUI allyUI = Fields.Add<HeroSupportDetailUI>(allyList, "alliesUI");
+            Fields.Set(allyUI, "_heroUI", Fields.Figure(allyUI.transform, 10));
+            GameObject allyEquip = EquipButton(allyUI, () => slots.EquipAlliesHero(allyUI));
+            Fields.Child<Text>(allyEquip.transform, "label");
 
-            Set(slots, "heroTab", heroList.gameObject);
-            Set(slots, "supportTab", supportTab);
-            Set(slots, "listAlliesUI", allyList);
-            Set(slots, "lisHeroUI", heroList);
+            Fields.Set(slots, "heroTab", heroList.gameObject);
+            Fields.Set(slots, "supportTab", supportTab);
+            Fields.Set(slots, "listAlliesUI", allyList);
             GameObject[] marks = new GameObject[SlotNames.Length];
             for (int i = 0; i < SlotNames.Length; i++)
             {
                 int slotID = i;
-                GameObject go = Child(slots.gameObject, SlotNames[i]);
+                HeroInCastleUI slot = Fields.Add<HeroInCastleUI>(slots, SlotNames[i]);
+                GameObject go = slot.gameObject;
                 go.transform.localPosition = new Vector3(SlotX[i], 0, 0);
-                HeroInCastleUI slot = go.AddComponent<HeroInCastleUI>();
-                Set(slot, "slotID", slotID);
-                Set(slot, "_heroUI", Figure(go));
-                GameObject iconChoose = Child(go, "iconChoose");
+                Fields.Set(slot, "slotID", slotID);
+                Fields.Set(slot, "_heroUI", Fields.Figure(go.transform, 10));
+                GameObject iconChoose = Fields.Hidden(slot, "iconChoose");
                 iconChoose.GetComponent<RectTransform>().sizeDelta = new Vector2(1.5f, 1.5f);
-                iconChoose.SetActive(false);
-                Set(slot, "iconChoose", iconChoose);
-                marks[i] = Child(go, "selected");
-                Set(slots, SlotNames[i], slot);
+                marks[i] = Fields.Child(go.transform, "selected");
                 go.AddComponent<Button>().onClick.AddListener(() =>
                 {
                     heroList.gameObject.SetActive(slotID == 0);
@@ -79,68 +66,41 @@ namespace Play
                     }
                 });
             }
-            Set(slots, "heroSelectObjs", marks);
+            Fields.Set(slots, "heroSelectObjs", marks);
         }
 
         /// <summary>The castle tab's main-hero preview; its Equip button makes the shown hero the main one.</summary>
         private static HeroUIController HeroPanel(GameObject parent, CastleSlotUI slots)
         {
-            GameObject go = Child(parent, "heroUI");
-            HeroUIController ui = go.AddComponent<HeroUIController>();
-            Set(ui, "_evolutionStars", new[] { Child(go, "star1"), Child(go, "star2"), Child(go, "star3") });
-            Set(ui, "_heroUI", Figure(go));
-            Set(ui, "listSkillUI", Child(go, "listSkillUI").AddComponent<ListSkillUIController>());
-            Set(ui, "upgradeHeroController", Child(go, "upgradeHeroController").AddComponent<UpgradeHeroController>());
+            HeroUIController ui = Fields.Child<HeroUIController>(parent.transform, "heroUI");
+            Transform go = ui.transform;
+            Fields.Set(ui, "_evolutionStars", new[] { Fields.Child(go, "star1"), Fields.Child(go, "star2"), Fields.Child(go, "star3") });
+            Fields.Set(ui, "_heroUI", Fields.Figure(go, 10));
+            Fields.Add<ListSkillUIController>(ui, "listSkillUI");
+            Fields.Add<UpgradeHeroController>(ui, "upgradeHeroController");
             foreach (string slot in new[] { "_itemEquipWeapon", "_itemEquipArmor", "_itemEquipArtifact" })
             {
-                Set(ui, slot, Child(go, slot).AddComponent<ItemEquipController>());
+                Fields.Add<ItemEquipController>(ui, slot);
             }
-            GameObject equip = EquipButton(go, () => slots.EquipMainHero(ui));
-            Child(equip, "label").AddComponent<TextMeshProUGUI>();
-            Set(ui, "btnEquip", equip);
+            Fields.Child<TextMeshProUGUI>(EquipButton(ui, () => slots.EquipMainHero(ui)).transform, "label");
             return ui;
         }
 
         /// <summary>A hero cell prefab; pressing it picks that hero (and starts its drag onto a slot).</summary>
         private static GameObject Cell(string name)
         {
-            GameObject cell = EngineLoop.MakePrefab(new GameObject(name));
-            cell.AddComponent<Button>();
+            GameObject cell = Fields.Prefab<Button>(name);
             SavedClick click = cell.AddComponent<SavedClick>();
             click.target = cell.AddComponent<HeroCellTabCastleUI>();
             click.method = "SelectHero";
             return cell;
         }
 
-        private static GameObject EquipButton(GameObject parent, UnityEngine.Events.UnityAction action)
+        private static GameObject EquipButton(Component owner, UnityEngine.Events.UnityAction action)
         {
-            GameObject go = Child(parent, "btnEquip");
+            GameObject go = Fields.Add(owner, "btnEquip");
             go.AddComponent<Button>().onClick.AddListener(action);
             return go;
         }
-
-        /// <summary>A hero's animated figure: one skeleton asset per hero id.</summary>
-        private static HeroOutGameUI Figure(GameObject parent)
-        {
-            GameObject go = Child(parent, "heroFigure");
-            SkeletonGraphic skeleton = go.AddComponent<SkeletonGraphic>();
-            skeleton.skeletonDataAsset = new SkeletonDataAsset();
-            HeroOutGameUI figure = go.AddComponent<HeroOutGameUI>();
-            Set(figure, "_skeletonGraphic", skeleton);
-            Set(figure, "_weaponManager", go.AddComponent<HeroWeaponManager>());
-            var assets = new List<SkeletonDataAsset>();
-            for (int i = 0; i < 10; i++)
-            {
-                assets.Add(new SkeletonDataAsset());
-            }
-            Set(figure, "listHeroDataAsset", assets);
-            return figure;
-        }
-
-        private static Text Label(GameObject parent, string name) => Child(parent, name).AddComponent<Text>();
-
-        private static GameObject Child(GameObject parent, string name) => Fields.Child(parent.transform, name);
-
-        private static void Set(object owner, string field, object value) => Fields.Set(owner, field, value);
     }
 }

@@ -17,6 +17,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
@@ -44,11 +45,6 @@ namespace Game.Tests
             return level;
         }
 
-        private static string Label(string path)
-        {
-            return GameHost.Find(path).GetComponent<Text>().text;
-        }
-
         private static float Castle()
         {
             return CastleIngameController.GetInstance().GetCurCastleBlood();
@@ -74,7 +70,7 @@ namespace Game.Tests
         [Fact]
         public void StartsChosenLevelAndModeWithHeroAlliesCastleAndScaledWaves()
         {
-            TestGame.StartNew();
+            StartNew();
             LevelModel level = Play(1, LevelMode.Hard, 6, 2);
 
             Assert.Equal("Stage 1_2 Hard", Label("lblLevelName"));
@@ -97,7 +93,7 @@ namespace Game.Tests
         [Fact]
         public void EnemiesWalkToTheCastleHitItThroughArmorThenDieAndDropCoins()
         {
-            TestGame.StartNew();
+            StartNew();
             Play(0, LevelMode.Easy);
             Program.Run("call InGameAreaClick OnHoldDownTouch");
             float full = Castle();
@@ -117,7 +113,7 @@ namespace Game.Tests
         [Fact]
         public void MainHeroShootsTheNearestEnemyUnlessHeldOrAutoAttackIsOff()
         {
-            TestGame.StartNew();
+            StartNew();
             Play(0, LevelMode.Easy);
             Assert.True(GameHost.RunUntil(() => Enemies().Any(e => Hp(e) < e._curEnemy.blood), 10f));
             Assert.Contains(GameHost.AllObjects(true), g => g.GetComponent<Solrezo.Base.TextDamage>() != null);
@@ -150,7 +146,7 @@ namespace Game.Tests
         [Fact]
         public void SkillsAutoCastThenAimLineAndAreaAndHealWithCooldowns()
         {
-            TestGame.StartNew();
+            StartNew();
             GameDataManager.GetInstance().GetMainHero().level = 5;
             GameDataManager.GetInstance().GetMainHero().evolutionLevel = 2;
             Play(2, LevelMode.Easy);
@@ -185,7 +181,7 @@ namespace Game.Tests
         [Fact]
         public void AlliesFireTheirOwnProjectilesAtTheEnemies()
         {
-            TestGame.StartNew();
+            StartNew();
             Play(0, LevelMode.Easy, 4, 7, 8, 1);
             Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType<FireMageBallByDirection>() != null, 10f));
             Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType<solrezo.VFX.GiantGuardianLighting>() != null, 5f));
@@ -225,7 +221,7 @@ namespace Game.Tests
         [Fact]
         public void TombKeeperCastsThornDotStunAndShieldThenAttacksWhileTheWhiteMageHealsTheCastle()
         {
-            TestGame.StartNew();
+            StartNew();
             Play(2, LevelMode.Easy, 6);
             Program.Run("click toggleAutoSkill");
             Assert.True(GameHost.RunUntil(() => Enemies().Length == 1 && Enemies()[0] is BossTombKeeper, 20f));
@@ -271,7 +267,7 @@ namespace Game.Tests
         [Fact]
         public void PauseStopsTheGameContinueResumesReplayReloadsHomeGoesHome()
         {
-            TestGame.StartNew();
+            StartNew();
             Play(0, LevelMode.Easy);
             Program.Run("key escape");
             EngineLoop.Advance(0.1f);

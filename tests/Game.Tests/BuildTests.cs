@@ -6,6 +6,7 @@ using solrezo.model;
 using SQLite;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
@@ -30,7 +31,7 @@ namespace Game.Tests
         [Fact]
         public void NewPlayerGetsTheStartingValuesAndTheStarterHeroSaved()
         {
-            TestGame.StartNew();
+            StartNew();
             AssertNewPlayerSave();
             Assert.Equal(1, GameDataManager.GetInstance().playerData.listMainCharacter.listCharacters.Single().charID);
             Assert.Empty(EngineLoop.Errors);
@@ -39,7 +40,7 @@ namespace Game.Tests
         [Fact]
         public void ReturningPlayerGetsBackMoneyHeroesAndItems()
         {
-            string dir = TestGame.StartNew();
+            string dir = StartNew();
             PlayerModel data = GameDataManager.GetInstance().playerData;
             data._playerdata.Tutorial = 1;
             data._playerdata.money = 4321;
@@ -62,9 +63,9 @@ namespace Game.Tests
         [Fact]
         public void ResetDataPutsTheSaveBackToANewPlayers()
         {
-            TestGame.StartNew();
+            StartNew();
             PlayerModel data = GameDataManager.GetInstance().playerData;
-            GameItemManager.GetInstance().ClaimBonusItem(new BonusItems { bonusItemTypes = BonusItems.BonusItemType.MainHero, itemID = 2, numbItems = 1 }, false);
+            Claim(BonusItems.BonusItemType.MainHero, 2, 1);
             data.AddNewItems(GameDataManager.GetInstance().GetItemWithId(601), 7);
 
             GameDataManager.GetInstance().ResetData();

@@ -7,19 +7,14 @@ using solrezo.model;
 using TMPro;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
     /// <summary>Craft and shop tabs, run from play/'s start as a player would.</summary>
     public class CraftShopTests
     {
-        private static string Label(string path)
-        {
-            GameObject go = GameHost.Find(path);
-            return go.GetComponent<TMP_Text>() != null ? go.GetComponent<TMP_Text>().text : go.GetComponent<UnityEngine.UI.Text>().text;
-        }
-
-        private static PlayerModel Player => GameDataManager.GetInstance().playerData;
+        private static PlayerModel Data => GameDataManager.GetInstance().playerData;
 
         private static List<string> ShownRecipes()
         {
@@ -31,10 +26,7 @@ namespace Game.Tests
         /// <summary>A player past the tutorial (a save at step 0 starts afresh) opens the shop tab.</summary>
         private static string OpenShop()
         {
-            string dir = TestGame.StartNew();
-            Player._playerdata.Tutorial = 9;
-            PlayerManager.GetInstance().SavePlayerData();
-            GameHost.Start(dir);
+            string dir = StartPastTutorial();
             Program.Run("call HomeController SelectTabShop");
             return dir;
         }
@@ -42,7 +34,7 @@ namespace Game.Tests
         [Fact]
         public void CraftTabShowsEachTypesRecipesAndTheTabsSwitchTheList()
         {
-            TestGame.StartNew();
+            StartNew();
             Program.Run("call HomeController SelectTabCraft");
             Assert.Equal(new[] { "Rune Saber", "Steel Blade" }, ShownRecipes());
             Program.Run("call CraftTabController SelectTabArmor");
@@ -59,8 +51,8 @@ namespace Game.Tests
         [Fact]
         public void OwnedRecipeShowsItsCountAndOpensItsDetail()
         {
-            string dir = TestGame.StartNew();
-            GameItemManager.GetInstance().ClaimBonusItem(new BonusItems { itemID = 202, numbItems = 3, bonusItemTypes = BonusItems.BonusItemType.Recipe }, false);
+            string dir = StartNew();
+            Claim(BonusItems.BonusItemType.Recipe, 202, 3);
             GameHost.Start(dir);
             Program.Run("call HomeController SelectTabCraft");
             Program.Run("call CraftTabController SelectTabArmor");
@@ -88,8 +80,8 @@ namespace Game.Tests
             Program.Run("click btnConfirmOk");
             Assert.Empty(EngineLoop.Errors);
             GameHost.Start(dir);
-            Assert.Equal(200, Player._playerdata.money);
-            Assert.NotNull(Player.GetItemModelWithID(2));
+            Assert.Equal(200, Player.money);
+            Assert.NotNull(Data.GetItemModelWithID(2));
         }
 
         [Fact]
@@ -111,7 +103,7 @@ namespace Game.Tests
             Assert.All(rolled, name => Assert.Contains(name, odds));
             Assert.Empty(EngineLoop.Errors);
             GameHost.Start(dir);
-            Assert.Equal(0, Player._playerdata.money);
+            Assert.Equal(0, Player.money);
             Assert.Equal(2, LootBoxManager.GetInstance().listLootBoxDBModel[1].numbOpen);
             Assert.True(Owned() > owned);
         }
@@ -119,8 +111,8 @@ namespace Game.Tests
         /// <summary>Everything a loot box can grant, counted.</summary>
         private static int Owned()
         {
-            return Player.listAllItemsDB.Values.Sum(i => i.numb) + Player.listAllyHeroesDB.Count + Player.listMainHeroesDB.Count
-                + Player.listCraftModel.Sum(c => c.craftNumb) + Player._playerdata.raidTicket;
+            return Data.listAllItemsDB.Values.Sum(i => i.numb) + Data.listAllyHeroesDB.Count + Data.listMainHeroesDB.Count
+                + Data.listCraftModel.Sum(c => c.craftNumb) + Player.raidTicket;
         }
 
         [Fact]
@@ -132,8 +124,8 @@ namespace Game.Tests
             Program.Run("click startPack/btnPack");
             Assert.Equal("Starter Pack", Label("popupBonusPack/lblName"));
             Program.Run("call PopupBonusPackUI BuyPackBonus");
-            Assert.Equal(1000, Player._playerdata.money);
-            Assert.False(Player.listAllyHeroesDB.ContainsKey(4));
+            Assert.Equal(1000, Player.money);
+            Assert.False(Data.listAllyHeroesDB.ContainsKey(4));
             Assert.True(GameHost.Find("popupBonusPack") != null);
             try
             {
@@ -146,10 +138,10 @@ namespace Game.Tests
             }
             Assert.Empty(EngineLoop.Errors);
             GameHost.Start(dir);
-            Assert.Equal(6000, Player._playerdata.money);
-            Assert.Equal(150, Player._playerdata.diamond);
-            Assert.True(Player.listAllyHeroesDB.ContainsKey(4));
-            Assert.Equal(10, Player.GetItemModelWithID(601).numb);
+            Assert.Equal(6000, Player.money);
+            Assert.Equal(150, Player.diamond);
+            Assert.True(Data.listAllyHeroesDB.ContainsKey(4));
+            Assert.Equal(10, Data.GetItemModelWithID(601).numb);
             Assert.Equal(1, PlayerPrefs.GetInt("BuyStarterPack"));
             Assert.Equal(1, PlayerPrefs.GetInt("PurchasePlayer"));
             Assert.False(string.IsNullOrEmpty(BonusPackManager.GetInstance().startPack.timeOpen));
@@ -159,21 +151,21 @@ namespace Game.Tests
         public void ExchangingGemsForStaminaAfterTheConfirmSpendsGemsAndSaves()
         {
             string dir = OpenShop();
-            int stamina = Player._playerdata.stamina;
+            int stamina = Player.stamina;
             Program.Run("call ExchangeGame ExchangeStamina");
             Assert.Equal("Buy 100 stamina with price 50 gem?", Label("lblConfirmContent"));
             Program.Run("click btnConfirmOk");
             Assert.Equal("+100", Label("lblAddStamina"));
             GameHost.Start(dir);
-            Assert.Equal(0, Player._playerdata.diamond);
-            Assert.Equal(stamina + 100, Player._playerdata.stamina);
+            Assert.Equal(0, Player.diamond);
+            Assert.Equal(stamina + 100, Player.stamina);
         }
 
         [Fact]
         public void LuckySpinGrantsThePrizeItsOddsPickAndThePopupShowsIt()
         {
             OpenShop();
-            PlayerDataModel p = Player._playerdata;
+            PlayerDataModel p = Player;
             int stamina = p.stamina;
             // Seeds the engine's random so the wheel's first draw falls in slot 1's band (25%-40%).
             int seed = Enumerable.Range(0, 1000).First(s =>
@@ -195,7 +187,7 @@ namespace Game.Tests
         public void ShortOfMoneyShowsTheAlertAndChangesNothing()
         {
             OpenShop();
-            PlayerDataModel p = Player._playerdata;
+            PlayerDataModel p = Player;
             Program.Run("click offer3");
             Program.Run("click blackMarket/btnBuy");
             Assert.Equal("Not enough gem to buy", Label("popupAlert/lblContent"));

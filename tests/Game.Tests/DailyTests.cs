@@ -6,37 +6,21 @@ using solrezo.model;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
     /// <summary>Daily login gift, star milestones and quests.</summary>
     public class DailyTests
     {
-        private static PlayerDataModel Player => GameDataManager.GetInstance().playerData._playerdata;
-
-        /// <summary>A player who has finished the tutorial (a save still at step 0 starts afresh each time).</summary>
-        private static string StartPastTutorial()
-        {
-            string dir = TestGame.StartNew();
-            Player.Tutorial = 9;
-            PlayerManager.GetInstance().SavePlayerData();
-            GameHost.Start(dir);
-            return dir;
-        }
-
         /// <summary>A later start on another day: the save last played on an earlier date.</summary>
         private static void StartNextDay(string dir, int loginDay)
         {
-            Player.loginDay = loginDay;
-            Player.lastTimePlay = "2000-01-01";
-            PlayerManager.GetInstance().SavePlayerData();
-            GameHost.Start(dir);
-        }
-
-        private static string Label(string path)
-        {
-            GameObject go = GameHost.Find(path, false);
-            return go.GetComponent<Text>()?.text ?? go.GetComponent<TMPro.TMP_Text>().text;
+            Restart(dir, p =>
+            {
+                p.loginDay = loginDay;
+                p.lastTimePlay = "2000-01-01";
+            });
         }
 
         private static void WinStars(string dir, int stageId, int stars)
@@ -82,7 +66,7 @@ namespace Game.Tests
             {
                 StartNextDay(dir, day);
                 Assert.NotNull(GameHost.Find("popupDailyGift"));
-                Assert.Equal("Day " + day, GameHost.Find("day" + day + "/lblDay").GetComponent<Text>().text);
+                Assert.Equal("Day " + day, Label("day" + day + "/lblDay"));
                 Assert.True(GameHost.Find("day" + day + "/canCollectObj").activeSelf);
                 Assert.Equal(day > 1, GameHost.Find("day1/hasCollectObj", false).activeSelf);
                 int before = Held(gift);
@@ -92,7 +76,7 @@ namespace Game.Tests
                 {
                     // The reward popup opens over the daily gift: the player closes it, and the gift's
                     // flight then closes the daily gift and the dark filter.
-                    Assert.Equal("ok", Program.Run("click popupReward/btnClose"));
+                    Click("popupReward/btnClose");
                     EngineLoop.Advance(3f);
                     Assert.Null(GameHost.Find("popupReward"));
                     Assert.Null(GameHost.Find("popupDailyGift"));
@@ -124,23 +108,23 @@ namespace Game.Tests
         {
             string dir = StartPastTutorial();
             WinStars(dir, 1, 3);
-            Assert.Equal("3/5", Label("BonusStarUI/lblNumbStar"));
+            Assert.Equal("3/5", Label("BonusStarUI/lblNumbStar", false));
             int money = Player.money;
             Program.Run("call BonusStarUI ClaimBonus");
             Assert.Equal(money, Player.money);
 
             WinStars(dir, 2, 2);
-            Assert.Equal("5/5", Label("BonusStarUI/lblNumbStar"));
+            Assert.Equal("5/5", Label("BonusStarUI/lblNumbStar", false));
             Program.Run("call BonusStarUI ClaimBonus");
             Program.Run("call BonusStarUI ClaimBonus");
             EngineLoop.Advance(2f);
-            Assert.Equal("5/10", Label("BonusStarUI/lblNumbStar"));
+            Assert.Equal("5/10", Label("BonusStarUI/lblNumbStar", false));
             Program.Run("call BonusStarUI ClaimBonus");
 
             GameHost.Start(dir);
             Assert.Equal(1, Player.starBonus);
             Assert.Equal(money + 2000, Player.money);
-            Assert.Equal("5/10", Label("BonusStarUI/lblNumbStar"));
+            Assert.Equal("5/10", Label("BonusStarUI/lblNumbStar", false));
             Assert.Empty(EngineLoop.Errors);
         }
 
@@ -177,7 +161,7 @@ namespace Game.Tests
             Program.Run("call QuestPanel Hide");
             Program.Run("call HomeController SelectTabUpgrade");
             Program.Run("click btnUpgrade");
-            GameItemManager.GetInstance().ClaimBonusItem(new BonusItems { bonusItemTypes = BonusItems.BonusItemType.AllyHero, itemID = 1, numbItems = 1 }, false);
+            Claim(BonusItems.BonusItemType.AllyHero, 1, 1);
             Program.Run("call HomeController SelectTabHeroes");
             Program.Run("click btnAllies");
             Program.Run("click allyDetail/btnUpgrade");

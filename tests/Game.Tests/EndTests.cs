@@ -9,18 +9,17 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
     /// <summary>Battle end: the win and lose popups with their rewards and buttons, and the tutorial.</summary>
     public class EndTests
     {
-        private static PlayerDataModel Player => GameDataManager.GetInstance().playerData._playerdata;
-
         [Fact]
         public void WinGrantsShownRewardsOnceDoubledAndOpensNextLevel()
         {
-            string dir = TestGame.StartNew();
+            string dir = StartNew();
             int money = Player.money, gems = Player.diamond;
             PlayLevel(1);
             KillAll();
@@ -38,7 +37,7 @@ namespace Game.Tests
             Assert.Equal((2 * coins).ToString(), Label("popupWin/rewardObj/itemCoins"));
             Assert.Empty(EngineLoop.Errors);
 
-            Assert.Equal("ok", Program.Run("click btnHome"));
+            Click("btnHome");
             Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
             GameHost.Start(dir);
             Assert.Equal(money + 2 * coins, Player.money);
@@ -59,7 +58,7 @@ namespace Game.Tests
         [Fact]
         public void WinButtonsPlayNextModeNextStageWithAllyUnlockAndReplay()
         {
-            string dir = TestGame.StartNew();
+            string dir = StartNew();
             PlayLevel(1);
             KillAll();
             EngineLoop.Advance(3f);
@@ -79,7 +78,7 @@ namespace Game.Tests
             Assert.NotNull(GameHost.Find("popupUnlockSupport/heroUnlock"));
             Assert.True(GameDataManager.GetInstance().playerData.listAllyHeroesDB.ContainsKey(2));
 
-            Assert.Equal("ok", Program.Run("click btnReplay"));
+            Click("btnReplay");
             Assert.Equal("Stage 1_2 Easy", Label("lblLevelName"));
             Assert.Null(GameHost.Find("popupWin"));
             Assert.Empty(EngineLoop.Errors);
@@ -91,7 +90,7 @@ namespace Game.Tests
         [Fact]
         public void LoseKeepsOnlyTheRunsCoins()
         {
-            string dir = TestGame.StartNew();
+            string dir = StartNew();
             int money = Player.money, gems = Player.diamond;
             PlayLevel(1);
             EnemyWaveManager waves = EnemyWaveManager.Instance;
@@ -107,7 +106,7 @@ namespace Game.Tests
             Assert.Equal(run.ToString(), Label("popupLose/itemCoins"));
             Assert.Equal(0f, Time.timeScale);
             Assert.Empty(EngineLoop.Errors);
-            Assert.Equal("ok", Program.Run("click popupLose/btnHome"));
+            Click("popupLose/btnHome");
             PlayerDataModel saved = PlayerManager.GetInstance().GetSavePlayerDataModel();
             Assert.Equal((money + run, gems, 0, 0), (saved.money, saved.diamond, saved.stageID, saved.Tutorial));
             Assert.Null(GameDataManager.GetInstance().playerData.GetItemModelWithID(601));
@@ -117,7 +116,7 @@ namespace Game.Tests
         [Fact]
         public void TutorialBattleThenHomeStepsResumeAfterRestart()
         {
-            string dir = TestGame.StartNew();
+            string dir = StartNew();
             Program.Run("call MainController goToScecen TutorialScene");
             Assert.Equal("TutorialScene", SceneManager.GetActiveScene().name);
             Assert.Equal("Stage 0_1 Easy", Label("lblLevelName"));
@@ -130,7 +129,7 @@ namespace Game.Tests
             Assert.Equal((gems + 100, 1, 0), (Player.diamond, Player.Tutorial, Player.mainHero));
             Assert.Equal(1, PlayerPrefs.GetInt("ReadyTutorial"));
             Assert.Empty(EngineLoop.Errors);
-            Assert.Equal("ok", Program.Run("click btnHome"));
+            Click("btnHome");
             Assert.Equal(1, GameDataManager.GetInstance().GetAlliesHeroWithID(9).level);
             Assert.NotNull(GameHost.Find("popupTutorialEquipHero"));
             GameHost.Start(dir);
@@ -139,7 +138,7 @@ namespace Game.Tests
             Program.Run("call HomeController SelectTabUpgrade");
             Program.Run("click CastleSlotUI/mainHero");
             Program.Run("click mainHeroCell(Clone)");
-            Assert.Equal("ok", Program.Run("click heroUI/btnEquip"));
+            Click("heroUI/btnEquip");
             Assert.Null(GameHost.Find("popupTutorialEquipHero"));
             Assert.Empty(EngineLoop.Errors);
             GameHost.Start(dir);
@@ -149,7 +148,7 @@ namespace Game.Tests
         [Fact]
         public void LevelWinsLeadToCraftThenEquipItemsStepsThatResumeAfterRestart()
         {
-            string dir = TestGame.StartNew();
+            string dir = StartNew();
             WinLevelGoHome(1);
             WinLevelGoHome(2);
             Assert.Equal(3, Player.Tutorial);
@@ -191,7 +190,7 @@ namespace Game.Tests
             PlayLevel(id);
             KillAll();
             EngineLoop.Advance(3f);
-            Assert.Equal("ok", Program.Run("click btnHome"));
+            Click("btnHome");
         }
 
         /// <summary>Fight tab, the level's cell, then Play.</summary>
@@ -203,7 +202,7 @@ namespace Game.Tests
             Assert.True(cell.interactable);
             cell.onClick.Invoke();
             EngineLoop.Advance(1f);
-            Assert.Equal("ok", Program.Run("click _btnPlay"));
+            Click("_btnPlay");
             Assert.Equal("GamePlayScene", SceneManager.GetActiveScene().name);
         }
 
@@ -222,8 +221,6 @@ namespace Game.Tests
         }
 
         private static Animator Star(int i) => GameHost.Find("popupWin/star" + i).GetComponent<Animator>();
-
-        private static string Label(string path) => GameHost.Find(path).GetComponentInChildren<Text>().text;
 
         /// <summary>The counts the shown reward cells of a kind say (labels "xN").</summary>
         private static int Shown(string kind) => Object.FindObjectsOfType<ItemEndGameRewardUI>()

@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
@@ -17,7 +18,7 @@ namespace Game.Tests
         [Fact]
         public void OpenLevel_ListShowsStarsAndLocks_DetailShowsStarsPlaysTicketsRewardsAndModes()
         {
-            RecordWin(TestGame.StartNew(), 1, 2);
+            RecordWin(StartNew(), 1, 2);
             Program.Run("call HomeController SelectTabFight");
 
             Assert.Equal((2, false), CellState(1));
@@ -25,7 +26,7 @@ namespace Game.Tests
             Assert.Equal((0, true), CellState(3));
             Assert.False(Cell(3).GetComponentInChildren<Button>().interactable);
 
-            Assert.Equal("ok", Program.Run("click btnLevel"));
+            Click("btnLevel");
             Assert.Equal("Level 1 - TURN <size=90%><color=#FFA800>0/5</color></size>", Label("RaidLevel/_txtLevel"));
             Assert.Equal(new[] { "starOn", "starOn", "starOff" }, new[] { 1, 2, 3 }.Select(i => GameHost.Find("RaidLevel/star" + i).GetComponent<Image>().sprite.name));
             Assert.Equal("0", Label("RaidLevel/_txtTicket"));
@@ -48,7 +49,7 @@ namespace Game.Tests
         [Fact]
         public void PlayLevel_SpendsStaminaAndLoadsTheBattleWithTheChosenMode()
         {
-            string dir = TestGame.StartNew();
+            string dir = StartNew();
             RecordWin(dir, 1, 1);
             Program.Run("call HomeController SelectTabFight");
             Program.Run("click btnLevel");
@@ -63,28 +64,28 @@ namespace Game.Tests
             Assert.Equal((1, 1), (selected.zoneID, selected.id));
             Assert.Equal(LevelMode.Easy, MapManager.GetInstance().GetLevel(selected).leveMode);
             GameHost.Start(dir);
-            Assert.Equal(495, GameDataManager.GetInstance().playerData._playerdata.stamina);
+            Assert.Equal(495, Player.stamina);
         }
 
         [Fact]
         public void PlayLevel_ShortOfStamina_AlertsAndStaysHome()
         {
-            TestGame.StartNew();
+            StartNew();
             Program.Run("call HomeController SelectTabFight");
             Program.Run("click btnLevel");
-            GameDataManager.GetInstance().playerData._playerdata.stamina = 4;
+            Player.stamina = 4;
 
             Program.Run("click _btnPlay");
 
             Assert.Equal("Not enough stamina to play", Label("popupAlert/lblContent"));
             Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
-            Assert.Equal(4, GameDataManager.GetInstance().playerData._playerdata.stamina);
+            Assert.Equal(4, Player.stamina);
         }
 
         [Fact]
         public void RaidLevel_ShowsEachRewardAndGrantsAndSavesThemAll()
         {
-            string dir = TestGame.StartNew();
+            string dir = StartNew();
             RecordWin(dir, 1, 3);
             BuyRaidTickets();
             Program.Run("call HomeController SelectTabFight");
@@ -125,7 +126,7 @@ namespace Game.Tests
         [Fact]
         public void RaidLevel_NeedsTicketsAndStopsAtTheDailyLimit()
         {
-            RecordWin(TestGame.StartNew(), 1, 3);
+            RecordWin(StartNew(), 1, 3);
             Program.Run("call HomeController SelectTabFight");
             Program.Run("click btnLevel");
             Program.Run("call RaidLevelController RaidLevel 1");
@@ -147,12 +148,12 @@ namespace Game.Tests
         [Fact]
         public void MaterialDetail_ListsTheLevelsThatDropIt()
         {
-            TestGame.StartNew();
-            GameItemManager.GetInstance().ClaimBonusItem(new BonusItems { bonusItemTypes = BonusItems.BonusItemType.Material, itemID = 602, numbItems = 1 }, false);
+            StartNew();
+            Claim(BonusItems.BonusItemType.Material, 602, 1);
             Program.Run("call HomeController SelectTabHeroes");
             Program.Run("click listItemTab/btnMaterial");
             Program.Run("click listItemMetarial/listItemUI/itemCell(Clone)/btnItem");
-            Assert.Equal("ok", Program.Run("click popupItems/btnMapCollect"));
+            Click("popupItems/btnMapCollect");
 
             List<string> rows = GameHost.AllObjects(true).Where(g => g.name.StartsWith("mapCell"))
                 .Select(g => Label(g.name + "/lblMapName") + " " + Label(g.name + "/lblStamina") + " " + Label(g.name + "/lblRate")).ToList();
@@ -175,10 +176,11 @@ namespace Game.Tests
             stage.hardMode = stars >= 3 ? 1 : 0;
             stage.numbStar = stars;
             GameStageManager.GetInstance().SaveGameStage(stage);
-            GameDataManager.GetInstance().playerData._playerdata.stageID = level;
-            GameDataManager.GetInstance().playerData._playerdata.Tutorial = 9;
-            PlayerManager.GetInstance().SavePlayerData();
-            GameHost.Start(dir);
+            Restart(dir, p =>
+            {
+                p.stageID = level;
+                p.Tutorial = 9;
+            });
         }
 
         /// <summary>10 tickets for 30 of the new player's 50 gems, in the shop's gem exchange.</summary>
@@ -209,12 +211,6 @@ namespace Game.Tests
         private static string[] ActiveModes()
         {
             return new[] { 1, 2, 3 }.Select(i => "modeSelect" + i).Where(n => GameHost.Find("RaidLevel/" + n) != null).ToArray();
-        }
-
-        private static string Label(string path)
-        {
-            GameObject go = GameHost.Find(path);
-            return go.GetComponent<Text>()?.text ?? go.GetComponent<TMP_Text>().text;
         }
     }
 }

@@ -2,39 +2,19 @@ using System.Linq;
 using Play;
 using solrezo.model;
 using solrezo.DataManager;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 using Xunit;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
     /// <summary>The heroes tab: hero pages, level-up, evolution, the inventory, equipment and allies.</summary>
     public class HeroesTests
     {
-        private static PlayerDataModel Player => GameDataManager.GetInstance().playerData._playerdata;
-
         /// <summary>The saved player row (a restart before the first won battle starts the player afresh).</summary>
         private static PlayerDataModel Saved => PlayerManager.GetInstance().GetSavePlayerDataModel();
-
-        private static string Label(string path)
-        {
-            GameObject go = GameHost.Find(path);
-            Assert.NotNull(go);
-            Text text = go.GetComponent<Text>();
-            return text != null ? text.text : go.GetComponent<TMP_Text>().text;
-        }
-
-        private static void Click(string path)
-        {
-            Assert.Equal("ok", Program.Run("click " + path));
-        }
-
-        private static void Claim(BonusItems.BonusItemType type, int id, int numb)
-        {
-            GameItemManager.GetInstance().ClaimBonusItem(new BonusItems { bonusItemTypes = type, itemID = id, numbItems = numb }, false);
-        }
 
         /// <summary>Leaves the heroes tab and comes back, so its lists are enabled again.</summary>
         private static void ReopenHeroesTab()
@@ -46,7 +26,7 @@ namespace Game.Tests
         [Fact]
         public void OwnedHeroesEachHaveAPage()
         {
-            TestGame.StartNew();
+            StartNew();
             Assert.Equal("Ranger", Label("heroPage0/_txtHeroName"));
             Assert.Equal("Level 1", Label("heroPage0/_txtLevel"));
             Assert.Equal("CP 32250", Label("heroPage0/_txtCP"));
@@ -66,7 +46,7 @@ namespace Game.Tests
         [Fact]
         public void LevelUpSpendsCoinsAndIsSaved()
         {
-            string dir = TestGame.StartNew();
+            string dir = StartNew();
             int money = Player.money;
             Click("heroPage0/upgradePanel/btnLevelUp");
             Assert.Equal("Level 1 > 2", Label("popupUpgradeHero/lblLevel"));
@@ -83,7 +63,7 @@ namespace Game.Tests
         [Fact]
         public void LevelUpShortOfCoinsOrAtMaxLevelChangesNothing()
         {
-            TestGame.StartNew();
+            StartNew();
             Click("heroPage0/upgradePanel/btnLevelUp");
             for (int i = 0; i < 4; i++)
             {
@@ -111,7 +91,7 @@ namespace Game.Tests
         [Fact]
         public void EvolveAtMaxLevelPaysAndIsSaved()
         {
-            string dir = TestGame.StartNew();
+            string dir = StartNew();
             Claim(BonusItems.BonusItemType.Coins, 0, 30000);
             Click("heroPage0/upgradePanel/btnLevelUp");
             for (int i = 1; i < 20; i++)
@@ -137,7 +117,7 @@ namespace Game.Tests
         [Fact]
         public void UseChoosesTheMainHero()
         {
-            TestGame.StartNew();
+            StartNew();
             Claim(BonusItems.BonusItemType.MainHero, 2, 1);
             ReopenHeroesTab();
             GameHost.Find("scrollPage").GetComponent<HorizontalScrollSnap>().GoToScreen(1);
@@ -155,7 +135,7 @@ namespace Game.Tests
         [Fact]
         public void InventoryListsItemsByTypeWithTheirDetail()
         {
-            TestGame.StartNew();
+            StartNew();
             Claim(BonusItems.BonusItemType.ItemWeapon, 1, 1);
             Claim(BonusItems.BonusItemType.Material, 601, 3);
             ReopenHeroesTab();
@@ -175,7 +155,7 @@ namespace Game.Tests
         [Fact]
         public void EquipAndUnequipChangeTheHeroAndAreSaved()
         {
-            string dir = TestGame.StartNew();
+            string dir = StartNew();
             Assert.Equal("defaultWeapon", Weapon("heroPage0"));
             Claim(BonusItems.BonusItemType.ItemWeapon, 1, 1);
             ReopenHeroesTab();
@@ -205,7 +185,7 @@ namespace Game.Tests
         [Fact]
         public void SellingAnItemCreditsItsPrice()
         {
-            TestGame.StartNew();
+            StartNew();
             Claim(BonusItems.BonusItemType.Material, 602, 2);
             ReopenHeroesTab();
             Click("listItemTab/btnMaterial");
@@ -222,7 +202,7 @@ namespace Game.Tests
         [Fact]
         public void AlliesListDetailAndUpgrade()
         {
-            TestGame.StartNew();
+            StartNew();
             Click("btnAllies");
             Assert.NotNull(GameHost.Find("listAlliesUI"));
             Assert.Null(GameHost.Find("allyCell(Clone)"));
@@ -245,7 +225,7 @@ namespace Game.Tests
         [Fact]
         public void AllyUpgradeShortOfCoinsShowsAnAlert()
         {
-            TestGame.StartNew();
+            StartNew();
             Claim(BonusItems.BonusItemType.AllyHero, 1, 1);
             Click("btnAllies");
             for (int i = 0; i < 5; i++)

@@ -3,11 +3,11 @@ using System.Linq;
 using Play;
 using solrezo.BaseController;
 using solrezo.DataManager;
-using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
@@ -16,19 +16,16 @@ namespace Game.Tests
     {
         private static readonly string[] Tabs = { "heroesTab", "craftTab", "fightTab", "shopTab", "upgradeTab" };
 
-        private static PlayerDataModel Player => GameDataManager.GetInstance().playerData._playerdata;
-
-        private static string Label(string path) => GameHost.Find(path).GetComponent<TMP_Text>().text;
-
         private static bool Shown(string path) => GameHost.Find(path) != null;
 
         /// <summary>Saves the player as one who has played before (first level won), then starts again.</summary>
-        private static void Restart(string dir, Action<PlayerDataModel> change)
+        private static void Returning(string dir, Action<PlayerDataModel> change)
         {
-            Player.Tutorial = 1;
-            change(Player);
-            PlayerManager.GetInstance().SavePlayerData();
-            GameHost.Start(dir);
+            Restart(dir, p =>
+            {
+                p.Tutorial = 1;
+                change(p);
+            });
         }
 
         private static void AssertOnlyTab(string tab, string button, string background)
@@ -43,12 +40,12 @@ namespace Game.Tests
         [Fact]
         public void StartShowsHomeWithMoneyAndTabBar()
         {
-            string dir = TestGame.StartNew();
+            string dir = StartNew();
             Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
             Assert.Equal(("1000", "50", "500"), (Label("lblMoney"), Label("lblDiamond"), Label("lblStamina")));
             AssertOnlyTab("heroesTab", "_btnHeroes", "_bgHeroes");
 
-            Restart(dir, p => p.money = 2500);
+            Returning(dir, p => p.money = 2500);
             Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
             Assert.Equal(("2500", "50"), (Label("lblMoney"), Label("lblDiamond")));
             Assert.Empty(EngineLoop.Errors);
@@ -57,7 +54,7 @@ namespace Game.Tests
         [Fact]
         public void SwitchTabShowsOnlyTheChosenTab()
         {
-            TestGame.StartNew();
+            StartNew();
             Program.Run("call HomeController SelectTabCraft");
             AssertOnlyTab("craftTab", "_btnCraft", "_bgCraft");
             Assert.Equal("craftTab", GameHost.Find("listItemTab").transform.parent.name);
@@ -79,17 +76,17 @@ namespace Game.Tests
         [Fact]
         public void StartPopupOffersStarterPackThenSpecialPackAndDailyGiftOnANewDay()
         {
-            string dir = TestGame.StartNew();
+            string dir = StartNew();
             Assert.Equal("Starter Pack", Label("popupBonusPack/lblName"));
             Assert.False(Shown("popupDailyGift"));
 
             AppStore.StoreStandIn.SetTestPurchaseResult(true);
             Program.Run("call PopupBonusPackUI BuyPackBonus");
             Assert.Equal(1000 + 5000, Player.money);
-            Restart(dir, p => { });
+            Returning(dir, p => { });
             Assert.Equal("Special Pack", Label("popupBonusPack/lblName"));
 
-            Restart(dir, p => p.lastTimePlay = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd"));
+            Returning(dir, p => p.lastTimePlay = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd"));
             Assert.True(Shown("popupDailyGift"));
             Assert.False(Shown("popupBonusPack"));
             Assert.Equal(1, Player.loginDay);
@@ -105,8 +102,8 @@ namespace Game.Tests
         [Fact]
         public void ResetFromHomeStartsOverAsANewPlayer()
         {
-            string dir = TestGame.StartNew();
-            Restart(dir, p => p.money = 9999);
+            string dir = StartNew();
+            Returning(dir, p => p.money = 9999);
             Program.Run("call HomeController ResetData");
             Assert.True(GameHost.RunUntil(() => SceneManager.GetActiveScene().name == "HomeScene" && Shown("lblMoney"), 10f));
             EngineLoop.Advance(1f);
@@ -119,7 +116,7 @@ namespace Game.Tests
         [Fact]
         public void AlertsAndMoneyPopups()
         {
-            TestGame.StartNew();
+            StartNew();
             Program.Run("call MainController ShowAlert Note Hello");
             Assert.Equal(("Note", "Hello"), (Label("popupAlert/lblTitle"), Label("popupAlert/lblContent")));
             Assert.False(Shown("btnAlertShop"));

@@ -1,6 +1,11 @@
 using System;
 using System.IO;
 using Play;
+using solrezo.DataManager;
+using solrezo.model;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -29,6 +34,53 @@ namespace Game.Tests
             GameHost.Start(dir);
             UnityEngine.Random.InitState(1);
             return dir;
+        }
+
+        public static PlayerDataModel Player => GameDataManager.GetInstance().playerData._playerdata;
+
+        /// <summary>Changes the player, saves and starts the game again from the save.</summary>
+        public static void Restart(string dir, Action<PlayerDataModel> change)
+        {
+            change(Player);
+            PlayerManager.GetInstance().SavePlayerData();
+            GameHost.Start(dir);
+        }
+
+        /// <summary>A new player past the tutorial (a save at step 0 starts afresh), restarted; returns the save folder.</summary>
+        public static string StartPastTutorial(Action<PlayerDataModel> change = null)
+        {
+            string dir = StartNew();
+            Restart(dir, p =>
+            {
+                p.Tutorial = 9;
+                change?.Invoke(p);
+            });
+            return dir;
+        }
+
+        /// <summary>The text of the Text or TMP_Text label on the object, else in its children.</summary>
+        public static string Label(string path, bool activeOnly = true)
+        {
+            GameObject go = GameHost.Find(path, activeOnly);
+            Assert.NotNull(go);
+            Text text = go.GetComponent<Text>();
+            TMP_Text tmp = go.GetComponent<TMP_Text>();
+            if (text == null && tmp == null)
+            {
+                text = go.GetComponentInChildren<Text>();
+                tmp = go.GetComponentInChildren<TMP_Text>();
+            }
+            return text != null ? text.text : tmp.text;
+        }
+
+        public static void Click(string path)
+        {
+            Assert.Equal("ok", Program.Run("click " + path));
+        }
+
+        public static void Claim(BonusItems.BonusItemType type, int id, int numb)
+        {
+            GameItemManager.GetInstance().ClaimBonusItem(new BonusItems { bonusItemTypes = type, itemID = id, numbItems = numb }, false);
         }
     }
 }

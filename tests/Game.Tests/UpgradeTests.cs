@@ -3,54 +3,34 @@ using Play;
 using solrezo.DataManager;
 using solrezo.model;
 using Solrezo.DK.UI;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
     /// <summary>The upgrade tab: the castle's level and upgrades, the lineup slots and dragging a hero onto a slot.</summary>
     public class UpgradeTests
     {
-        private static PlayerDataModel Player => GameDataManager.GetInstance().playerData._playerdata;
-
         private static CastleDBModel Castle => CastleManager.GetInstance().curCastleDBModel;
-
-        private static string Label(string path)
-        {
-            GameObject go = GameHost.Find(path);
-            Assert.NotNull(go);
-            Text text = go.GetComponent<Text>();
-            return text != null ? text.text : go.GetComponent<TMP_Text>().text;
-        }
-
-        private static void Click(string path)
-        {
-            Assert.Equal("ok", Program.Run("click " + path));
-        }
 
         /// <summary>A player past the tutorial (a save at step 0 starts afresh) opens the upgrade tab.</summary>
         private static string OpenUpgradeTab()
         {
-            string dir = TestGame.StartNew();
-            Player.Tutorial = 9;
-            Player.money = 0;
-            Player.diamond = 0;
-            PlayerManager.GetInstance().SavePlayerData();
-            Restart(dir);
+            string dir = StartPastTutorial(p =>
+            {
+                p.money = 0;
+                p.diamond = 0;
+            });
+            Program.Run("call HomeController SelectTabUpgrade");
             return dir;
         }
 
-        private static void Restart(string dir)
+        private static void Reopen(string dir)
         {
             GameHost.Start(dir);
             Program.Run("call HomeController SelectTabUpgrade");
-        }
-
-        private static void ClaimAlly(int id)
-        {
-            GameItemManager.GetInstance().ClaimBonusItem(new BonusItems { bonusItemTypes = BonusItems.BonusItemType.AllyHero, itemID = id }, false);
         }
 
         private static long TeamCp() => long.Parse(Label("CastleSlotUI/txtTotalCP").Replace("Team CP ", ""));
@@ -76,7 +56,7 @@ namespace Game.Tests
             Assert.Equal("2200", Label("CastleController/lblHP"));
             Assert.Equal((2000, 30), (Player.money, Player.diamond));
 
-            Restart(dir);
+            Reopen(dir);
             Assert.Equal(3, Castle.level);
             Assert.Equal("3", Label("CastleController/lblCastleLevel"));
             Assert.Equal(2000, Player.money);
@@ -120,7 +100,7 @@ namespace Game.Tests
             Program.Run("call CastleController UpgradeCastleTutorial");
             Assert.Equal("2", Label("CastleController/lblCastleLevel"));
             Assert.Equal(5000, Player.money);
-            Restart(dir);
+            Reopen(dir);
             Assert.Equal(2, Castle.level);
             Assert.Empty(EngineLoop.Errors);
         }
@@ -146,7 +126,7 @@ namespace Game.Tests
             Assert.Equal("Shaman", Label("CastleSlotUI/mainHero/lblHeroName"));
             Assert.NotEqual(cp, TeamCp());
 
-            Restart(dir);
+            Reopen(dir);
             Assert.Equal(2, Player.mainHero);
             Assert.Equal("Shaman", Label("CastleSlotUI/mainHero/lblHeroName"));
             Assert.Empty(EngineLoop.Errors);
@@ -157,20 +137,20 @@ namespace Game.Tests
         {
             string dir = OpenUpgradeTab();
             long cp = TeamCp();
-            ClaimAlly(6);
+            Claim(BonusItems.BonusItemType.AllyHero, 6, 0);
             Click("CastleSlotUI/leftHero1");
             Click("supportTab/alliesUI/btnEquip");
             string name = Label("CastleSlotUI/leftHero1/lblHeroName");
             Assert.NotEqual("", name);
             Assert.True(TeamCp() > cp);
 
-            Restart(dir);
+            Reopen(dir);
             Assert.Equal(6, Castle.leftHero1);
             Assert.Equal(name, Label("CastleSlotUI/leftHero1/lblHeroName"));
             Click("CastleSlotUI/leftHero1");
             Click("supportTab/alliesUI/btnEquip");
             Assert.Equal(cp, TeamCp());
-            Restart(dir);
+            Reopen(dir);
             Assert.Equal(0, Castle.leftHero1);
             Assert.Empty(EngineLoop.Errors);
         }
@@ -179,7 +159,7 @@ namespace Game.Tests
         public void DraggedAllyIsPutInTheSlotItIsDroppedOn()
         {
             string dir = OpenUpgradeTab();
-            ClaimAlly(6);
+            Claim(BonusItems.BonusItemType.AllyHero, 6, 0);
             Click("CastleSlotUI/leftHero1");
             Click("listAllies/allyCell(Clone)");
             Assert.NotNull(GameHost.Find("leftHero1/iconChoose"));
@@ -192,7 +172,7 @@ namespace Game.Tests
             Assert.Null(GameHost.Find("CastleController/heroSelect"));
             Assert.Equal(6, Castle.leftHero1);
 
-            Restart(dir);
+            Reopen(dir);
             Assert.Equal(6, Castle.leftHero1);
             Assert.Empty(EngineLoop.Errors);
         }
