@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
@@ -19,7 +18,7 @@ namespace Play
 
         /// <summary>
         /// Starts the app as a fresh process would: engine and game statics reset, saves read from
-        /// dataDir (when given), Splash loaded and run until HomeScene or TutorialScene is open.
+        /// dataDir (when given), Splash loaded and run until the next scene is open.
         /// </summary>
         public static void Start(string dataDir = null)
         {
