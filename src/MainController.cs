@@ -14,8 +14,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// App-wide controller, kept across scenes. In the Splash scene it loads the game data and the
-/// save, checks the daily login and opens HomeScene; it also loads scenes and shows the shared
-/// popups (alerts, confirm, rewards, money shop, bonus packs, item details).
+/// save, checks the daily login and opens the tutorial battle for a new player (tutorial step 0),
+/// else HomeScene; it also loads scenes and shows the shared popups (alerts, confirm, rewards,
+/// money shop, bonus packs, item details).
 /// </summary>
 public class MainController : MonoBehaviour
 {
@@ -84,7 +85,8 @@ public class MainController : MonoBehaviour
     {
         yield return GameDataManager.GameDataManagerGetDataStart();
         CheckDailyLogin();
-        goToScecen(GameDataManager.GetInstance().HomeScene);
+        GameDataManager data = GameDataManager.GetInstance();
+        goToScecen(data.playerData._playerdata.Tutorial == 0 ? data.TutorialScene : data.HomeScene);
     }
 
     /// <summary>

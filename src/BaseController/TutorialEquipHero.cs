@@ -6,7 +6,8 @@ namespace solrezo.BaseController
 {
     /// <summary>
     /// Tutorial popup that asks the player to put a main hero in the castle. It closes once a
-    /// slot gets a hero while it is open and a main hero is chosen.
+    /// slot gets a hero while it is open and a main hero is chosen; the pending tutorial step is
+    /// then done, so ReadyTutorial goes back to 0.
     /// </summary>
     public class TutorialEquipHero : MonoBehaviour
     {
@@ -33,6 +34,8 @@ namespace solrezo.BaseController
                 GamePopupController.GetInstance().ClosePopup();
             }
             gameObject.SetActive(false);
+            PlayerPrefs.SetInt("ReadyTutorial", 0);
+            PlayerPrefs.Save();
         }
     }
 }

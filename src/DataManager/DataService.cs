@@ -58,11 +58,11 @@ namespace solrezo.DataManager
         }
 
         /// <summary>
-        /// Deletes every saved row and starts the save over as a new player's.
+        /// Deletes every saved row but the player's, which the reset has just set to its starting
+        /// values, and starts the save over as a new player's.
         /// </summary>
         public void ClearSave()
         {
-            _connection.DeleteAll<PlayerDataModel>();
             _connection.DeleteAll<MainHeroesDBModel>();
             _connection.DeleteAll<AllyHeroesDBModel>();
             _connection.DeleteAll<ItemsDBModel>();

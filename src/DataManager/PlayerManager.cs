@@ -170,8 +170,9 @@ namespace solrezo.DataManager
         }
 
         /// <summary>
-        /// Wipes the whole save back to a new player's (the starter hero included). The player row
-        /// object in use is kept, so a later SavePlayerData still writes what the game shows.
+        /// Wipes the save back to a new player's (the starter hero included). The player row the
+        /// reset has saved is kept, and so is the object in use, so a later SavePlayerData still
+        /// writes what the game shows.
         /// </summary>
         public void ResetData()
         {

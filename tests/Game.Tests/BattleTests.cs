@@ -70,7 +70,7 @@ namespace Game.Tests
         [Fact]
         public void StartsChosenLevelAndModeWithHeroAlliesCastleAndScaledWaves()
         {
-            StartNew();
+            StartPastTutorial();
             LevelModel level = Play(1, LevelMode.Hard, 6, 2);
 
             Assert.Equal("Stage 1_2 Hard", Label("lblLevelName"));
@@ -93,7 +93,7 @@ namespace Game.Tests
         [Fact]
         public void EnemiesWalkToTheCastleHitItThroughArmorThenDieAndDropCoins()
         {
-            StartNew();
+            StartPastTutorial();
             Play(0, LevelMode.Easy);
             Program.Run("call InGameAreaClick OnHoldDownTouch");
             float full = Castle();
@@ -113,7 +113,7 @@ namespace Game.Tests
         [Fact]
         public void MainHeroShootsTheNearestEnemyUnlessHeldOrAutoAttackIsOff()
         {
-            StartNew();
+            StartPastTutorial();
             Play(0, LevelMode.Easy);
             Assert.True(GameHost.RunUntil(() => Enemies().Any(e => Hp(e) < e._curEnemy.blood), 10f));
             Assert.Contains(GameHost.AllObjects(true), g => g.GetComponent<Solrezo.Base.TextDamage>() != null);
@@ -146,7 +146,7 @@ namespace Game.Tests
         [Fact]
         public void SkillsAutoCastThenAimLineAndAreaAndHealWithCooldowns()
         {
-            StartNew();
+            StartPastTutorial();
             GameDataManager.GetInstance().GetMainHero().level = 5;
             GameDataManager.GetInstance().GetMainHero().evolutionLevel = 2;
             Play(2, LevelMode.Easy);
@@ -181,7 +181,7 @@ namespace Game.Tests
         [Fact]
         public void AlliesFireTheirOwnProjectilesAtTheEnemies()
         {
-            StartNew();
+            StartPastTutorial();
             Play(0, LevelMode.Easy, 4, 7, 8, 1);
             Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType<FireMageBallByDirection>() != null, 10f));
             Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType<solrezo.VFX.GiantGuardianLighting>() != null, 5f));
@@ -221,7 +221,7 @@ namespace Game.Tests
         [Fact]
         public void TombKeeperCastsThornDotStunAndShieldThenAttacksWhileTheWhiteMageHealsTheCastle()
         {
-            StartNew();
+            StartPastTutorial();
             Play(2, LevelMode.Easy, 6);
             Program.Run("click toggleAutoSkill");
             Assert.True(GameHost.RunUntil(() => Enemies().Length == 1 && Enemies()[0] is BossTombKeeper, 20f));
@@ -267,7 +267,7 @@ namespace Game.Tests
         [Fact]
         public void PauseStopsTheGameContinueResumesReplayReloadsHomeGoesHome()
         {
-            StartNew();
+            StartPastTutorial();
             Play(0, LevelMode.Easy);
             Program.Run("key escape");
             EngineLoop.Advance(0.1f);

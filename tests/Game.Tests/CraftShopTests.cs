@@ -34,7 +34,7 @@ namespace Game.Tests
         [Fact]
         public void CraftTabShowsEachTypesRecipesAndTheTabsSwitchTheList()
         {
-            StartNew();
+            StartPastTutorial();
             Program.Run("call HomeController SelectTabCraft");
             Assert.Equal(new[] { "Rune Saber", "Steel Blade" }, ShownRecipes());
             Program.Run("call CraftTabController SelectTabArmor");
@@ -51,7 +51,7 @@ namespace Game.Tests
         [Fact]
         public void OwnedRecipeShowsItsCountAndOpensItsDetail()
         {
-            string dir = StartNew();
+            string dir = StartPastTutorial();
             Claim(BonusItems.BonusItemType.Recipe, 202, 3);
             GameHost.Start(dir);
             Program.Run("call HomeController SelectTabCraft");

@@ -19,7 +19,7 @@ namespace Game.Tests
         [Fact]
         public void WinGrantsShownRewardsOnceDoubledAndOpensNextLevel()
         {
-            string dir = StartNew();
+            string dir = StartPastTutorial(p => p.Tutorial = 1);
             int money = Player.money, gems = Player.diamond;
             PlayLevel(1);
             KillAll();
@@ -58,7 +58,7 @@ namespace Game.Tests
         [Fact]
         public void WinButtonsPlayNextModeNextStageWithAllyUnlockAndReplay()
         {
-            string dir = StartNew();
+            string dir = StartPastTutorial();
             PlayLevel(1);
             KillAll();
             EngineLoop.Advance(3f);
@@ -90,7 +90,7 @@ namespace Game.Tests
         [Fact]
         public void LoseKeepsOnlyTheRunsCoins()
         {
-            string dir = StartNew();
+            string dir = StartPastTutorial();
             int money = Player.money, gems = Player.diamond;
             PlayLevel(1);
             EnemyWaveManager waves = EnemyWaveManager.Instance;
@@ -108,16 +108,15 @@ namespace Game.Tests
             Assert.Empty(EngineLoop.Errors);
             Click("popupLose/btnHome");
             PlayerDataModel saved = PlayerManager.GetInstance().GetSavePlayerDataModel();
-            Assert.Equal((money + run, gems, 0, 0), (saved.money, saved.diamond, saved.stageID, saved.Tutorial));
+            Assert.Equal((money + run, gems, 0, 9), (saved.money, saved.diamond, saved.stageID, saved.Tutorial));
             Assert.Null(GameDataManager.GetInstance().playerData.GetItemModelWithID(601));
             Assert.Equal(0, GameStageManager.GetInstance().GetGameStage(1, 1).easyMode);
         }
 
         [Fact]
-        public void TutorialBattleThenHomeStepsResumeAfterRestart()
+        public void NewPlayerWinsTheTutorialBattleThenPlacesAHeroAtHome()
         {
             string dir = StartNew();
-            Program.Run("call MainController goToScecen TutorialScene");
             Assert.Equal("TutorialScene", SceneManager.GetActiveScene().name);
             Assert.Equal("Stage 0_1 Easy", Label("lblLevelName"));
             Assert.Equal(new[] { 25, 25, 25, 25, 35 }, new[] { 9, 6, 7, 8 }.Select(id => GameDataManager.GetInstance().GetAlliesHeroWithID(id).level)
@@ -128,8 +127,11 @@ namespace Game.Tests
             Assert.Equal("ShowStarEndGame", Star(3).CurrentState);
             Assert.Equal((gems + 100, 1, 0), (Player.diamond, Player.Tutorial, Player.mainHero));
             Assert.Equal(1, PlayerPrefs.GetInt("ReadyTutorial"));
+            Assert.Null(GameHost.Find("btnReplay"));
+            Assert.Null(GameHost.Find("btnNextStage"));
             Assert.Empty(EngineLoop.Errors);
             Click("btnHome");
+            Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
             Assert.Equal(1, GameDataManager.GetInstance().GetAlliesHeroWithID(9).level);
             Assert.NotNull(GameHost.Find("popupTutorialEquipHero"));
             GameHost.Start(dir);
@@ -143,12 +145,14 @@ namespace Game.Tests
             Assert.Empty(EngineLoop.Errors);
             GameHost.Start(dir);
             Assert.Equal((1, 1), (Player.Tutorial, Player.mainHero));
+            Assert.Null(GameHost.Find("popupTutorialEquipHero"));
+            Assert.NotNull(GameHost.Find("popupBonusPack"));
         }
 
         [Fact]
         public void LevelWinsLeadToCraftThenEquipItemsStepsThatResumeAfterRestart()
         {
-            string dir = StartNew();
+            string dir = StartPastTutorial(p => p.Tutorial = 1);
             WinLevelGoHome(1);
             WinLevelGoHome(2);
             Assert.Equal(3, Player.Tutorial);

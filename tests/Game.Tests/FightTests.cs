@@ -18,7 +18,7 @@ namespace Game.Tests
         [Fact]
         public void OpenLevel_ListShowsStarsAndLocks_DetailShowsStarsPlaysTicketsRewardsAndModes()
         {
-            RecordWin(StartNew(), 1, 2);
+            RecordWin(StartPastTutorial(), 1, 2);
             Program.Run("call HomeController SelectTabFight");
 
             Assert.Equal((2, false), CellState(1));
@@ -49,7 +49,7 @@ namespace Game.Tests
         [Fact]
         public void PlayLevel_SpendsStaminaAndLoadsTheBattleWithTheChosenMode()
         {
-            string dir = StartNew();
+            string dir = StartPastTutorial();
             RecordWin(dir, 1, 1);
             Program.Run("call HomeController SelectTabFight");
             Program.Run("click btnLevel");
@@ -70,7 +70,7 @@ namespace Game.Tests
         [Fact]
         public void PlayLevel_ShortOfStamina_AlertsAndStaysHome()
         {
-            StartNew();
+            StartPastTutorial();
             Program.Run("call HomeController SelectTabFight");
             Program.Run("click btnLevel");
             Player.stamina = 4;
@@ -85,7 +85,7 @@ namespace Game.Tests
         [Fact]
         public void RaidLevel_ShowsEachRewardAndGrantsAndSavesThemAll()
         {
-            string dir = StartNew();
+            string dir = StartPastTutorial();
             RecordWin(dir, 1, 3);
             BuyRaidTickets();
             Program.Run("call HomeController SelectTabFight");
@@ -126,7 +126,7 @@ namespace Game.Tests
         [Fact]
         public void RaidLevel_NeedsTicketsAndStopsAtTheDailyLimit()
         {
-            RecordWin(StartNew(), 1, 3);
+            RecordWin(StartPastTutorial(), 1, 3);
             Program.Run("call HomeController SelectTabFight");
             Program.Run("click btnLevel");
             Program.Run("call RaidLevelController RaidLevel 1");
@@ -148,7 +148,7 @@ namespace Game.Tests
         [Fact]
         public void MaterialDetail_ListsTheLevelsThatDropIt()
         {
-            StartNew();
+            StartPastTutorial();
             Claim(BonusItems.BonusItemType.Material, 602, 1);
             Program.Run("call HomeController SelectTabHeroes");
             Program.Run("click listItemTab/btnMaterial");

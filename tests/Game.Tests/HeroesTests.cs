@@ -26,7 +26,7 @@ namespace Game.Tests
         [Fact]
         public void OwnedHeroesEachHaveAPage()
         {
-            StartNew();
+            StartPastTutorial();
             Assert.Equal("Ranger", Label("heroPage0/_txtHeroName"));
             Assert.Equal("Level 1", Label("heroPage0/_txtLevel"));
             Assert.Equal("CP 32250", Label("heroPage0/_txtCP"));
@@ -46,7 +46,7 @@ namespace Game.Tests
         [Fact]
         public void LevelUpSpendsCoinsAndIsSaved()
         {
-            string dir = StartNew();
+            string dir = StartPastTutorial();
             int money = Player.money;
             Click("heroPage0/upgradePanel/btnLevelUp");
             Assert.Equal("Level 1 > 2", Label("popupUpgradeHero/lblLevel"));
@@ -63,7 +63,7 @@ namespace Game.Tests
         [Fact]
         public void LevelUpShortOfCoinsOrAtMaxLevelChangesNothing()
         {
-            StartNew();
+            StartPastTutorial();
             Click("heroPage0/upgradePanel/btnLevelUp");
             for (int i = 0; i < 4; i++)
             {
@@ -91,7 +91,7 @@ namespace Game.Tests
         [Fact]
         public void EvolveAtMaxLevelPaysAndIsSaved()
         {
-            string dir = StartNew();
+            string dir = StartPastTutorial();
             Claim(BonusItems.BonusItemType.Coins, 0, 30000);
             Click("heroPage0/upgradePanel/btnLevelUp");
             for (int i = 1; i < 20; i++)
@@ -117,7 +117,7 @@ namespace Game.Tests
         [Fact]
         public void UseChoosesTheMainHero()
         {
-            StartNew();
+            StartPastTutorial();
             Claim(BonusItems.BonusItemType.MainHero, 2, 1);
             ReopenHeroesTab();
             GameHost.Find("scrollPage").GetComponent<HorizontalScrollSnap>().GoToScreen(1);
@@ -135,7 +135,7 @@ namespace Game.Tests
         [Fact]
         public void InventoryListsItemsByTypeWithTheirDetail()
         {
-            StartNew();
+            StartPastTutorial();
             Claim(BonusItems.BonusItemType.ItemWeapon, 1, 1);
             Claim(BonusItems.BonusItemType.Material, 601, 3);
             ReopenHeroesTab();
@@ -155,7 +155,7 @@ namespace Game.Tests
         [Fact]
         public void EquipAndUnequipChangeTheHeroAndAreSaved()
         {
-            string dir = StartNew();
+            string dir = StartPastTutorial();
             Assert.Equal("defaultWeapon", Weapon("heroPage0"));
             Claim(BonusItems.BonusItemType.ItemWeapon, 1, 1);
             ReopenHeroesTab();
@@ -185,7 +185,7 @@ namespace Game.Tests
         [Fact]
         public void SellingAnItemCreditsItsPrice()
         {
-            StartNew();
+            StartPastTutorial();
             Claim(BonusItems.BonusItemType.Material, 602, 2);
             ReopenHeroesTab();
             Click("listItemTab/btnMaterial");
@@ -202,7 +202,7 @@ namespace Game.Tests
         [Fact]
         public void AlliesListDetailAndUpgrade()
         {
-            StartNew();
+            StartPastTutorial();
             Click("btnAllies");
             Assert.NotNull(GameHost.Find("listAlliesUI"));
             Assert.Null(GameHost.Find("allyCell(Clone)"));
@@ -225,7 +225,7 @@ namespace Game.Tests
         [Fact]
         public void AllyUpgradeShortOfCoinsShowsAnAlert()
         {
-            StartNew();
+            StartPastTutorial();
             Claim(BonusItems.BonusItemType.AllyHero, 1, 1);
             Click("btnAllies");
             for (int i = 0; i < 5; i++)

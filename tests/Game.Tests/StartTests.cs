@@ -11,7 +11,7 @@ using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
-    /// <summary>The start: Splash then Home, the home tabs, the start popup, reset, alerts and money popups.</summary>
+    /// <summary>The start: Splash then the tutorial or Home, the home tabs, the start popup, reset, alerts and money popups.</summary>
     public class StartTests
     {
         private static readonly string[] Tabs = { "heroesTab", "craftTab", "fightTab", "shopTab", "upgradeTab" };
@@ -40,7 +40,7 @@ namespace Game.Tests
         [Fact]
         public void StartShowsHomeWithMoneyAndTabBar()
         {
-            string dir = StartNew();
+            string dir = StartPastTutorial();
             Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
             Assert.Equal(("1000", "50", "500"), (Label("lblMoney"), Label("lblDiamond"), Label("lblStamina")));
             AssertOnlyTab("heroesTab", "_btnHeroes", "_bgHeroes");
@@ -54,7 +54,7 @@ namespace Game.Tests
         [Fact]
         public void SwitchTabShowsOnlyTheChosenTab()
         {
-            StartNew();
+            StartPastTutorial();
             Program.Run("call HomeController SelectTabCraft");
             AssertOnlyTab("craftTab", "_btnCraft", "_bgCraft");
             Assert.Equal("craftTab", GameHost.Find("listItemTab").transform.parent.name);
@@ -76,7 +76,7 @@ namespace Game.Tests
         [Fact]
         public void StartPopupOffersStarterPackThenSpecialPackAndDailyGiftOnANewDay()
         {
-            string dir = StartNew();
+            string dir = StartPastTutorial();
             Assert.Equal("Starter Pack", Label("popupBonusPack/lblName"));
             Assert.False(Shown("popupDailyGift"));
 
@@ -100,23 +100,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ResetFromHomeStartsOverAsANewPlayer()
+        public void ResetFromHomeStartsOverAsANewPlayerInTheTutorial()
         {
-            string dir = StartNew();
-            Returning(dir, p => p.money = 9999);
+            StartPastTutorial(p =>
+            {
+                p.money = 9999;
+                p.raidTicket = 7;
+            });
             Program.Run("call HomeController ResetData");
-            Assert.True(GameHost.RunUntil(() => SceneManager.GetActiveScene().name == "HomeScene" && Shown("lblMoney"), 10f));
-            EngineLoop.Advance(1f);
-            Assert.Equal("1000", Label("lblMoney"));
-            Assert.Equal(0, PlayerManager.GetInstance().ds._connection.Find<PlayerDataModel>(1).Tutorial);
-            Assert.Equal("Starter Pack", Label("popupBonusPack/lblName"));
+            Assert.True(GameHost.RunUntil(() => SceneManager.GetActiveScene().name == "TutorialScene", 10f));
+            PlayerDataModel saved = PlayerManager.GetInstance().ds._connection.Find<PlayerDataModel>(1);
+            Assert.Equal((1000, 0, 100, 5, 1), (saved.money, saved.Tutorial, saved.raidTicket, saved.coinLootBox, saved.gemLootBox));
             Assert.Empty(EngineLoop.Errors);
         }
 
         [Fact]
         public void AlertsAndMoneyPopups()
         {
-            StartNew();
+            StartPastTutorial();
             Program.Run("call MainController ShowAlert Note Hello");
             Assert.Equal(("Note", "Hello"), (Label("popupAlert/lblTitle"), Label("popupAlert/lblContent")));
             Assert.False(Shown("btnAlertShop"));

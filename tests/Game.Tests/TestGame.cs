@@ -25,7 +25,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Starts a new player's game and returns its save folder. The engine's random numbers are
+        /// Starts a new player's game (the tutorial battle) and returns its save folder. The engine's random numbers are
         /// seeded so that each test's battle plays the same way on every run.
         /// </summary>
         public static string StartNew()
@@ -46,15 +46,20 @@ namespace Game.Tests
             GameHost.Start(dir);
         }
 
-        /// <summary>A new player past the tutorial (a save at step 0 starts afresh), restarted; returns the save folder.</summary>
+        /// <summary>
+        /// A new player past the tutorial, restarted at Home; returns the save folder. The tutorial
+        /// battle turns auto skill off; these players keep the default (on).
+        /// </summary>
         public static string StartPastTutorial(Action<PlayerDataModel> change = null)
         {
             string dir = StartNew();
+            PlayerPrefs.SetInt("AutoSkill", 1);
             Restart(dir, p =>
             {
                 p.Tutorial = 9;
                 change?.Invoke(p);
             });
+            UnityEngine.Random.InitState(1);
             return dir;
         }
 
