@@ -88,9 +88,9 @@ public class MainController : MonoBehaviour
     }
 
     /// <summary>
-    /// The first start on a new day (lastTimePlay is not today) makes the daily gift claimable.
-    /// Claiming it moves loginDay on and stamps lastTimePlay (DailyBonusItemUI), so the flag
-    /// stays set until the gift is taken.
+    /// The first start on a new day (lastTimePlay is not today) makes the daily gift claimable
+    /// and starts the daily quests over. Claiming the gift moves loginDay on and stamps
+    /// lastTimePlay (DailyBonusItemUI), so the flag stays set until the gift is taken.
     /// </summary>
     private void CheckDailyLogin()
     {
@@ -99,6 +99,7 @@ public class MainController : MonoBehaviour
         {
             PlayerPrefs.SetInt("DailyGiftLogin", 1);
             PlayerPrefs.Save();
+            PlayerManager.GetInstance().ResetDailyQuest();
         }
     }
 

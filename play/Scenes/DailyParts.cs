@@ -1,12 +1,13 @@
 using solrezo.BaseController;
 using solrezo.UI;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Play
 {
     /// <summary>
     /// Home's daily parts: the insides of GamePopupController's daily gift popup (30 day cells and
-    /// the flying copy) and the star-milestone box with its box sprites.
+    /// the flying copy, and its Claim button) and the star-milestone box with its box sprites.
     /// </summary>
     public static class DailyParts
     {
@@ -19,6 +20,7 @@ namespace Play
                 Fields.Child<DailyBonusItemUI>(cells.transform, "day" + day);
             }
             Fields.Hidden(daily, "bonusItemObj").AddComponent<DailyBonusItemUI>();
+            Fields.Add<Button>(daily, "btnClaim").onClick.AddListener(daily.ClaimAction);
 
             BonusStarUI star = Fields.Child<BonusStarUI>(homeRoot.transform, "BonusStarUI");
             Fields.Set(star, "sprLootBox", new[] { Resources.Load<Sprite>("Wooden"), Resources.Load<Sprite>("Silver"), Resources.Load<Sprite>("Gold") });

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using solrezo;
 using solrezo.BaseController;
 using solrezo.DataManager;
 using solrezo.ui;
@@ -12,7 +13,8 @@ namespace Play
 {
     /// <summary>
     /// Splash: MainController (kept across scenes), which loads the data and the save, then opens
-    /// HomeScene. Its shared popups and GamePrefabsManager's art lists sit under it.
+    /// HomeScene. Its shared popups (the money popup with a cell per money pack of the game config)
+    /// and GamePrefabsManager's art lists sit under it.
     /// </summary>
     public static class SplashScene
     {
@@ -36,7 +38,18 @@ namespace Play
             {
                 Fields.Add<TextMeshProUGUI>(main, label, addMoney.transform);
             }
-            Fields.Hidden(main, "popupMoney");
+            GameObject money = Fields.Hidden(main, "popupMoney");
+            GameConfiguration config = FileUtils.LoadJsonFileWithtextAsset<GameConfiguration>(new FullSerializer.fsSerializer(), GameTextAssets.GetInstance().GetGameConfig());
+            foreach (IapItem item in config.iapItems)
+            {
+                ItemIAPController cell = null;
+                // Built on its own so its labels exist before they are set.
+                EngineLoop.Build(() => cell = Fields.Child<ItemIAPController>(money.transform, item.storeId));
+                cell.ProductID = item.storeId;
+                cell.lblMoney.text = MPHelper.FormatGameMoney(item.numCoins);
+                cell.lblAmount.text = MPHelper.FormatGameMoney(item.numbDiamond);
+                cell.gameObject.AddComponent<Button>().onClick.AddListener(() => IAPMoneyController.Instance().BuyConsumable(cell.ProductID));
+            }
 
             PopupBonusPackUI pack = Fields.Popup<PopupBonusPackUI>(main, "popupBonusPack");
             Fields.Add<ItemBonusPackUI>(pack, "itemBonusCoins");

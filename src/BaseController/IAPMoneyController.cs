@@ -8,8 +8,9 @@ using UnityEngine;
 namespace solrezo.BaseController
 {
     /// <summary>
-    /// In-app purchase wrapper: one tariff per pack of the in-app data, purchases go through the
-    /// store, and a paid purchase raises OnIapSuccess with its tariff.
+    /// In-app purchase wrapper: one tariff per pack of the in-app data and per money pack of the
+    /// game config, purchases go through the store, and a paid purchase raises OnIapSuccess with
+    /// its tariff.
     /// </summary>
     public class IAPMoneyController
     {
@@ -28,6 +29,10 @@ namespace solrezo.BaseController
                 foreach (InAppModel pack in listInApp.listInAppModel)
                 {
                     instance.AllPackageIAP.Add(new Tariff(pack.packID, pack.packName, pack.priceUSD, pack.coins, pack.gem, 0, 0, pack.storePackName));
+                }
+                foreach (IapItem item in GameDataManager.GetInstance().gameConfig.iapItems)
+                {
+                    instance.AllPackageIAP.Add(new Tariff(0, item.storeId, 0, item.numCoins, item.numbDiamond, item.numbEnergy, 0, item.storeId));
                 }
             }
             return instance;

@@ -158,15 +158,28 @@ namespace solrezo.DataManager
 
         private void AddQuestProgress(QuestType questType, int target, int amount)
         {
-            PlayerQuestData row = ds._connection.Table<PlayerQuestData>()
-                .Where(q => q.questType == questType && q.target == target).FirstOrDefault();
-            if (row == null)
+            foreach (bool daily in new[] { false, true })
             {
-                ds._connection.Insert(new PlayerQuestData { questType = questType, target = target, value = amount });
-                return;
+                PlayerQuestData row = ds._connection.Table<PlayerQuestData>()
+                    .Where(q => q.questType == questType && q.target == target && q.daily == daily).FirstOrDefault();
+                if (row == null)
+                {
+                    ds._connection.Insert(new PlayerQuestData { questType = questType, target = target, value = amount, daily = daily });
+                    continue;
+                }
+                row.value += amount;
+                ds._connection.Update(row);
             }
-            row.value += amount;
-            ds._connection.Update(row);
+        }
+
+        /// <summary>
+        /// A new day: the daily quests' claims and progress start over, saved.
+        /// </summary>
+        public void ResetDailyQuest()
+        {
+            _playerData.DailyQuest = "";
+            SavePlayerData();
+            ds._connection.Table<PlayerQuestData>().Delete(q => q.daily);
         }
 
         /// <summary>

@@ -72,6 +72,8 @@ namespace Game.Tests
         public void BlackMarketOfferShowsItsPriceAndBuyingSpendsCoinsGrantsAndSaves()
         {
             string dir = OpenShop();
+            Program.Run("click offer2");
+            Assert.Equal(("270", "-10%"), (Label("blackMarket/lblCoins"), Label("blackMarket/lblSale")));
             Program.Run("click offer1");
             Assert.Equal("800", Label("blackMarket/lblCoins"));
             Assert.True(GameHost.Find("blackMarket/itemDetailObj").activeSelf);

@@ -71,7 +71,7 @@ namespace Game.Tests
                 Assert.Equal(day > 1, GameHost.Find("day1/hasCollectObj", false).activeSelf);
                 int before = Held(gift);
 
-                Program.Run("call DailyGiftController ClaimAction");
+                Click("popupDailyGift/btnClaim");
                 if (gift.bonusItemTypes == BonusItems.BonusItemType.Material)
                 {
                     // The reward popup opens over the daily gift: the player closes it, and the gift's
@@ -125,6 +125,19 @@ namespace Game.Tests
             Assert.Equal(1, Player.starBonus);
             Assert.Equal(money + 2000, Player.money);
             Assert.Equal("5/10", Label("BonusStarUI/lblNumbStar", false));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void StarMilestone_GrantsItsItem()
+        {
+            string dir = StartPastTutorial(p => p.starBonus = 2);
+            WinStars(dir, 1, 20);
+            Program.Run("call BonusStarUI ClaimBonus");
+            EngineLoop.Advance(3f);
+            Assert.NotNull(GameHost.Find("popupReward/itemDetailObj"));
+            GameHost.Start(dir);
+            Assert.NotNull(GameDataManager.GetInstance().playerData.GetItemModelWithID(11));
             Assert.Empty(EngineLoop.Errors);
         }
 
@@ -183,6 +196,16 @@ namespace Game.Tests
             Assert.True(GameHost.Find("listQuest").transform.GetChild(0).Find("claimedObj").gameObject.activeSelf);
             Assert.False(ClaimCell(0));
             Assert.Equal(money + 500, Player.money);
+
+            StartNextDay(dir, Player.loginDay);
+            Program.Run("click _btnQuest");
+            Assert.Equal("0/1", CellLabel(4, "lblProgress"));
+            Program.Run("call QuestPanel Hide");
+            Program.Run("call HomeController SelectTabHeroes");
+            Program.Run("click btnAllies");
+            Program.Run("click allyDetail/btnUpgrade");
+            Program.Run("click _btnQuest");
+            Assert.True(ClaimCell(4));
             Assert.Empty(EngineLoop.Errors);
         }
     }

@@ -128,6 +128,10 @@ namespace Game.Tests
             Program.Run("click btnAlertShop");
             Assert.False(Shown("popupAlert"));
             Assert.True(Shown("popupMoney"));
+            Assert.Equal("1000", Label("coins_small/lblMoney"));
+            Click("popupMoney/coins_small");
+            Assert.Equal("coins_small", AppStore.StoreStandIn.LastProductId);
+            Assert.Equal(1000, Player.money);
 
             Program.Run("call MainController ShowPopupAddMoney 100 5 0 0");
             Assert.Equal(("+100", "+5"), (Label("lblAddCoins"), Label("lblAddGems")));

@@ -37,8 +37,8 @@ namespace Solrezo.DK.UI
             PlayerDataModel _player = GameDataManager.GetInstance().playerData._playerdata;
             List<PlayerQuestData> _progress = PlayerManager.GetInstance().ds._connection.Table<PlayerQuestData>().ToList();
             numbCell = 0;
-            AddQuests(false, GameDataManager.GetInstance().GetListQuestModel(), _player.Quest, _progress);
-            AddQuests(true, GameDataManager.GetInstance().GetListDailyQuestModel(), _player.DailyQuest, _progress);
+            AddQuests(false, GameDataManager.GetInstance().GetListQuestModel(), _player.Quest, _progress.Where(q => !q.daily).ToList());
+            AddQuests(true, GameDataManager.GetInstance().GetListDailyQuestModel(), _player.DailyQuest, _progress.Where(q => q.daily).ToList());
             for (int i = numbCell; i < listQuestCell.Count; i++)
             {
                 listQuestCell[i].gameObject.SetActive(false);
