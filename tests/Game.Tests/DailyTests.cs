@@ -129,7 +129,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void StarMilestone_GrantsItsItem()
+        public void StarMilestoneGrantsItsItem()
         {
             string dir = StartPastTutorial(p => p.starBonus = 2);
             WinStars(dir, 1, 20);
