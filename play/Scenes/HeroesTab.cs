@@ -26,7 +26,7 @@ namespace Play
             heroes.heroSmallIcons = new GameObject[MainHeroes];
             for (int i = 0; i < MainHeroes; i++)
             {
-                heroes.listHero.Add(SetupHeroPanel(Fields.Child<HeroUIController>(scroll.content, "heroPage" + i)));
+                heroes.listHero.Add(SetupHeroPanel(Fields.Child<HeroUIController>(scroll.content, "heroPage" + i), true));
                 heroes.heroSmallIcons[i] = Fields.Child(heroes.transform, "heroIcon" + i);
             }
             Fields.Hidden(heroes, "popupTutorial");
@@ -36,10 +36,10 @@ namespace Play
         }
 
         /// <summary>
-        /// The insides of a hero panel: a page of this tab, or the hero panel of an item or offer
-        /// detail popup.
+        /// The insides of a hero panel: a page of this tab (live), or the hero panel of an item or
+        /// offer detail popup, a preview whose Use and Upgrade buttons do nothing.
         /// </summary>
-        public static HeroUIController SetupHeroPanel(HeroUIController page)
+        public static HeroUIController SetupHeroPanel(HeroUIController page, bool live)
         {
             Transform t = page.transform;
             foreach (string slot in new[] { "_itemEquipWeapon", "_itemEquipArmor", "_itemEquipArtifact" })
@@ -56,16 +56,16 @@ namespace Play
                 Fields.Child<SkillUIController>(skills.transform, "skill" + (i + 1));
             }
             Fields.Set(page, "listSkillUI", skills);
-            Fields.Set(page, "btnUsed", Fields.Child<Text>(Fields.Button(t, "btnUse", page.UsedHeroAction).transform, "btnUsed"));
+            Fields.Set(page, "btnUsed", Fields.Child<Text>(Fields.Button(t, "btnUse", live ? page.UsedHeroAction : null).transform, "btnUsed"));
             GameObject btnEquip = Fields.Child<Button>(t, "btnEquip").gameObject;
             Fields.Child<TextMeshProUGUI>(btnEquip.transform, "label");
             Fields.Set(page, "btnEquip", btnEquip);
             UpgradeHeroController upgrade = Fields.Child<UpgradeHeroController>(t, "upgradePanel");
-            Button levelUp = Fields.Button(upgrade.transform, "btnLevelUp", page.UpgradeHero);
+            Button levelUp = Fields.Button(upgrade.transform, "btnLevelUp", live ? page.UpgradeHero : null);
             Fields.Set(upgrade, "btnUpgrade", levelUp);
             Fields.Set(page, "btnLevelUp", levelUp.gameObject);
             Fields.Set(page, "upgradeHeroController", upgrade);
-            Button evolution = Fields.Button(t, "btnEvolution", page.EvolutionHero);
+            Button evolution = Fields.Button(t, "btnEvolution", live ? page.EvolutionHero : null);
             Fields.Set(page, "btnEvolution", evolution.gameObject);
             foreach (string cost in new[] { "goldEvolution", "gemEvolution" })
             {
@@ -116,7 +116,7 @@ namespace Play
             Fields.Set(list, "alliesCellPrefabs", cell);
             HeroSupportDetailUI detail = Fields.Child<HeroSupportDetailUI>(panel.transform, "allyDetail");
             Fields.Set(list, "alliesUI", detail);
-            SetupAllyPanel(detail, panel);
+            SetupAllyPanel(detail, panel, true);
             Fields.Button(parent.transform, "btnAllies", () =>
             {
                 heroPages.SetActive(false);
@@ -131,13 +131,15 @@ namespace Play
         }
 
         /// <summary>
-        /// The insides of an ally detail panel. Its equip button goes under equipParent: the list
-        /// switches the panel off and on, and fills it while it is off.
+        /// The insides of an ally detail panel, with its own skill panel; the Upgrade button works
+        /// only on this tab's panel (live), not on a preview. Its equip button goes under
+        /// equipParent: the list switches the panel off and on, and fills it while it is off.
         /// </summary>
-        public static void SetupAllyPanel(HeroSupportDetailUI detail, GameObject equipParent)
+        public static void SetupAllyPanel(HeroSupportDetailUI detail, GameObject equipParent, bool live)
         {
+            Fields.Add<SkillAlliesUI>(detail, "allieSkillUI");
             Fields.Set(detail, "_heroUI", Fields.Figure(detail.transform, Allies));
-            Fields.Set(detail, "lblUpgrade", Fields.Child<Text>(Fields.Button(detail.transform, "btnUpgrade", detail.UpgradeHero).transform, "lblUpgrade"));
+            Fields.Set(detail, "lblUpgrade", Fields.Child<Text>(Fields.Button(detail.transform, "btnUpgrade", live ? detail.UpgradeHero : null).transform, "lblUpgrade"));
             GameObject equip = Fields.Child<Button>(equipParent.transform, "btnAllyEquip").gameObject;
             Fields.Child<Text>(equip.transform, "label");
             Fields.Set(detail, "btnEquip", equip);

@@ -61,8 +61,8 @@ namespace Play
 
             HeroUIController hero = Fields.Add(detail, "heroDetailObj").AddComponent<HeroUIController>();
             HeroSupportDetailUI ally = Fields.Add(detail, "alliesDetailObj").AddComponent<HeroSupportDetailUI>();
-            HeroesTab.SetupHeroPanel(hero);
-            HeroesTab.SetupAllyPanel(ally, ally.gameObject);
+            HeroesTab.SetupHeroPanel(hero, false);
+            HeroesTab.SetupAllyPanel(ally, ally.gameObject, false);
             PopupLootBoxInfo lootBox = Fields.Add(detail, "lootBoxDetail").AddComponent<PopupLootBoxInfo>();
             Fields.Set(lootBox, "listItemResult", Tiles(lootBox.transform, "listItemResult"));
             Fields.Add(detail, "recipeDetail").AddComponent<RecipeDetailUI>();

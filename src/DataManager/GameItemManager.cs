@@ -444,8 +444,7 @@ namespace solrezo.DataManager
         /// selling more than is held drives both counts negative.
         /// </summary>
         public void SellItem(ItemModel _itemSell, int amount) {
-            ItemsDBModel itemDb = GameDataManager.GetInstance().playerData.GetItemModelWithID(_itemSell.itemID);
-            if (itemDb == null) { return; }
+            if (!GameDataManager.GetInstance().playerData.listAllItemsDB.TryGetValue(_itemSell.counterID, out ItemsDBModel itemDb)) { return; }
             itemDb.numb -= amount;
             // The passed-in model is changed too, so the on-screen count matches the saved record
             // without reloading.

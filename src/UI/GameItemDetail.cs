@@ -57,8 +57,8 @@ namespace solrezo.UI {
             _dicInfo["Dps "] = curItem.GetItemDps(curItem.level);
             _dicLvInfo["Dps "] = curItem.lvUpDpsDamage;
             string _mainTagBulf = "";
-            // Line 0 is filled only for Weapon, Armor and Artifact. For other types _mainTagBulf
-            // stays empty and line 0 keeps its old data but is still shown.
+            // Line 0 is filled and shown only for Weapon, Armor and Artifact; for other types
+            // _mainTagBulf stays empty and line 0 is hidden.
             switch (_items.itemType)
             {
                 case ItemType.Weapon:
@@ -98,7 +98,7 @@ namespace solrezo.UI {
                     }
                     break;
             }
-            listItemLineUI[0].gameObject.SetActive(true);
+            listItemLineUI[0].gameObject.SetActive(_mainTagBulf != "");
             int i = 1;
             foreach (string key in _dicInfo.Keys)
             {

@@ -183,6 +183,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SwipeThenEquipLandsOnTheSecondHero()
+        {
+            StartPastTutorial();
+            Claim(BonusItems.BonusItemType.MainHero, 2, 1);
+            Claim(BonusItems.BonusItemType.ItemWeapon, 1, 1);
+            ReopenHeroesTab();
+            Assert.Equal("ok", Program.Run("drag 300 0 -300 0"));
+            Click("listItemWeapon/listItemUI/itemCell(Clone)/btnItem");
+            Click("popupItems/btnEquip");
+            Assert.Equal("item_1", Weapon("heroPage1"));
+            Assert.Equal("defaultWeapon", Weapon("heroPage0"));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
         public void SellingAnItemCreditsItsPrice()
         {
             StartNew();
@@ -200,6 +215,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SellingOneOfTwoCopiesKeepsTheOtherOnceEquipped()
+        {
+            string dir = StartPastTutorial();
+            Claim(BonusItems.BonusItemType.ItemWeapon, 1, 1);
+            Claim(BonusItems.BonusItemType.ItemWeapon, 1, 1);
+            ReopenHeroesTab();
+            Click("listItemWeapon/listItemUI/itemCell(Clone)/btnItem");
+            Click("popupItems/btnSell");
+            Click("listItemWeapon/listItemUI/itemCell(Clone)/btnItem");
+            Click("popupItems/btnEquip");
+
+            GameHost.Start(dir);
+            Assert.Equal("item_1", Weapon("heroPage0"));
+            Assert.Null(GameHost.Find("listItemWeapon/listItemUI/itemCell(Clone)"));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
         public void AlliesListDetailAndUpgrade()
         {
             StartNew();
@@ -211,6 +244,7 @@ namespace Game.Tests
             Click("btnHeroes");
             Click("btnAllies");
             Assert.Equal("Elf Archer", Label("allyDetail/lblHeroName"));
+            Assert.Equal("Elf Archer Skill", Label("allyDetail/allieSkillUI/lblName"));
             Assert.Equal("1", Label("allyDetail/lvlLevel"));
             Assert.Equal("50", Label("allyDetail/lblCoinUpgrade"));
             int money = Player.money;
