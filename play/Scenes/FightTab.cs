@@ -35,6 +35,8 @@ namespace Play
             Fields.Set(raid, "listBonusRecipeUI", new[] { Fields.Reward(raid.transform, "recipe1"), Fields.Reward(raid.transform, "recipe2") });
             Fields.Set(raid, "listMaterialsItemUI", new[] { Fields.Reward(raid.transform, "material1"), Fields.Reward(raid.transform, "material2") });
             Fields.Set(raid, "listLevelModeSelect", Children(raid.transform, "modeSelect", 3));
+            Fields.Add<Button>(raid, "btnRaidX1").onClick.AddListener(() => raid.RaidLevel(1));
+            Fields.Add<Button>(raid, "btnRaidX10").onClick.AddListener(() => raid.RaidLevel(10));
             raid.gameObject.SetActive(false);
 
             LevelListController list = Fields.Child<LevelListController>(parent.transform, "LevelList");

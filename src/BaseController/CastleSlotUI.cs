@@ -234,6 +234,7 @@ namespace solrezo.BaseController
             }
             else
                 mainHero.EndSelectHero(pos, _selectHero);
+            ReloadCP();
         }
 
         /// <summary>

@@ -38,11 +38,11 @@ namespace solrezo.BaseController
         /// </summary>
         private void OnEnable()
         {
-            ReloadListAllies();
             if(alliesUI != null)
             {
                 alliesUI.gameObject.SetActive(true);
             }
+            ReloadListAllies();
         }
 
         private void OnDisable()

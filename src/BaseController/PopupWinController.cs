@@ -206,6 +206,7 @@ namespace solrezo.BaseController
                 else
                 {
                     gemBonus = 0;
+                    GameStageManager.GetInstance().SaveGameStage(gameStageDBModel);
                 }
 
                 itemCoins.gameObject.SetActive(coinBonus > 0);

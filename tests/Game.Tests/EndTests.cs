@@ -81,10 +81,14 @@ namespace Game.Tests
             Click("btnReplay");
             Assert.Equal("Stage 1_2 Easy", Label("lblLevelName"));
             Assert.Null(GameHost.Find("popupWin"));
+            KillAll();
+            EngineLoop.Advance(3f);
             Assert.Empty(EngineLoop.Errors);
             GameHost.Start(dir);
             Assert.True(GameDataManager.GetInstance().playerData.listAllyHeroesDB.ContainsKey(2));
             Assert.Equal((2, 2), (Player.stageID, GameStageManager.GetInstance().GetGameStage(1, 1).numbStar));
+            // The replay's win beats no record, yet its daily play is kept.
+            Assert.Equal(2, GameStageManager.GetInstance().GetGameStage(1, 2).dailyPlay);
         }
 
         [Fact]

@@ -129,18 +129,18 @@ namespace Game.Tests
             RecordWin(StartNew(), 1, 3);
             Program.Run("call HomeController SelectTabFight");
             Program.Run("click btnLevel");
-            Program.Run("call RaidLevelController RaidLevel 1");
+            Click("btnRaidX1");
             Assert.Equal("Not enough raid ticket to play", Label("popupAlert/lblContent"));
             Assert.Null(GameHost.Find("PopupRaid"));
 
             BuyRaidTickets();
             Program.Run("call HomeController SelectTabFight");
             Program.Run("click btnLevel");
-            Program.Run("call RaidLevelController RaidLevel 10");
+            Click("btnRaidX10");
             Assert.Equal("5", Label("RaidLevel/_txtTicket"));
             Assert.Contains("5/5", Label("RaidLevel/_txtLevel"));
 
-            Program.Run("call RaidLevelController RaidLevel 1");
+            Click("btnRaidX1");
             Assert.Equal("Maximum daily play", Label("popupAlert/lblContent"));
             Assert.Equal("5", Label("RaidLevel/_txtTicket"));
         }

@@ -148,6 +148,7 @@ namespace Game.Tests
             Assert.Equal(6, Castle.leftHero1);
             Assert.Equal(name, Label("CastleSlotUI/leftHero1/lblHeroName"));
             Click("CastleSlotUI/leftHero1");
+            Click("CastleSlotUI/leftHero1");
             Click("supportTab/alliesUI/btnEquip");
             Assert.Equal(cp, TeamCp());
             Reopen(dir);
@@ -171,9 +172,11 @@ namespace Game.Tests
             Assert.Equal("ok", Program.Run("drag 0 -300 -200 10"));
             Assert.Null(GameHost.Find("CastleController/heroSelect"));
             Assert.Equal(6, Castle.leftHero1);
+            long cp = TeamCp();
 
             Reopen(dir);
             Assert.Equal(6, Castle.leftHero1);
+            Assert.Equal(cp, TeamCp());
             Assert.Empty(EngineLoop.Errors);
         }
     }
