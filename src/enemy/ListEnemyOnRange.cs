@@ -8,8 +8,8 @@ namespace solrezo.enemy
     /// <summary>
     /// The heroes' attack area (a trigger collider on this object). It keeps the living enemies
     /// inside it and, each frame of play, makes the main hero and every ally attack the enemy
-    /// nearest to each; nothing attacks while the AutoAttack setting is off or the play area is
-    /// held.
+    /// nearest to each; nothing attacks while the AutoAttack setting is off, and the main hero
+    /// skips its attacks while the play area is held.
     /// </summary>
     public class ListEnemyOnRange : MonoBehaviour
     {
@@ -70,7 +70,7 @@ namespace solrezo.enemy
         void Update()
         {
             var game = GamePlayController.GetInstance();
-            if (game == null || game.gameStatus != GameStatus.Play || PlayerPrefs.GetInt("AutoAttack", 1) != 1 || InGameAreaClick.GetInstance().isHoldDown)
+            if (game == null || game.gameStatus != GameStatus.Play || PlayerPrefs.GetInt("AutoAttack", 1) != 1)
             {
                 return;
             }

@@ -11,8 +11,9 @@ namespace solrezo.hero
 {
     /// <summary>
     /// The main hero in battle (on its prefab). It shoots pooled bullets at its attack rate, casts
-    /// its three skills by their SkillModel type (damage: a piercing shot; buff: hero and allies;
-    /// heal: the castle), can be stunned or tied up, and carries one timed stat buff at a time.
+    /// its three skills by their SkillModel type (damage: a piercing shot; buff: hero, allies and
+    /// castle; heal: the castle), can be stunned or tied up, and carries one timed stat buff at a
+    /// time.
     /// </summary>
     public class MainHeroIngameController : MonoBehaviour
     {
@@ -145,6 +146,7 @@ namespace solrezo.hero
                     {
                         ally.UsedSkillBulf(buff);
                     }
+                    CastleIngameController.GetInstance().UsedSkillSupport(skillModel, GetSkillDataModel(slot));
                     game.MainHeroTakeBuff(transform, skillModel);
                     break;
                 case SkillType.Heal:

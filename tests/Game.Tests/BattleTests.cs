@@ -179,10 +179,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ShamanWardRaisesTheCastlesArmorAndRegainForItsDuration()
+        {
+            StartNew();
+            GameItemManager.GetInstance().UnlockMainHero(2);
+            Player.mainHero = 2;
+            GameDataManager.GetInstance().GetMainHero().level = 5;
+            Play(0, LevelMode.Easy);
+            Program.Run("click toggleAutoSkill");
+            Assert.True(GameHost.RunUntil(() => Fill(2) == 0, 6f));
+            Program.Run("click btnSkill2");
+            Func<string, object> castle = name => Private(typeof(CastleIngameController), CastleIngameController.GetInstance(), name);
+            Assert.Equal((10f, 5f), (castle("armorBulf"), castle("regainBuff")));
+            EngineLoop.Advance(4.5f);
+            Assert.Equal((0f, 0f), (castle("armorBulf"), castle("regainBuff")));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
         public void AlliesFireTheirOwnProjectilesAtTheEnemies()
         {
             StartNew();
             Play(0, LevelMode.Easy, 4, 7, 8, 1);
+            // Holding the play area stops only the main hero.
+            Program.Run("call InGameAreaClick OnHoldDownTouch");
             Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType<FireMageBallByDirection>() != null, 10f));
             Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType<solrezo.VFX.GiantGuardianLighting>() != null, 5f));
             Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType<EntRockByDirection>() != null, 5f));
