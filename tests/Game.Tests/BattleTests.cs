@@ -181,7 +181,7 @@ namespace Game.Tests
         [Fact]
         public void ShamanWardRaisesTheCastlesArmorAndRegainForItsDuration()
         {
-            StartNew();
+            StartPastTutorial();
             GameItemManager.GetInstance().UnlockMainHero(2);
             Player.mainHero = 2;
             GameDataManager.GetInstance().GetMainHero().level = 5;
