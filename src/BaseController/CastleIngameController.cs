@@ -177,6 +177,8 @@ namespace solrezo.BaseController
                 // health computed in LoadHero.
                 curBlood += _castleLevel.regain + regainBuff + _additionRegenHP;
                 if (curBlood > maxCastleBlood) curBlood = maxCastleBlood;
+                lblBlood.text = "" + Mathf.Round(curBlood);
+                imgHeath.fillAmount = curBlood / blood;
             }
 
         }
@@ -196,7 +198,7 @@ namespace solrezo.BaseController
 
         public bool IsCastleHPDown()
         {
-            return curBlood < GetCastleBlood();
+            return curBlood < maxCastleBlood;
         }
 
         /// <summary>
@@ -499,9 +501,15 @@ namespace solrezo.BaseController
                 if (curBlood < 0)
                 {
                     curBlood = 0;
-                    // Stops the loop once health reaches zero; this path does not trigger game
-                    // over.
+                    // Stops the loop once health reaches zero; a tick that empties the castle loses
+                    // the game, as a hit does.
                     time = -1f;
+                    if (!isGameOver && GamePlayController.GetInstance().gameStatus == GameStatus.Play)
+                    {
+                        GamePlayController.GetInstance().gameStatus = GameStatus.GameOver;
+                        GamePopupInGameController.GetInstance().ShowPopupLose();
+                        isGameOver = true;
+                    }
                 }
                 lblBlood.text = "" + Mathf.Round(curBlood);
                 imgHeath.fillAmount = curBlood / blood;

@@ -220,7 +220,6 @@ namespace solrezo.BaseController
                     }
                 }, null);
             }else{// check coin
-                // Coin purchases skip the owned-hero check that gem purchases make.
                 int coinBuy = curItem.coins - curItem.coinSale;
                 if(_myplayer.money < coinBuy){
                     MainController.GetInstance().ShowAlertNoCoins("", "Not enough coin to buy");
@@ -233,6 +232,11 @@ namespace solrezo.BaseController
                     // Firebase event
                     FirebaseAnalytics.LogEvent("blackMarket_coins");
 
+                    // A hero already owned is refused before any coins are spent, as with gems.
+                    if(CheckHeroOwner(curItem)){
+                        MainController.GetInstance().ShowAlert("", "Already own this hero");
+                        return;
+                    }
                     _myplayer.DecreaseMoney(coinBuy, CurrencyDestination.BlackMarket);
 
                     GameItemManager.GetInstance().ClaimBlackMarketItem(curItem);

@@ -162,6 +162,7 @@ namespace solrezo.BaseController
             Time.timeScale += (1 / _slowDuration) * Time.unscaledDeltaTime;
             if(Time.timeScale < 1) return;
 
+            Time.timeScale = 1;
             _isSlowMotion = false;
             // The callback runs once, on the first frame the scale reaches 1 or more.
             _afterSlowMotionAction?.Invoke();

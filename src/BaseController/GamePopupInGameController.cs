@@ -107,8 +107,8 @@ namespace solrezo.BaseController
 
         public void ResetTimeScale()
         {
-            // This sets the time scale to 0, the same value the pause popup uses.
-            GamePlayController.GetInstance().SetTimeScale(0);
+            // Back to normal speed after the pause popup set it to 0.
+            GamePlayController.GetInstance().SetTimeScale(1);
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace solrezo.BaseController
                 curHeroLevel = curHero.level;
                 // _heroData keeps whichever model the last Set call gave it, main or ally, so the
                 // value here follows that.
-                if (_heroData != null)
+                if (_heroData != null && _txtCP != null)
                 {
                     float maxAtk = _heroData.GetHeroDamage();
                     float atkSpeed = _heroData.GetHeroAtkRate();

@@ -150,9 +150,9 @@ namespace solrezo.BaseController
                 var critDamage = _heroData.GetHeroCrit();
                 var deffense = _heroData.GetHeroArmor();
                 var bloodPoint = _heroData.GetHeroBlood();
-                // This formula differs from the card's. Example: damage 100 and critRate 20 give
-                // (100 + 20 - 1) * 0.2 = 23.8.
-                var critAvgMul = (damage + damage * critRate * 0.01f - 1) * critRate * 0.01f;
+                // This formula differs from the card's. Example: critDamage 150 and critRate 20 give
+                // (1.5 + 0.3 - 1) * 0.2 = 0.16.
+                var critAvgMul = (critDamage * 0.01f + critDamage * 0.01f * critRate * 0.01f - 1) * critRate * 0.01f;
                 float normalizedAtk = damage * atk_speed * (1 + critAvgMul);
                 double normalizedDef = bloodPoint * (1 + 0.05 * deffense);
                 // The final product is scaled by 0.115 and truncated to long.
@@ -206,6 +206,7 @@ namespace solrezo.BaseController
                     curHero.equip = false;
                 }
                 _heroSelect.equip = true;
+                CharacterModel _oldHero = curHero;
                 SetHeroData(_heroSelect, _isLock, curCastleDBModel);
 
                 if (slotID == 0)
@@ -224,7 +225,7 @@ namespace solrezo.BaseController
                     {
                         ListAlliesUI.Instance.ReloadListAllies();
                     }
-                    CastleSlotUI.Instance.UpdateAllies(curHero, _heroSelect, slotID);
+                    CastleSlotUI.Instance.UpdateAllies(_oldHero, _heroSelect, slotID);
                 }
             }
         }

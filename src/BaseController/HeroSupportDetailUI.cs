@@ -251,6 +251,11 @@ namespace solrezo.BaseController
             PlayerDataModel playerdata = GameDataManager.GetInstance().playerData._playerdata;
             // This relies on SetHeroData having already raised evolutionLevel to at least 1.
             EvolutionLevel curEvolution = curHero.evolutionList[curHero.evolutionLevel - 1];
+            // No level past the stage's maxLevel, and nothing is charged for one.
+            if (curHero.level >= curEvolution.maxLevel)
+            {
+                return;
+            }
             if (curEvolution.gemLvUp > 0)
             {
                 // The price is checked and charged at the current level, before the level goes up.
@@ -270,7 +275,6 @@ namespace solrezo.BaseController
                 }
                 playerdata.DecreaseMoney(curEvolution.goldLvUp * curHero.level, Solrezo.DK.UI.CurrencyDestination.UpgradingHero);
             }
-            // Nothing here stops the level from going past maxLevel.
             curHero.level += 1;
             // Quest progress and player data are saved before the ally record is written.
             PlayerManager.GetInstance().SaveCurrentUpgradeQuest(QuestModel.UpgradeQuestTarget.Allies, 1);

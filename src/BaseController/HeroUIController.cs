@@ -171,6 +171,9 @@ namespace solrezo.BaseController
             }
 
             curHero = _hero;
+            _itemEquipWeapon.EquipItem2(null);
+            _itemEquipArmor.EquipItem2(null);
+            _itemEquipArtifact.EquipItem2(null);
             if(btnEquip != null)
             {
                 // The label is always left as "Equip", because the second assignment overwrites

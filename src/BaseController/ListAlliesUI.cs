@@ -54,12 +54,14 @@ namespace solrezo.BaseController
         }
 
         /// <summary>
-        /// Only records the wanted hero and enables the tab; the reload that runs on enable then
-        /// selects that hero's cell by charID.
+        /// Records the wanted hero and enables the tab; the reload that runs on enable (or here,
+        /// when the tab is already active) then selects that hero's cell by charID.
         /// </summary>
         public void SellectAllies(HeroInCastleUI _alliesUI)
         {
             curHero = _alliesUI.GetCurentHero();
+            if (this.gameObject.activeSelf)
+                ReloadListAllies();
             this.gameObject.SetActive(true);
         }
 
@@ -121,10 +123,8 @@ namespace solrezo.BaseController
                 }
             }
 
-            if(curHero == null)
+            if(curHero == null && listAlliesHero.listCharacters.Count > 0)
             {
-                // Throws when no ally is owned and no cell exists yet, since index 0 is read
-                // without a count check.
                 SelectHero(listAlliesCell[0]);
             }
             

@@ -73,9 +73,9 @@ namespace solrezo.BaseController
                     GameObject cell;
                     if (listItemsCell.ContainsKey(listItemModel[i].counterID))
                     {
-                        // Reused cells are not reactivated here, so a cell hidden earlier stays
-                        // hidden even after its item becomes unequipped again.
+                        // A reused cell may have been hidden while its item was equipped.
                         cell = listItemsCell[listItemModel[i].counterID];
+                        cell.SetActive(true);
                     }
                     else
                     {
@@ -119,8 +119,7 @@ namespace solrezo.BaseController
         }
 
         /// <summary>
-        /// Always makes a new cell; if counterID already has one, the old cell is left in the
-        /// hierarchy without a dictionary entry.
+        /// Always makes a new cell; a cell that counterID already has is destroyed first.
         /// </summary>
         public void AddNewItem(ItemModel _item)
         {
@@ -129,6 +128,10 @@ namespace solrezo.BaseController
                 if (_item.numb <= 0)
                 {
                     return;
+                }
+                if (listItemsCell.ContainsKey(_item.counterID))
+                {
+                    Destroy(listItemsCell[_item.counterID]);
                 }
                 GameObject cell = GameObject.Instantiate(itemPrefabs);
                 cell.transform.SetParent(listItemUI.transform);

@@ -88,10 +88,10 @@ namespace solrezo.BaseController
                 listMainHeroCell[i].SetActive(false);
             }
 
-            if(currentCell == null)
+            if(currentCell == null || !currentCell.activeSelf)
             {
-                // Only when nothing is selected yet; this throws if the pool is empty and there
-                // are no main heroes.
+                // Only when nothing is selected yet, or the selected cell was hidden; this throws if
+                // the pool is empty and there are no main heroes.
                 SelectHero(listMainHeroCell[0]);
             }
 
@@ -133,7 +133,7 @@ namespace solrezo.BaseController
                 listMainHeroCell[i].SetActive(false);
             }
 
-            if (currentCell == null)
+            if (currentCell == null || !currentCell.activeSelf)
             {
                 SelectHero(listMainHeroCell[0]);
             }
