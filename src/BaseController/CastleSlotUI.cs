@@ -91,9 +91,9 @@ namespace solrezo.BaseController
             while (temdMoney != nextCp)
             {
                 temdMoney = temdMoney + step;
-                // Snaps to the target once it passes it, because an integer step may not land on it
-                // exactly.
-                if ((temdMoney - nextCp) * step > 0)
+                // Snaps to the target once it overshoots by 10, because an integer step may not
+                // land on it exactly.
+                if (Mathf.Abs(temdMoney) >= Mathf.Abs(nextCp) + 10)
                     temdMoney = nextCp;
                 txtTotalCP.text = string.Format("Team CP {0}", temdMoney);
                 yield return new WaitForFixedUpdate();

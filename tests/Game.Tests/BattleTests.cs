@@ -94,7 +94,7 @@ namespace Game.Tests
         public void EnemiesWalkToTheCastleHitItThroughArmorThenDieAndDropCoins()
         {
             StartPastTutorial();
-            Play(0, LevelMode.Easy);
+            Play(0, LevelMode.Easy, 6);
             Program.Run("call InGameAreaClick OnHoldDownTouch");
             float full = Castle();
             Assert.True(GameHost.RunUntil(() => Castle() < full, 10f));
@@ -102,6 +102,10 @@ namespace Game.Tests
             float armor = GameDataManager.GetInstance().playerData._mainHeroData.GetHeroArmor() + CastleManager.GetInstance().curCastleModel.listLevelUp[0].armor;
             Assert.Equal(hitter._curEnemy.damage / (1f + 0.005f * armor), full - Castle(), 2);
             Assert.Equal(Mathf.Round(Castle()).ToString(), Label("lblBlood"));
+            // One hit, smaller than the ally's share of the castle's health, already has the White Mage heal.
+            EngineLoop.Advance(0.02f);
+            float healing = GameHost.Find("leftHero1").GetComponent<AlliesHeroIngame>().GetHeroDataModel().damage / 2f;
+            Assert.Equal(healing, (float)Private(typeof(CastleIngameController), CastleIngameController.GetInstance(), "_additionRegenHP"));
 
             Program.Run("call InGameAreaClick OnReleaseTouch");
             Assert.True(GameHost.RunUntil(() => GamePlayController.GetInstance().gameStatus == GameStatus.Win, 30f));
@@ -294,6 +298,8 @@ namespace Game.Tests
             Assert.Equal(GameStatus.Pause, GamePlayController.GetInstance().gameStatus);
             Assert.Equal(0f, Time.timeScale);
             Assert.NotNull(GameHost.Find("popupPause"));
+            Program.Run("call GamePopupInGameController ResetTimeScale");
+            Assert.Equal(1f, Time.timeScale);
             Program.Run("click btnContinue");
             EngineLoop.Advance(0.1f);
             Assert.Equal(GameStatus.Play, GamePlayController.GetInstance().gameStatus);

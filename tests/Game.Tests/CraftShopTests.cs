@@ -186,6 +186,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CoinOfferOfAHeroAlreadyOwnedIsRefused()
+        {
+            OpenShop();
+            Claim(BonusItems.BonusItemType.AllyHero, 3, 0);
+            BlackMarketItemModel monk = BlackMarketManager.GetInstance().blackMarketModel.listItems.Single(o => o.itemID == 3);
+            monk.coinsOnly = true;
+            monk.coins = 500;
+            Program.Run("click offer3");
+            Program.Run("click blackMarket/btnBuy");
+            Program.Run("click btnConfirmOk");
+            Assert.Equal("Already own this hero", Label("popupAlert/lblContent"));
+            Assert.Equal(1000, Player.money);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
         public void ShortOfMoneyShowsTheAlertAndChangesNothing()
         {
             OpenShop();

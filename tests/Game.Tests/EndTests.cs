@@ -1,6 +1,7 @@
 using System.Linq;
 using Play;
 using solrezo.BaseController;
+using solrezo.bullet;
 using solrezo.Character;
 using solrezo.DataManager;
 using solrezo.enemy;
@@ -115,6 +116,21 @@ namespace Game.Tests
             Assert.Equal((money + run, gems, 0, 9), (saved.money, saved.diamond, saved.stageID, saved.Tutorial));
             Assert.Null(GameDataManager.GetInstance().playerData.GetItemModelWithID(601));
             Assert.Equal(0, GameStageManager.GetInstance().GetGameStage(1, 1).easyMode);
+        }
+
+        [Fact]
+        public void DamageOverTimeThatEmptiesTheCastleLosesTheGame()
+        {
+            StartPastTutorial();
+            PlayLevel(1);
+            // A thorn's hit leaves the castle standing; its first damage-over-time tick empties it.
+            ThornBullet thorn = new GameObject("thorn").AddComponent<ThornBullet>();
+            (thorn.damage, thorn.dpsDamage, thorn.dpsTime) = (1f, 1e7f, 1f);
+            CastleIngameController.GetInstance().EnemyAttack(thorn);
+            EngineLoop.Advance(1.1f);
+            Assert.Equal(GameStatus.GameOver, GamePlayController.GetInstance().gameStatus);
+            Assert.NotNull(GameHost.Find("popupLose"));
+            Assert.Empty(EngineLoop.Errors);
         }
 
         [Fact]

@@ -211,6 +211,14 @@ namespace Game.Tests
             Assert.Equal("1", Label("listItemMetarial/listItemUI/itemCell(Clone)/lblNumb"));
             Assert.Equal(money + 25, Saved.money);
             Assert.Equal(1, PlayerManager.GetInstance().GetListItemsDB().Values.Single(i => i.id == 602).numb);
+
+            // Selling the last one hides its cell; the list shows it again once the material is gained again.
+            Click("popupItems/btnSell");
+            Assert.Null(GameHost.Find("listItemMetarial/listItemUI/itemCell(Clone)"));
+            Claim(BonusItems.BonusItemType.Material, 602, 2);
+            Click("listItemTab/btnWeapon");
+            Click("listItemTab/btnMaterial");
+            Assert.Equal("2", Label("listItemMetarial/listItemUI/itemCell(Clone)/lblNumb"));
             Assert.Empty(EngineLoop.Errors);
         }
 
@@ -257,7 +265,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AllyUpgradeShortOfCoinsShowsAnAlert()
+        public void AllyUpgradeShortOfCoinsOrAtMaxLevelChangesNothing()
         {
             StartPastTutorial();
             Claim(BonusItems.BonusItemType.AllyHero, 1, 1);
@@ -271,6 +279,17 @@ namespace Game.Tests
             Assert.Equal("Not enough coin to upgrade", Label("popupAlert/lblContent"));
             Assert.Equal("6", Label("allyDetail/lvlLevel"));
             Assert.Equal(250, Player.money);
+
+            Claim(BonusItems.BonusItemType.Coins, 0, 30000);
+            for (int i = 6; i < 30; i++)
+            {
+                Click("allyDetail/btnUpgrade");
+            }
+            Assert.Equal("30", Label("allyDetail/lvlLevel"));
+            int money = Player.money;
+            Click("allyDetail/btnUpgrade");
+            Assert.Equal("30", Label("allyDetail/lvlLevel"));
+            Assert.Equal(money, Player.money);
             Assert.Empty(EngineLoop.Errors);
         }
     }

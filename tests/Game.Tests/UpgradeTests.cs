@@ -109,6 +109,14 @@ namespace Game.Tests
         public void MainHeroIsChosenFromTheListAndSaved()
         {
             string dir = OpenUpgradeTab();
+            long bare = TeamCp();
+            Claim(BonusItems.BonusItemType.ItemWeapon, 1, 1);
+            Program.Run("call HomeController SelectTabHeroes");
+            Click("listItemWeapon/listItemUI/itemCell(Clone)/btnItem");
+            Click("popupItems/btnEquip");
+            Reopen(dir);
+            // Team CP follows the hero's damage: the weapon's 10 on the hero's 40 adds a quarter.
+            Assert.Equal(bare * 1.25, TeamCp(), 0.001 * bare);
             Assert.Equal("Ranger", Label("CastleSlotUI/mainHero/lblHeroName"));
             Assert.True(GameHost.Find("CastleSlotUI/leftHero1").GetComponent<Button>().interactable);
             Assert.False(GameHost.Find("CastleSlotUI/rightHero1").GetComponent<Button>().interactable);
@@ -117,11 +125,13 @@ namespace Game.Tests
 
             GameItemManager.GetInstance().UnlockMainHero(2);
             Click("CastleSlotUI/mainHero");
+            Assert.Equal("Lv 1", Label("upgradeTab/heroUI/_itemEquipWeapon/lblLevel"));
             var cells = GameHost.AllObjects(true).Where(g => g.name == "mainHeroCell(Clone)").ToList();
             Assert.Equal(2, cells.Count);
             cells[1].GetComponent<Button>().onClick.Invoke();
             EngineLoop.Advance(1f);
             Assert.Equal("Shaman", Label("upgradeTab/heroUI/_txtHeroName"));
+            Assert.Equal("", Label("upgradeTab/heroUI/_itemEquipWeapon/lblLevel"));
             Click("upgradeTab/heroUI/btnEquip");
             Assert.Equal("Shaman", Label("CastleSlotUI/mainHero/lblHeroName"));
             Assert.NotEqual(cp, TeamCp());
@@ -137,6 +147,9 @@ namespace Game.Tests
         {
             string dir = OpenUpgradeTab();
             long cp = TeamCp();
+            Click("CastleSlotUI/leftHero1");
+            Assert.Null(GameHost.Find("allyCell(Clone)"));
+            Assert.Empty(EngineLoop.Errors);
             Claim(BonusItems.BonusItemType.AllyHero, 6, 0);
             Click("CastleSlotUI/leftHero1");
             Click("supportTab/alliesUI/btnEquip");
