@@ -22,6 +22,7 @@ public class MapCollectController : MonoBehaviour
             listCollectCell[j].gameObject.SetActive(false);
         }
         curItemModel = _items;
+        int cell = 0;
         for (int i = 0; i < _listLevelSave.listLevelSaveModel.Count; i++)
         {
             LevelSaveModel data = _listLevelSave.listLevelSaveModel[i];
@@ -31,14 +32,15 @@ public class MapCollectController : MonoBehaviour
                 BonusMaterial _material = levelData.listBonusMaterial[k]; 
                 if (_material.materialId == _items.itemID)
                 {
-                    // The cell index follows the save-list index, not the number of matches.
-                    // Levels past the number of cells are not shown.
-                    if (listCollectCell.Length <= i)
+                    // The cell index is the number of matches so far. Levels past the number of
+                    // cells are not shown.
+                    if (listCollectCell.Length <= cell)
                     {
                         break;
                     }
-                    listCollectCell[i].gameObject.SetActive(true);
-                    listCollectCell[i].SetLevelData(levelData,_material);
+                    listCollectCell[cell].gameObject.SetActive(true);
+                    listCollectCell[cell].SetLevelData(levelData,_material);
+                    cell++;
                     // One matching material is enough for a level. The rest of its materials are
                     // not checked.
                     break;

@@ -124,11 +124,10 @@ namespace solrezo.Character
 
         public float GetSkillDuration()
         {
-            // Duration is reduced per level, not increased, unlike most of the stats.
             if (level < 1)
                 level = 1;
-            // Example: duaration 6, lvUpDuaration 1 at level 3 gives 6 - 2 = 4.
-            return duaration - (level - 1) * lvUpDuaration;
+            // Example: duaration 6, lvUpDuaration 1 at level 3 gives 6 + 2 = 8.
+            return duaration + (level - 1) * lvUpDuaration;
         }
 
         public float GetSkillDpsDamage()

@@ -185,13 +185,18 @@ namespace Game.Tests
             GameItemManager.GetInstance().UnlockMainHero(2);
             Player.mainHero = 2;
             GameDataManager.GetInstance().GetMainHero().level = 5;
+            // A level 3 Ward whose duration grows 1 s a level lasts 5 + 2 s.
+            SkillModel ward = GameDataManager.GetInstance().GetMainHero().skillList[1];
+            (ward.level, ward.lvUpDuaration) = (3, 1f);
             Play(0, LevelMode.Easy);
             Program.Run("click toggleAutoSkill");
             Assert.True(GameHost.RunUntil(() => Fill(2) == 0, 6f));
             Program.Run("click btnSkill2");
             Func<string, object> castle = name => Private(typeof(CastleIngameController), CastleIngameController.GetInstance(), name);
-            Assert.Equal((10f, 5f), (castle("armorBulf"), castle("regainBuff")));
+            Assert.Equal((14f, 7f), (castle("armorBulf"), castle("regainBuff")));
             EngineLoop.Advance(4.5f);
+            Assert.Equal((14f, 7f), (castle("armorBulf"), castle("regainBuff")));
+            EngineLoop.Advance(2f);
             Assert.Equal((0f, 0f), (castle("armorBulf"), castle("regainBuff")));
             Assert.Empty(EngineLoop.Errors);
         }

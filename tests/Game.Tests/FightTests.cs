@@ -157,7 +157,8 @@ namespace Game.Tests
 
             List<string> rows = GameHost.AllObjects(true).Where(g => g.name.StartsWith("mapCell"))
                 .Select(g => Label(g.name + "/lblMapName") + " " + Label(g.name + "/lblStamina") + " " + Label(g.name + "/lblRate")).ToList();
-            Assert.Equal(new[] { "Zone: 1 Map: 2 5 80%", "Zone: 1 Map: 3 5 80%", "Zone: 1 Map: 4 5 80%" }, rows);
+            Assert.Equal(new[] { "Zone: 1 Map: 2 5 80%", "Zone: 1 Map: 3 5 80%", "Zone: 1 Map: 4 5 80%", "Zone: 1 Map: 5 5 80%" }, rows);
+            Assert.Equal("Zone: 1 Map: 2", Label("mapCell1/lblMapName"));
             Program.Run("click MapCollect/btnClose");
             Assert.Null(GameHost.Find("MapCollect"));
             Assert.NotNull(GameHost.Find("popupItems"));
