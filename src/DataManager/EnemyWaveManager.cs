@@ -319,7 +319,9 @@ namespace solrezo.DataManager
             }
 
 
-            if (listEnemy.Count == 0 && checkEndGame)
+            // The last wave's enemies may still be waiting on their random delay, so the win also
+            // waits until every wave enemy has spawned.
+            if (listEnemy.Count == 0 && checkEndGame && _spawnedEnemyCount == currentLevel.GetLeveEnemyAmount())
             {
                 checkEndGame = false;
                 // The game state is checked again after the slow motion, because the player may

@@ -87,6 +87,17 @@ namespace Game.Tests
             Assert.Contains(first._curEnemy.charID, level.listWaveLevel[0].listEnemy.Select(e => e.enemyID));
             Assert.Equal(first._curEnemy.trueBlood * level.hardFactor, first._curEnemy.blood);
             Assert.Equal(first._curEnemy.blood, Hp(first));
+
+            Program.Run("call InGameAreaClick OnHoldDownTouch");
+            // The first wave's last enemies die while the last wave is still on its way in.
+            Assert.True(GameHost.RunUntil(() => Label("lblWaveNumb") == "Wave 2/2", 10f));
+            Assert.NotEmpty(Enemies());
+            Array.ForEach(Enemies(), e => e.AttachByHero(new HeroDataModel { damage = 1e6f }, true));
+            EngineLoop.Advance(3f);
+            Assert.Equal(GameStatus.Play, GamePlayController.GetInstance().gameStatus);
+            Assert.NotEmpty(Enemies());
+            Array.ForEach(Enemies(), e => e.AttachByHero(new HeroDataModel { damage = 1e6f }, true));
+            Assert.True(GameHost.RunUntil(() => GamePlayController.GetInstance().gameStatus == GameStatus.Win, 5f));
             Assert.Empty(EngineLoop.Errors);
         }
 
