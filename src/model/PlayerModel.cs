@@ -437,15 +437,15 @@ namespace solrezo.model
             }
             else if (listitems.Count > 1)
             {
-                // Sorting by level means the loop only replaces the first pick with another row of
-                // the same lowest level that is not equipped.
+                // Sorting by level means the loop replaces an equipped first pick with the first
+                // row that is not equipped, or an unequipped one with another row of its level.
                 listitems = listitems.OrderBy((o) => o.level).ToList();
                 ItemsDBModel _item = listitems[0];
                 for (int i = 1; i < listitems.Count; i++)
                 {
                     ItemsDBModel item = listitems[i];
-                    // If every lowest-level copy is equipped, the first one is still returned.
-                    if (item.equip == 0 && item.level <= _item.level)
+                    // If every copy is equipped, the lowest-level one is still returned.
+                    if (item.equip == 0 && (_item.equip != 0 || item.level <= _item.level))
                     {
                         _item = item;
                     }

@@ -58,8 +58,7 @@ namespace solrezo.model
       
 
         /// <summary>
-        /// Deep copies the item lists so edits to the copy leave the source alone. The raid ticket
-        /// fields below normal are not copied.
+        /// Deep copies the item lists so edits to the copy leave the source alone.
         /// </summary>
         public void CopyFromOther(TreaSureModel _other)
         {
@@ -73,8 +72,14 @@ namespace solrezo.model
             raidTicketNormal = _other.raidTicketNormal;
             raidTicketRateNormal = _other.raidTicketRateNormal;
             normalRare = _other.normalRare;
+            raidTicketMedium = _other.raidTicketMedium;
+            raidTicketRateMedium = _other.raidTicketRateMedium;
             mediumRare = _other.mediumRare;
+            raidTicketHard = _other.raidTicketHard;
+            raidTicketRateHard = _other.raidTicketRateHard;
             hardRare = _other.hardRare;
+            raidTicketSuperHard = _other.raidTicketSuperHard;
+            raidTicketRateSuperHard = _other.raidTicketRateSuperHard;
             superHardRate = _other.superHardRate;
             maxMediumRare = _other.maxMediumRare;
             MaxHardRare = _other.MaxHardRare;

@@ -149,6 +149,10 @@ namespace Game.Tests
             Assert.Equal("Damage", Label("popupItems/itemDetail/itemLine0/lblName"));
             Assert.Equal("10", Label("popupItems/itemDetail/itemLine0/lblValue"));
             Assert.NotNull(GameHost.Find("popupItems/btnEquip"));
+            Click("popupItems/btnClose");
+            Click("listItemTab/btnMaterial");
+            Click("listItemMetarial/listItemUI/itemCell(Clone)/btnItem");
+            Assert.Null(GameHost.Find("popupItems/itemDetail/itemLine0"));
             Assert.Empty(EngineLoop.Errors);
         }
 
