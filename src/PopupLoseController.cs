@@ -120,7 +120,7 @@ public class PopupLoseController : MonoBehaviour
                 PlayerDataModel playerData = GameDataManager.GetInstance().playerData._playerdata;
                 // Adds coinBonus once more, so the total granted becomes twice the base, as the
                 // label shows.
-                playerData.IncreaseMoney(coinBonus, CurrencyDestination.UpgradingHero);
+                playerData.IncreaseMoney(coinBonus, CurrencyDestination.Ingame);
                 if (itemCoins.lblNumb != null)
                 {
                     this.itemCoins.lblNumb.text = MPHelper.FormatGameMoney(coinBonus * 2);

@@ -144,7 +144,7 @@ namespace solrezo.UI {
 			// The index is advanced before saving, so a finished claim cannot be repeated.
 			mydata.starBonus++;
 			GameDataManager.GetInstance().playerData._playerdata.IncreaseMoney(cointReward,Solrezo.DK.UI.CurrencyDestination.Lootbox);
-			GameDataManager.GetInstance().playerData._playerdata.IncreaseDiamond(gemReward,Solrezo.DK.UI.CurrencyDestination.IAP);
+			GameDataManager.GetInstance().playerData._playerdata.IncreaseDiamond(gemReward,Solrezo.DK.UI.CurrencyDestination.Lootbox);
 			GameDataManager.GetInstance().playerData._playerdata.stamina += staminaReward;
 			if (SingletonClass<PlayerController>.Instance != null)
 			{

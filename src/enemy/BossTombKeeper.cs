@@ -18,6 +18,7 @@ namespace solrezo.enemy
 
     IEnumerator _attackNormal;
     IEnumerator _useSkillEnumerator;
+    IEnumerator _moveShake;
     // animation skill cast
     [Header("Action settings")] [SerializeField]
     private Spine.Unity.AnimationReferenceAsset skill1;
@@ -37,7 +38,10 @@ namespace solrezo.enemy
         // Footstep interval is half the walk cycle at the current speed: a 1.2 s cycle at
         // timeScale 1.5 gives 1.2 / 3 = 0.4 s. The delay is computed once here, so a later
         // timeScale change does not alter it.
-        StartCoroutine(MoveShake(move.Animation.Duration / (skeletonAnimation.timeScale * 2)));
+        if (this._moveShake != null)
+            StopCoroutine(this._moveShake);
+        this._moveShake = MoveShake(move.Animation.Duration / (skeletonAnimation.timeScale * 2));
+        StartCoroutine(this._moveShake);
     }
     public override void EnemyMove()
     {
