@@ -30,7 +30,7 @@ namespace solrezo.BaseController
         public void SetAlliesHero(CharacterModel _hero){
             curHero = _hero;
             // The prefab instance is parented here and placed at this slot's position.
-            alliesHero = (GameObject)Instantiate(PrefabsInGame.GetInstance().GetPrefabsSupport(curHero.charID));
+            alliesHero = Instantiate(PrefabsInGame.GetInstance().GetPrefabsSupport(curHero.charID));
             alliesHero.gameObject.SetActive(true);
             alliesHero.transform.SetParent(gameObject.transform);
             alliesHero.transform.position = transform.position;
