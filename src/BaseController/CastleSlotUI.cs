@@ -201,8 +201,7 @@ namespace solrezo.BaseController
             }
 
             // Re-applies the last chosen slot so the highlight stays after a reload.
-            var slot = selectSlot;
-            SelectHeroInLineUp(slot);
+            SelectHeroInLineUp(selectSlot);
             ReloadCP();
         }
 
