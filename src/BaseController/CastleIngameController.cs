@@ -270,17 +270,17 @@ namespace solrezo.BaseController
             if (_imortalMode)
                 return;
 
-            float _tmpDamage = 0f;
+            float _damage = 0f;
 
-            _tmpDamage = _enemyBullet.damage;
+            _damage = _enemyBullet.damage;
 
             // Tăng sát thương lên nếu có bufe từ trận
-            _tmpDamage += _enemyBullet.damage * EnemyBulf.GetInstance().damageBulf / 100f;
+            _damage += _enemyBullet.damage * EnemyBulf.GetInstance().damageBulf / 100f;
 
             // Giảm sát thương nếu lính có armor... 
-            _tmpDamage /= (1f + 0.005f * (castleArmor + armorBulf));
+            _damage /= (1f + 0.005f * (castleArmor + armorBulf));
 
-            curBlood -= _tmpDamage;
+            curBlood -= _damage;
 
             // Play sound attack castle
             SoundManager.GetInstance().PlaySoundCastleAttack();

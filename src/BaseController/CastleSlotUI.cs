@@ -66,14 +66,14 @@ namespace solrezo.BaseController
             if (txtTotalCP != null)
             {
                 // Every slot adds to the total, so empty slots must report their CP too.
-                long _tmpCp = mainHero.GetHeroCp() + leftHero1.GetHeroCp() + leftHero2.GetHeroCp() + rightHero1.GetHeroCp() + rightHero2.GetHeroCp();
-                if (totalCp != _tmpCp)
+                long _newTotalCp = mainHero.GetHeroCp() + leftHero1.GetHeroCp() + leftHero2.GetHeroCp() + rightHero1.GetHeroCp() + rightHero2.GetHeroCp();
+                if (totalCp != _newTotalCp)
                 {
                     if (ChangeCP != null)
                     {
                         StopCoroutine(ChangeCP);
                     }
-                    ChangeCP = ChangeCPText(totalCp, _tmpCp);
+                    ChangeCP = ChangeCPText(totalCp, _newTotalCp);
                     StartCoroutine(ChangeCP);
                 }
             }
@@ -82,20 +82,20 @@ namespace solrezo.BaseController
         IEnumerator ChangeCP;
         IEnumerator ChangeCPText(long cur, long nextCp)
         {
-            var temdMoney = cur;
+            var shownCp = cur;
             totalCp = nextCp;
             // Counts up in about 10 steps; a gap under 10 falls back to steps of 1.
             var step = (nextCp - cur) / 10;
             if (step == 0)
                 step = nextCp > cur ? 1 : -1;
-            while (temdMoney != nextCp)
+            while (shownCp != nextCp)
             {
-                temdMoney = temdMoney + step;
+                shownCp = shownCp + step;
                 // Snaps to the target once it overshoots by 10, because an integer step may not
                 // land on it exactly.
-                if (Mathf.Abs(temdMoney) >= Mathf.Abs(nextCp) + 10)
-                    temdMoney = nextCp;
-                txtTotalCP.text = string.Format("Team CP {0}", temdMoney);
+                if (Mathf.Abs(shownCp) >= Mathf.Abs(nextCp) + 10)
+                    shownCp = nextCp;
+                txtTotalCP.text = string.Format("Team CP {0}", shownCp);
                 yield return new WaitForFixedUpdate();
             }
             txtTotalCP.text = string.Format("Team CP {0}", totalCp);
@@ -122,11 +122,11 @@ namespace solrezo.BaseController
                 listHeroID[4] = curCastleDBModel.rightHero2;
 
 
-            var mainID = GameDataManager.GetInstance().GetMainHero();
-            if (mainID != null)
+            var mainHeroModel = GameDataManager.GetInstance().GetMainHero();
+            if (mainHeroModel != null)
             {
-                mainID.equip = true;
-                mainHero.SetHeroData(mainID, false, curCastleDBModel);
+                mainHeroModel.equip = true;
+                mainHero.SetHeroData(mainHeroModel, false, curCastleDBModel);
             }
             else
             {
@@ -343,38 +343,38 @@ namespace solrezo.BaseController
 
         public void EquipMainHero(HeroUIController _heroUI)
         {
-            var _heroMoDel = _heroUI.GetCurentHero();
-            mainHero.SelectHero(_heroMoDel);
+            var _heroModel = _heroUI.GetCurentHero();
+            mainHero.SelectHero(_heroModel);
             ReloadCP();
         }
 
         public void EquipAlliesHero(HeroSupportDetailUI _heroUI)
         {
-            var _heroMoDel = _heroUI.GetCurentHero();
+            var _heroModel = _heroUI.GetCurentHero();
             // Tapping an equipped support hero removes it from whichever slot holds it; otherwise
             // it goes into the selected slot.
-            if (_heroMoDel.equip == true)
+            if (_heroModel.equip == true)
             {
-                leftHero1.UnEquipHero(_heroMoDel);
-                rightHero1.UnEquipHero(_heroMoDel);
-                leftHero2.UnEquipHero(_heroMoDel);
-                rightHero2.UnEquipHero(_heroMoDel);
+                leftHero1.UnEquipHero(_heroModel);
+                rightHero1.UnEquipHero(_heroModel);
+                leftHero2.UnEquipHero(_heroModel);
+                rightHero2.UnEquipHero(_heroModel);
             }
             else
             {
                 switch (selectSlot)
                 {
                     case 1:
-                        leftHero1.SelectHero(_heroMoDel);
+                        leftHero1.SelectHero(_heroModel);
                         break;
                     case 2:
-                        rightHero1.SelectHero(_heroMoDel);
+                        rightHero1.SelectHero(_heroModel);
                         break;
                     case 3:
-                        leftHero2.SelectHero(_heroMoDel);
+                        leftHero2.SelectHero(_heroModel);
                         break;
                     case 4:
-                        rightHero2.SelectHero(_heroMoDel);
+                        rightHero2.SelectHero(_heroModel);
                         break;
                 }
             }

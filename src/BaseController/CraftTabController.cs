@@ -65,10 +65,10 @@ namespace solrezo.BaseController
 
         public void ReloadListRecipe()
         {
-            ShowListrecipe(listRecipeWeapon, false);
-            ShowListrecipe(listRecipeArmor, false);
-            ShowListrecipe(listRecipeArtifact, false);
-            ShowListrecipe(listRecipeMaterial, false);
+            ShowListRecipe(listRecipeWeapon, false);
+            ShowListRecipe(listRecipeArmor, false);
+            ShowListRecipe(listRecipeArtifact, false);
+            ShowListRecipe(listRecipeMaterial, false);
             List<GameObject> listRecipe = listRecipeWeapon;
             List<CraftModel> listCraft = CraftManager.GetInstance().GetListCraftWeapon();
             switch (curTabType)
@@ -96,14 +96,14 @@ namespace solrezo.BaseController
                     listRecipe.Add(_go);
                 }
             }
-            ShowListrecipe(listRecipe, true);
+            ShowListRecipe(listRecipe, true);
         }
 
-        private void ShowListrecipe(List<GameObject> listReciep, bool show)
+        private void ShowListRecipe(List<GameObject> listRecipe, bool show)
         {
-            for (int i = 0; i < listReciep.Count; i++)
+            for (int i = 0; i < listRecipe.Count; i++)
             {
-                var _go = listReciep[i];
+                var _go = listRecipe[i];
                 _go.SetActive(show);
                 _go.GetComponent<ItemRecipeUI>().CheckRecipeData(show);
             }

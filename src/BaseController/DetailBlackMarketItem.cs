@@ -32,7 +32,7 @@ namespace solrezo.BaseController
 
             curItem = _blackMarketItem;
 
-            BonusItems item_ = _blackMarketItem.items;
+            BonusItems bonusItem = _blackMarketItem.items;
             // Offers are priced in gems unless coinsOnly is set; exactly one currency's icons are
             // visible.
             if (!curItem.coinsOnly)
@@ -47,7 +47,7 @@ namespace solrezo.BaseController
                 }
                 for (int i = 0; i < saleObj.Length; i++)
                 {
-                    saleObj[i].SetActive(item_.sale > 0);
+                    saleObj[i].SetActive(bonusItem.sale > 0);
                 }
 
                 for (int i = 0; i < lblGems.Length; i++)
@@ -58,7 +58,7 @@ namespace solrezo.BaseController
 
                 for (int i = 0; i < lblSale.Length; i++)
                 {
-                    lblSale[i].text = "-" + item_.sale + "%";
+                    lblSale[i].text = "-" + bonusItem.sale + "%";
                 }
             }
             else
@@ -73,7 +73,7 @@ namespace solrezo.BaseController
                 }
                 for (int i = 0; i < saleObj.Length; i++)
                 {
-                    saleObj[i].SetActive(item_.sale > 0);
+                    saleObj[i].SetActive(bonusItem.sale > 0);
                 }
 
                 for (int i = 0; i < lblCoins.Length; i++)
@@ -83,13 +83,13 @@ namespace solrezo.BaseController
 
                 for (int i = 0; i < lblSale.Length; i++)
                 {
-                    lblSale[i].text = "-" + item_.sale + "%";
+                    lblSale[i].text = "-" + bonusItem.sale + "%";
                 }
             }
 
             // Exactly one of the five detail views is enabled per handled type; the remaining
             // types leave the previous view as it was.
-            switch (item_.bonusItemTypes)
+            switch (bonusItem.bonusItemTypes)
             {
                 case BonusItems.BonusItemType.ItemWeapon:
                 case BonusItems.BonusItemType.ItemArmor:
@@ -97,7 +97,7 @@ namespace solrezo.BaseController
                 case BonusItems.BonusItemType.Material:
 
                     // This local hides the curItem field for the rest of this case.
-                    ItemModel curItem = GameDataManager.GetInstance().GetItemWithId(item_.itemID);
+                    ItemModel curItem = GameDataManager.GetInstance().GetItemWithId(bonusItem.itemID);
                     GameItemsType gameItemType = curItem.gameItemType;
 
                     itemDetailObj.SetActive(true);
@@ -111,8 +111,8 @@ namespace solrezo.BaseController
                     break;
                 case BonusItems.BonusItemType.MainHero:
 
-                    CharacterModel mainHero = GameDataManager.GetInstance().GetMainHeroWithId(item_.itemID);
-                    GameItemsType gameItemType_ = mainHero.gameItemType;
+                    CharacterModel mainHero = GameDataManager.GetInstance().GetMainHeroWithId(bonusItem.itemID);
+                    GameItemsType mainHeroItemType = mainHero.gameItemType;
 
                     itemDetailObj.SetActive(false);
                     heroDetailObj.SetActive(true);
@@ -125,8 +125,8 @@ namespace solrezo.BaseController
                     break;
                 case BonusItems.BonusItemType.AllyHero:
 
-                    CharacterModel heroSupport = GameDataManager.GetInstance().GetAlliesHeroWithID(item_.itemID);
-                    GameItemsType gameItemType_2 = heroSupport.gameItemType;
+                    CharacterModel heroSupport = GameDataManager.GetInstance().GetAlliesHeroWithID(bonusItem.itemID);
+                    GameItemsType heroSupportItemType = heroSupport.gameItemType;
 
                     itemDetailObj.SetActive(false);
                     heroDetailObj.SetActive(false);
@@ -139,7 +139,7 @@ namespace solrezo.BaseController
                     break;
                 case BonusItems.BonusItemType.LootBox:
 
-                    TreaSureModel loolBoxItem = LootBoxManager.GetInstance().GetTreaSureModelWithID(item_.itemID);
+                    TreaSureModel lootBoxItem = LootBoxManager.GetInstance().GetTreaSureModelWithID(bonusItem.itemID);
 
                     itemDetailObj.SetActive(false);
                     heroDetailObj.SetActive(false);
@@ -147,13 +147,13 @@ namespace solrezo.BaseController
                     lootBoxDetail.SetActive(true);
                     recipeDetail.SetActive(false);
 
-                    lootBoxDetail.GetComponent<PopupLootBoxInfo>().SetLootBoxData(loolBoxItem);
+                    lootBoxDetail.GetComponent<PopupLootBoxInfo>().SetLootBoxData(lootBoxItem);
 
                     break;
                 case BonusItems.BonusItemType.Recipe:
 
 
-                    CraftModel recipeItem = CraftManager.GetInstance().GetCraftModelByID(item_.itemID);
+                    CraftModel recipeItem = CraftManager.GetInstance().GetCraftModelByID(bonusItem.itemID);
                     GameItemsType gameItemTypeRecipe = recipeItem.gameItemType;
 
                     itemDetailObj.SetActive(false);

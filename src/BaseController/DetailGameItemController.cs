@@ -41,7 +41,7 @@ namespace solrezo.BaseController
                 case model.BonusItems.BonusItemType.MainHero:
 
                     CharacterModel mainHero = GameDataManager.GetInstance().GetMainHeroWithId(_item.itemID);
-                    GameItemsType gameItemType_ = mainHero.gameItemType;
+                    GameItemsType mainHeroItemType = mainHero.gameItemType;
 
                     itemDetailObj.SetActive(false);
                     heroDetailObj.SetActive(true);
@@ -55,7 +55,7 @@ namespace solrezo.BaseController
                 case model.BonusItems.BonusItemType.AllyHero:
 
                     CharacterModel heroSupport = GameDataManager.GetInstance().GetAlliesHeroWithID(_item.itemID);
-                    GameItemsType gameItemType_2 = heroSupport.gameItemType;
+                    GameItemsType heroSupportItemType = heroSupport.gameItemType;
 
                     itemDetailObj.SetActive(false);
                     heroDetailObj.SetActive(false);
@@ -68,7 +68,7 @@ namespace solrezo.BaseController
                     break;
                 case model.BonusItems.BonusItemType.LootBox:
 
-                    model.TreaSureModel loolBoxItem = LootBoxManager.GetInstance().GetTreaSureModelWithID(_item.itemID);
+                    model.TreaSureModel lootBoxItem = LootBoxManager.GetInstance().GetTreaSureModelWithID(_item.itemID);
 
                     itemDetailObj.SetActive(false);
                     heroDetailObj.SetActive(false);
@@ -76,7 +76,7 @@ namespace solrezo.BaseController
                     lootBoxDetail.SetActive(true);
                     recipeDetail.SetActive(false);
 
-                    lootBoxDetail.GetComponent<PopupLootBoxInfo>().SetLootBoxData(loolBoxItem);
+                    lootBoxDetail.GetComponent<PopupLootBoxInfo>().SetLootBoxData(lootBoxItem);
 
                     break;
                 case model.BonusItems.BonusItemType.Recipe:

@@ -106,16 +106,16 @@ namespace solrezo.BaseController
             }
             else
             {
-                var s = MapManager.GetInstance().GetLevel(GameDataManager.GetInstance().curLevelSelect);
+                var levelModel = MapManager.GetInstance().GetLevel(GameDataManager.GetInstance().curLevelSelect);
                 // Zone 1 keeps the background already in the scene. A higher zone hides child 0
                 // and instantiates bgPrefabs[zoneId - 1], so zone 2 uses index 1 and bgPrefabs
                 // needs at least zoneId entries.
-                if (s.zoneId > 1)
+                if (levelModel.zoneId > 1)
                 {
                     bgParent.transform.GetChild(0).gameObject.SetActive(false);
-                    GameObject g = Instantiate(bgPrefabs[s.zoneId - 1]);
-                    g.transform.SetParent(bgParent.transform);
-                    g.transform.localScale = new Vector3(1, 1, 1);
+                    GameObject bg = Instantiate(bgPrefabs[levelModel.zoneId - 1]);
+                    bg.transform.SetParent(bgParent.transform);
+                    bg.transform.localScale = new Vector3(1, 1, 1);
                 }
                 _autoAttack.isOn = PlayerPrefs.GetInt("AutoAttack", 1) == 1
                 ;
@@ -124,7 +124,7 @@ namespace solrezo.BaseController
                 ;
                 
                 // The event name is built from level id, zone and mode, e.g. play_level_3_2_0.
-                FirebaseAnalytics.LogEvent("play_level_" + s.id+"_"+ s.zoneId +"_"+ (int)s.leveMode);
+                FirebaseAnalytics.LogEvent("play_level_" + levelModel.id+"_"+ levelModel.zoneId +"_"+ (int)levelModel.leveMode);
             }
 
             SoundManager.GetInstance().PlayBackgroundMusicInGame();
