@@ -74,7 +74,7 @@ namespace solrezo.BaseController
 
                 // Matches by reference, so only the same model object selects; ReloadListHero
                 // matches by charID instead.
-                if((object)_mainHero == (object)listMainHero.listCharacters[i])
+                if(_mainHero == listMainHero.listCharacters[i])
                 {
                     SelectHero(cell);
                     // Set again after SelectHero because SelectHero returns early when this cell
