@@ -230,8 +230,7 @@ namespace solrezo.BaseController
                 var listBonusRecipe = currentLevel.GetBonusRecipe();
                 for (int j = 0; j < listBonusRecipe.Count; j++)
                 {
-                    BonusRecipe bonus = listBonusRecipe[j];
-                    AddBonusRecipe(bonus);
+                    AddBonusRecipe(listBonusRecipe[j]);
                 }
                 var listBonusMaterial = currentLevel.GetListBonusMaterial();
                 for (int m = 0; m < listBonusMaterial.Count; m++)
