@@ -41,7 +41,7 @@ namespace solrezo.BaseController
         GameStageDBModel gameStageDBModel;
         PlayerDataModel _myplayer;
         LevelModel currentLevel;
-        LevelSaveModel curLevelModel;
+        LevelSaveModel curLevelSave;
         int numbRaid;
         int counterRaid;
 
@@ -54,11 +54,11 @@ namespace solrezo.BaseController
             _btnPlay?.onClick.AddListener(OnButtonPlayClick);
             
         }
-        public void SetLevelData(LevelModel _level, LevelSaveModel levelModel)
+        public void SetLevelData(LevelModel _level, LevelSaveModel levelSave)
         {
             _myplayer = GameDataManager.GetInstance().playerData._playerdata;
             currentLevel = _level;
-            curLevelModel = levelModel;
+            curLevelSave = levelSave;
             gameStageDBModel = GameStageManager.GetInstance().GetGameStage(_level.zoneId, _level.id);
             // Same next-mode rule as NextStageAction. numbStar is rewritten from the mode flags,
             // so the raid gate uses what was cleared.
@@ -194,7 +194,7 @@ namespace solrezo.BaseController
                 return;
             }
             // Number of raids the stamina allows. For example, 25 stamina at 10 per play gives 2.
-            int maxDailyPlay = _myplayer.stamina / currentLevel.stamina;
+            int maxRaidByStamina = _myplayer.stamina / currentLevel.stamina;
             // The requested count is capped by the daily plays left, then by stamina, then by
             // tickets. For example, 10 requested with 3 daily plays left, 2 by stamina and 5
             // tickets gives 2.
@@ -202,9 +202,9 @@ namespace solrezo.BaseController
             {
                 numbRaid = currentLevel.dailyPlay - gameStageDBModel.dailyPlay;
             }
-            if (numbRaid > maxDailyPlay)
+            if (numbRaid > maxRaidByStamina)
             {
-                numbRaid = maxDailyPlay;
+                numbRaid = maxRaidByStamina;
             }
             if (numbRaid > _myplayer.raidTicket)
             {
@@ -290,7 +290,7 @@ namespace solrezo.BaseController
         /// </summary>
         void AddBonusMaterial(BonusMaterial _bonusMaterial)
         {
-            var tmpItem = GameDataManager.GetInstance().GetItemWithId(_bonusMaterial.materialId);
+            var materialItem = GameDataManager.GetInstance().GetItemWithId(_bonusMaterial.materialId);
             for (int i = 0; i < listItemsRaid.Count; i++)
             {
                 if (listItemsRaid[i].materialId == _bonusMaterial.materialId)
@@ -318,7 +318,7 @@ namespace solrezo.BaseController
             // Stamina is taken before the scene loads. The data is saved after goToScecen is
             // called.
             _playerdata.stamina -= currentLevel.stamina;
-            GameDataManager.GetInstance().curLevelSelect = curLevelModel;
+            GameDataManager.GetInstance().curLevelSelect = curLevelSave;
             GameDataManager.GetInstance().levelSelect = currentLevel;
             MainController.GetInstance().goToScecen("GamePlayScene");
             PlayerManager.GetInstance().SavePlayerData();
