@@ -77,25 +77,25 @@ namespace solrezo.BaseController
             skeletonAnimation.loop = false;
             skeletonAnimation.AnimationName = attack.Animation.name;
 
-            float _fullDurationSkin = attack.Animation.duration;
-            float _durationDish = 0f;
+            float _clipDuration = attack.Animation.duration;
+            float _attackDuration = 0f;
             // When the cooldown is shorter than the clip, the clip is sped up so it ends inside
             // the cooldown. Example: a 1 s clip with a 0.5 s interval plays at 1 / (0.5 / 1.1) =
             // 2.2x.
-            if (shootInterval > _fullDurationSkin)
+            if (shootInterval > _clipDuration)
             {
-                _durationDish = _fullDurationSkin;
+                _attackDuration = _clipDuration;
                 skeletonAnimation.timeScale = 1f;
             }
             else
             {
-                skeletonAnimation.timeScale = _fullDurationSkin / (shootInterval / 1.1f);
-                _durationDish = shootInterval;
+                skeletonAnimation.timeScale = _clipDuration / (shootInterval / 1.1f);
+                _attackDuration = shootInterval;
             }
 
             // The bullet leaves about two thirds of the way into the swing; the enemy position is
             // read when the delay ends, not when the shot starts.
-            PlayCoroutine(_durationDish / 1.5f, () =>
+            PlayCoroutine(_attackDuration / 1.5f, () =>
             {
                 var bullet = _spawnPoolBullet.Spawn(bulletPrefab, bulletStartPos.position, Quaternion.identity).gameObject.GetComponent<BulletPlayerNormal>();
                 // Pooled bullets keep state from their last use, so they are reset before
@@ -107,7 +107,7 @@ namespace solrezo.BaseController
             });
 
             // Idle comes back just before the interval ends, so the next shot can start from idle.
-            PlayCoroutine(_durationDish / 1.1f, () =>
+            PlayCoroutine(_attackDuration / 1.1f, () =>
             {
                 skeletonAnimation.loop = true;
                 skeletonAnimation.AnimationName = "Idle";
@@ -127,7 +127,7 @@ namespace solrezo.BaseController
         }
 
         IEnumerator skillBulfEnumerator;
-        HeroDataModel _SkillBulfData = new HeroDataModel();
+        HeroDataModel _skillBulfData = new HeroDataModel();
         bool isUsedBulfSkill;
         /// <summary>
         /// A new buff replaces the running one: its stats are taken off first, so two buffs are
@@ -140,13 +140,13 @@ namespace solrezo.BaseController
                 StopCoroutine(skillBulfEnumerator);
             }
 
-            if (isUsedBulfSkill && _SkillBulfData != null)
+            if (isUsedBulfSkill && _skillBulfData != null)
             {
-                _heroDataModel.ReduceFromOther(_SkillBulfData);
+                _heroDataModel.ReduceFromOther(_skillBulfData);
             }
 
-            _SkillBulfData = skillBulf;
-            skillBulfEnumerator = UsedSkillBuflEnumerator(_SkillBulfData);
+            _skillBulfData = skillBulf;
+            skillBulfEnumerator = UsedSkillBuflEnumerator(_skillBulfData);
             StartCoroutine(skillBulfEnumerator);
         }
 
@@ -161,7 +161,7 @@ namespace solrezo.BaseController
             shootInterval = 1f / _heroDataModel.atkRate;
 
             yield return new WaitForSeconds(_skillBulf.duration);
-            _heroDataModel.ReduceFromOther(_SkillBulfData);
+            _heroDataModel.ReduceFromOther(_skillBulfData);
             isUsedBulfSkill = false;
             shootInterval = 1f / _heroDataModel.atkRate;
         }

@@ -61,20 +61,20 @@ namespace solrezo.BaseController
             skeletonAnimation.loop = false;
             skeletonAnimation.AnimationName = attack.Animation.name;
 
-            float _fullDurationSkin = attack.Animation.duration;
-            float _durationDish = 0f;
-            if (shootInterval > _fullDurationSkin)
+            float _clipDuration = attack.Animation.duration;
+            float _attackDuration = 0f;
+            if (shootInterval > _clipDuration)
             {
-                _durationDish = _fullDurationSkin;
+                _attackDuration = _clipDuration;
                 skeletonAnimation.timeScale = 1f;
             }
             else
             {
-                skeletonAnimation.timeScale = _fullDurationSkin / (shootInterval / 1.1f);
-                _durationDish = shootInterval;
+                skeletonAnimation.timeScale = _clipDuration / (shootInterval / 1.1f);
+                _attackDuration = shootInterval;
             }
 
-            PlayCoroutine(_durationDish / 1.5f, () =>
+            PlayCoroutine(_attackDuration / 1.5f, () =>
             {
                 // Unlike the base class, the pooled bullet is not reset before reuse here.
                 var bullet = _spawnPoolBullet.Spawn(bulletPrefab, bulletStartPos.position, Quaternion.identity).gameObject.GetComponent<BulletPlayerNormal>();
@@ -83,7 +83,7 @@ namespace solrezo.BaseController
                 SoundManager.GetInstance().PlaySoundAtPoint(soundShoot, transform, 0.2f);
             });
 
-            PlayCoroutine(_durationDish / 1.1f, () =>
+            PlayCoroutine(_attackDuration / 1.1f, () =>
             {
                 skeletonAnimation.loop = true;
                 skeletonAnimation.AnimationName = "Idle";
