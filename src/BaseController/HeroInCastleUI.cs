@@ -242,8 +242,8 @@ namespace solrezo.BaseController
                 return;
             }
             // The same main camera is used for the conversion and for the rect test.
-            Vector2 pos1 = Camera.main.WorldToScreenPoint(pos);
-            if(RectTransformUtility.RectangleContainsScreenPoint(iconChoose.GetComponent<RectTransform>(), pos1, Camera.main))
+            Vector2 screenPos = Camera.main.WorldToScreenPoint(pos);
+            if(RectTransformUtility.RectangleContainsScreenPoint(iconChoose.GetComponent<RectTransform>(), screenPos, Camera.main))
             {
                 if (curHero != null)
                 {

@@ -504,11 +504,11 @@ namespace solrezo.BaseController
         {
             if(evolutionParticle != null)
             {
-                GameObject temp = Instantiate(evolutionParticle, evolutionParticle.transform.position, Quaternion.identity);
-                temp.transform.SetParent(evolutionParticle.transform.parent);
-                temp.transform.localPosition = evolutionParticle.transform.localPosition;
-                temp.SetActive(true);
-                Destroy(temp, 2);
+                GameObject objParticle = Instantiate(evolutionParticle, evolutionParticle.transform.position, Quaternion.identity);
+                objParticle.transform.SetParent(evolutionParticle.transform.parent);
+                objParticle.transform.localPosition = evolutionParticle.transform.localPosition;
+                objParticle.SetActive(true);
+                Destroy(objParticle, 2);
             }
         }
     }

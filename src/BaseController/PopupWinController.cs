@@ -108,7 +108,7 @@ namespace solrezo.BaseController
                 float maxBlood = castleIngameController.GetCastleBlood();
                 // This ratio is computed but not used. Stars come only from the level mode: Easy
                 // gives 1, Normal 2 and Hard 3.
-                float value = curBlood / maxBlood;
+                float bloodRatio = curBlood / maxBlood;
 
                 switch (currentLevel.leveMode)
                 {
