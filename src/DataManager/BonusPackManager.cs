@@ -36,15 +36,15 @@ namespace solrezo.DataManager
         {
             if (startPack == null)
             {
-                foreach (BonusPackDBModel _startPack in ds._connection.Table<BonusPackDBModel>())
+                foreach (BonusPackDBModel _pack in ds._connection.Table<BonusPackDBModel>())
                 {
-                    if (_startPack.id == 1)
+                    if (_pack.id == 1)
                     {
-                        startPack = _startPack;
+                        startPack = _pack;
                     }
                     else
                     {
-                        bonusPack = _startPack;
+                        bonusPack = _pack;
                     }
                 }
             }

@@ -78,26 +78,26 @@ Dictionary<int,CharacterModel> listSupportHeroTutorial = new Dictionary<int, Cha
 				
 				// Slot keys are 1 for left1, 2 for right1, 3 for left2 and 4 for right2. A zero or
 				// negative id means the slot is empty and is skipped.
-				Dictionary<int,int> poxSupHero = new Dictionary<int, int>();
+				Dictionary<int,int> posSupHero = new Dictionary<int, int>();
 
 				if(curCastleDBModel.leftHero1 > 0)
 				{
-					poxSupHero [1] = curCastleDBModel.leftHero1;
+					posSupHero [1] = curCastleDBModel.leftHero1;
 				}
 
 				if(curCastleDBModel.rightHero1 > 0)
 				{
-					poxSupHero [2] = curCastleDBModel.rightHero1;
+					posSupHero [2] = curCastleDBModel.rightHero1;
 				}
 
 				if (curCastleDBModel.leftHero2 > 0)
 				{
-					poxSupHero [3] = curCastleDBModel.leftHero2;
+					posSupHero [3] = curCastleDBModel.leftHero2;
 				}
 
 				if (curCastleDBModel.rightHero2 > 0)
 				{
-					poxSupHero [4] = curCastleDBModel.rightHero2;
+					posSupHero [4] = curCastleDBModel.rightHero2;
 				}
 				
 				// Tutorial slots always hold the fixed ally ids 9, 6, 7 and 8 in slots 1 to 4,
@@ -107,29 +107,29 @@ Dictionary<int,CharacterModel> listSupportHeroTutorial = new Dictionary<int, Cha
 				listSupportHeroTutorial[3] = GameDataManager.GetInstance().GetAlliesHeroWithID(7);				
 				listSupportHeroTutorial[4] = GameDataManager.GetInstance().GetAlliesHeroWithID(8);
 				
-				if (poxSupHero.ContainsKey(1))
+				if (posSupHero.ContainsKey(1))
 				{
-					CharacterModel characterModel1 = GameDataManager.GetInstance().GetAlliesHeroWithID(poxSupHero[1]);
+					CharacterModel characterModel1 = GameDataManager.GetInstance().GetAlliesHeroWithID(posSupHero[1]);
 					// Marks the hero as equipped on the object returned by GameDataManager, not on
 					// a private copy of it.
 					characterModel1.equip = true;
 					listSupportHero [1] = characterModel1;
 				}
-				if (poxSupHero.ContainsKey (2))
+				if (posSupHero.ContainsKey (2))
 				{
-					CharacterModel characterModel2 = GameDataManager.GetInstance().GetAlliesHeroWithID(poxSupHero[2]);
+					CharacterModel characterModel2 = GameDataManager.GetInstance().GetAlliesHeroWithID(posSupHero[2]);
 					characterModel2.equip = true;
 					listSupportHero [2] = characterModel2;
 				}
-				if (poxSupHero.ContainsKey (3))
+				if (posSupHero.ContainsKey (3))
 				{
-					CharacterModel characterModel3 = GameDataManager.GetInstance().GetAlliesHeroWithID(poxSupHero[3]);
+					CharacterModel characterModel3 = GameDataManager.GetInstance().GetAlliesHeroWithID(posSupHero[3]);
 					characterModel3.equip = true;
 					listSupportHero [3] = characterModel3;
 				}
-				if (poxSupHero.ContainsKey(4))
+				if (posSupHero.ContainsKey(4))
 				{
-					CharacterModel characterModel4 = GameDataManager.GetInstance().GetAlliesHeroWithID(poxSupHero[4]);
+					CharacterModel characterModel4 = GameDataManager.GetInstance().GetAlliesHeroWithID(posSupHero[4]);
 					characterModel4.equip = true;
 					listSupportHero [4] = characterModel4;
 				}

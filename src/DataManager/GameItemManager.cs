@@ -64,25 +64,25 @@ namespace solrezo.DataManager
         /// nothing else is granted.
         /// </summary>
         public void ClaimTreasureItem(TreasureItemModel _treasureItem) {
-            BonusItems _itemBlackMarket = _treasureItem.items;
+            BonusItems _item = _treasureItem.items;
             PlayerDataModel player = GameDataManager.GetInstance().playerData._playerdata;
             // This check runs before the switch, so -1 never reaches any item or hero lookup.
-            if (_itemBlackMarket.itemID == -1) {
+            if (_item.itemID == -1) {
                 player.raidTicket += _treasureItem.numb;
                 PlayerManager.GetInstance().SavePlayerData();
                
                 return;
             }
              
-            switch (_itemBlackMarket.bonusItemTypes) {
+            switch (_item.bonusItemTypes) {
                 case BonusItems.BonusItemType.ItemWeapon:
                 case BonusItems.BonusItemType.ItemArmor:
                 case BonusItems.BonusItemType.ItemArtifact:
                 case BonusItems.BonusItemType.Material: {
-                        ItemModel itemModel = GameDataManager.GetInstance().GetItemWithId(_itemBlackMarket.itemID);
+                        ItemModel itemModel = GameDataManager.GetInstance().GetItemWithId(_item.itemID);
 
-                        ItemsDBModel itemDb = GameDataManager.GetInstance().playerData.GetItemModelWithID(_itemBlackMarket.itemID);
-                        ItemModel itemM = GameDataManager.GetInstance().GetItemWithId(_itemBlackMarket.itemID);
+                        ItemsDBModel itemDb = GameDataManager.GetInstance().playerData.GetItemModelWithID(_item.itemID);
+                        ItemModel itemM = GameDataManager.GetInstance().GetItemWithId(_item.itemID);
                         if (itemDb == null) {
 
                             // First grant of this id. The chest's numb becomes the starting count,
@@ -104,33 +104,33 @@ namespace solrezo.DataManager
                     }
                     break;
                 case BonusItems.BonusItemType.MainHero: {
-                        UnlockMainHero(_itemBlackMarket.itemID);
+                        UnlockMainHero(_item.itemID);
                    }
                     break;
                 case BonusItems.BonusItemType.AllyHero: {
                         // An ally already owned is skipped silently. A duplicate gives no extra
                         // level or stack.
-                        if (!GameDataManager.GetInstance().playerData.listAllyHeroesDB.ContainsKey(_itemBlackMarket.itemID)) {
+                        if (!GameDataManager.GetInstance().playerData.listAllyHeroesDB.ContainsKey(_item.itemID)) {
                             AllyHeroesDBModel allyHeroDb = new AllyHeroesDBModel {
-                                charID = _itemBlackMarket.itemID,
+                                charID = _item.itemID,
                                 level = 1,
                                 items = "",
                                 skillLevel = "1"
                             };
                             // Unlike the public ClaimBonusItem, this path does not also add the
                             // ally to PlayerManager's listAlliesHeroes.
-                            GameDataManager.GetInstance().playerData.listAllyHeroesDB[_itemBlackMarket.itemID] = allyHeroDb;
+                            GameDataManager.GetInstance().playerData.listAllyHeroesDB[_item.itemID] = allyHeroDb;
                             PlayerManager.GetInstance().SaveAllyHeroes(allyHeroDb);
                             GameNotifiManager.GetInstance().changeAllies = true;
                         }
                     }
                     break;
                 case BonusItems.BonusItemType.Recipe: {
-                        CraftModel craftM = CraftManager.GetInstance().GetCraftModelByID(_itemBlackMarket.itemID);
+                        CraftModel craftM = CraftManager.GetInstance().GetCraftModelByID(_item.itemID);
                         // An unknown recipe id is logged and the whole claim ends, so nothing is
                         // saved for it.
                         if (craftM == null) {
-                            Debug.LogError("===> null: " + _itemBlackMarket.itemID);
+                            Debug.LogError("===> null: " + _item.itemID);
                             return;
                         }
                         CraftDBModel craftDb = GameDataManager.GetInstance().playerData.GetCraftDBModel(craftM.craftId);
