@@ -364,32 +364,29 @@ namespace solrezo.DataManager
             if (seconds < 3600)
             {
                 System.TimeSpan t = System.TimeSpan.FromSeconds(seconds);
-                string answer = string.Format("{0:D2}:{1:D2}",
+                return string.Format("{0:D2}:{1:D2}",
                     t.Minutes,
                     t.Seconds);
-                return answer;
             }
 
             // Hiển thị: giờ + phút + giây
             if (seconds < 86400)
             {
                 System.TimeSpan t = System.TimeSpan.FromSeconds(seconds);
-                string answer = string.Format("{0:D2}:{1:D2}:{2:D2}",
+                return string.Format("{0:D2}:{1:D2}:{2:D2}",
                     t.Hours,
                     t.Minutes,
                     t.Seconds);
-                return answer;
             }
             else
             {
                 // Hiển thị: tổng số giờ + phút + giây
                 System.TimeSpan t = System.TimeSpan.FromSeconds(seconds);
 
-                string answer = string.Format("{0:D2}:{1:D2}:{2:D2}",
+                return string.Format("{0:D2}:{1:D2}:{2:D2}",
                     (int) t.TotalHours,
                     t.Minutes,
                     t.Seconds);
-                return answer;
             }
         }
 
