@@ -137,9 +137,9 @@ namespace solrezo.model
 
             // Each counter times its step gives that tier's bonus. For example, 5 opens with a
             // step of 0.5 add 2.5 points.
-            float _superHardRateInscrease = _lootBoxDBModel.numbMediumOpen * increaseMediumRare;
-            float _hardRaReinscrease = _lootBoxDBModel.numbHardOpen * increaseHardRare;
-            float _mediumRate = _lootBoxDBModel.numbSuperHardOpen * increasesuperHardRate;
+            float _mediumRareIncrease = _lootBoxDBModel.numbMediumOpen * increaseMediumRare;
+            float _hardRareIncrease = _lootBoxDBModel.numbHardOpen * increaseHardRare;
+            float _superHardRateIncrease = _lootBoxDBModel.numbSuperHardOpen * increasesuperHardRate;
 
             float _normalRare = normalRare;
             float _mediumRare = mediumRare;
@@ -148,10 +148,10 @@ namespace solrezo.model
 
             // When the bonuses use up more than the normal rate, the overflow comes out of the
             // medium rate and then the hard rate.
-            float _temRarePoint = _normalRare - _mediumRate - _hardRaReinscrease;
+            float _temRarePoint = _normalRare - _superHardRateIncrease - _hardRareIncrease;
             if (_temRarePoint < 0)
             {
-                _superHardRateInscrease = 0;
+                _mediumRareIncrease = 0;
                 _mediumRare = _mediumRare + _temRarePoint;
                 if (_mediumRare < 0)
                 {
@@ -161,27 +161,27 @@ namespace solrezo.model
 
             }
             // Caps each bonused tier at its maximum so the counters cannot raise the odds past it.
-            if (_mediumRare + _superHardRateInscrease > maxMediumRare)
+            if (_mediumRare + _mediumRareIncrease > maxMediumRare)
             {
-                _superHardRateInscrease = maxMediumRare - _mediumRare;
+                _mediumRareIncrease = maxMediumRare - _mediumRare;
             }
-            if (_hardRare + _hardRaReinscrease > MaxHardRare)
+            if (_hardRare + _hardRareIncrease > MaxHardRare)
             {
-                _hardRaReinscrease = MaxHardRare - _hardRare;
+                _hardRareIncrease = MaxHardRare - _hardRare;
             }
-            if (_superHardRate + _mediumRate > MaxsuperHardRate)
+            if (_superHardRate + _superHardRateIncrease > MaxsuperHardRate)
             {
-                _mediumRate = MaxsuperHardRate - _superHardRate;
+                _superHardRateIncrease = MaxsuperHardRate - _superHardRate;
             }
 
 
 
-            float i = UnityEngine.Random.value;
+            float _normalRoll = UnityEngine.Random.value;
 
             int _itemRandomType = 0;
             // Rates are in percent, so they are divided by 100 to compare with Random.value, which
             // is between 0 and 1.
-            if (i <= (_normalRare - _superHardRateInscrease - _hardRaReinscrease - _mediumRate) / 100)
+            if (_normalRoll <= (_normalRare - _mediumRareIncrease - _hardRareIncrease - _superHardRateIncrease) / 100)
             {
                 // Missing a better tier raises all three counters, so each one's odds go up on the
                 // next opening.
@@ -192,10 +192,10 @@ namespace solrezo.model
             }
             else
             {
-                float r = UnityEngine.Random.value;
+                float _mediumRoll = UnityEngine.Random.value;
                 // Share of the medium tier among all non-normal tiers, including their bonuses.
-                float _getMeduimRate = (_mediumRare + _superHardRateInscrease) / (_mediumRare + _hardRare + _superHardRate + _superHardRateInscrease + _hardRaReinscrease + _mediumRate);
-                if (r <= _getMeduimRate)
+                float _getMeduimRate = (_mediumRare + _mediumRareIncrease) / (_mediumRare + _hardRare + _superHardRate + _mediumRareIncrease + _hardRareIncrease + _superHardRateIncrease);
+                if (_mediumRoll <= _getMeduimRate)
                 {
                     // Hitting a tier resets only its own counter; the others keep rising.
                     _lootBoxDBModel.numbMediumOpen = 0;
@@ -205,10 +205,10 @@ namespace solrezo.model
                 }
                 else
                 {
-                    float p = UnityEngine.Random.value;
-                    float _getHardRate = (_hardRare + _hardRaReinscrease) / (_hardRare + _superHardRate + _hardRaReinscrease + _mediumRate);
+                    float _hardRoll = UnityEngine.Random.value;
+                    float _getHardRate = (_hardRare + _hardRareIncrease) / (_hardRare + _superHardRate + _hardRareIncrease + _superHardRateIncrease);
 
-                    if (p <= _getHardRate)
+                    if (_hardRoll <= _getHardRate)
                     {
                         _lootBoxDBModel.numbMediumOpen++;
                         _lootBoxDBModel.numbHardOpen = 0;
@@ -242,13 +242,13 @@ namespace solrezo.model
         private TreasureItemModel GetItemTreasure(List<TreasureItemModel> _listItem, int numbRaidTicket)
         {
             _listItem = _listItem.OrderByDescending(o => o.dropRate).ToList();
-            float i = UnityEngine.Random.value;
+            float _roll = UnityEngine.Random.value;
             float _temRate = 0;
             for (int j = 0; j < _listItem.Count; j++)
             {
                 TreasureItemModel _item = _listItem[j];
                 _temRate = _temRate + (_item.dropRate / 100);
-                if (i <= _temRate)
+                if (_roll <= _temRate)
                 {
                     return _item;
                 }
