@@ -251,9 +251,8 @@ namespace solrezo.model
             for (int i = 0; i < listBonusMaterial.Count; i++)
             {
                 // Works on a copy, so the configured list is never modified by a roll.
-                BonusMaterial _temp = listBonusMaterial[i];
                 BonusMaterial _bonus = new BonusMaterial();
-                _bonus.GetdataFromOther(_temp);
+                _bonus.GetdataFromOther(listBonusMaterial[i]);
                 float _rate = UnityEngine.Random.value;
                 float _rateItem = 0f;
                 switch (leveMode)

@@ -264,8 +264,7 @@ namespace solrezo.model
         /// </summary>
         public TreasureItemModel GetItemLootBox()
         {
-            int _itemRandom = GetRandomItem();
-            switch (_itemRandom)
+            switch (GetRandomItem())
             {
 
                 case 1:
