@@ -173,7 +173,7 @@ namespace solrezo.model
                             ItemModel _itemcopy = new ItemModel();
                             // Each saved row gets its own clone so two copies of one item can hold
                             // different levels and counts.
-                            _itemcopy = (ItemModel)ObjectCopier.Clone(_item);
+                            _itemcopy = ObjectCopier.Clone(_item);
                             _itemcopy.level = allitemDB.level;
                             _itemcopy.numb = allitemDB.numb;
                             _itemcopy.equip = allitemDB.equip;
@@ -193,7 +193,7 @@ namespace solrezo.model
                         if (_item.itemID == allitemDB.id)
                         {
                             ItemModel _itemcopy = new ItemModel();
-                            _itemcopy = (ItemModel)ObjectCopier.Clone(_item);
+                            _itemcopy = ObjectCopier.Clone(_item);
                             _itemcopy.level = allitemDB.level;
                             _itemcopy.numb = allitemDB.numb;
                             _itemcopy.equip = allitemDB.equip;
@@ -211,7 +211,7 @@ namespace solrezo.model
                         if (_item.itemID == allitemDB.id)
                         {
                             ItemModel _itemcopy = new ItemModel();
-                            _itemcopy = (ItemModel)ObjectCopier.Clone(_item);
+                            _itemcopy = ObjectCopier.Clone(_item);
                             _itemcopy.level = allitemDB.level;
                             _itemcopy.numb = allitemDB.numb;
                             _itemcopy.equip = allitemDB.equip;
@@ -229,7 +229,7 @@ namespace solrezo.model
                         if (_item.itemID == allitemDB.id)
                         {
                             ItemModel _itemcopy = new ItemModel();
-                            _itemcopy = (ItemModel)ObjectCopier.Clone(_item);
+                            _itemcopy = ObjectCopier.Clone(_item);
                             _itemcopy.level = allitemDB.level;
                             _itemcopy.numb = allitemDB.numb;
                             _itemcopy.equip = allitemDB.equip;
@@ -341,7 +341,7 @@ namespace solrezo.model
             temdCounterItem = listAllItemsDB.Count;
             temdCounterItem++;
             ItemModel _newItem = new ItemModel();
-            _newItem = (ItemModel)ObjectCopier.Clone(_copyItems);
+            _newItem = ObjectCopier.Clone(_copyItems);
             ItemsDBModel _itemDb = new ItemsDBModel();
             _itemDb.counterID = temdCounterItem;
             _itemDb.id = _newItem.itemID;
@@ -383,7 +383,7 @@ namespace solrezo.model
             temdCounterItem = listAllItemsDB.Count;
             temdCounterItem++;
             ItemModel _newItem = new ItemModel();
-            _newItem = (ItemModel)ObjectCopier.Clone(_copyItems);
+            _newItem = ObjectCopier.Clone(_copyItems);
             ItemsDBModel _itemDb = new ItemsDBModel();
             _itemDb.counterID = temdCounterItem;
             _itemDb.id = _newItem.itemID;
