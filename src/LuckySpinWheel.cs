@@ -81,11 +81,11 @@ public class LuckySpinWheel : MonoBehaviour
 
     private void RequestRewardBasedVideo()
     {
-        string adUnitId2 = AdsGoogleConfig.adUnitIdRewar;
+        string adUnitId = AdsGoogleConfig.adUnitIdRewar;
         // create empty request
         AdRequest request = new AdRequest.Builder().Build();
         // Load the rewarded ad with the request.
-        this.rewardBasedVideo.LoadAd(request, adUnitId2);
+        this.rewardBasedVideo.LoadAd(request, adUnitId);
     }
 
     [ContextMenu("start Spin")]
