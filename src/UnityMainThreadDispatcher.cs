@@ -72,10 +72,10 @@ public static bool Exists()
 public static UnityMainThreadDispatcher Instance()
 {
 	if (!Exists ()) {
-		var obj = new GameObject ();
-		obj.name = "UnityMainThreadDispatcher";
+		var dispatcherObject = new GameObject ();
+		dispatcherObject.name = "UnityMainThreadDispatcher";
 
-		_instance = obj.AddComponent<UnityMainThreadDispatcher> ();
+		_instance = dispatcherObject.AddComponent<UnityMainThreadDispatcher> ();
 
 		return _instance;
 	}
