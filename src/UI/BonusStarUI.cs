@@ -152,7 +152,7 @@ namespace solrezo.UI {
 			}
 			PlayerManager.GetInstance().SavePlayerData();
 
-			MainController.GetInstance().ShowPopupAddMoney((long)cointReward,(long)gemReward,(long)staminaReward,0L);
+			MainController.GetInstance().ShowPopupAddMoney(cointReward,gemReward,staminaReward,0L);
 			canBonus = false;
 			Invoke("ReloadBonusUI",2.5f);
 			SoundManager.GetInstance().PlaySound(SoundManager.OpenBox, 1);
