@@ -71,7 +71,7 @@ namespace solrezo.UI {
 			int cointReward = 0;
 			int gemReward = 0;
 			int staminaReward = 0;
-			ItemModel porModelItem = null;
+			ItemModel rewardItem = null;
 			// The cases must cover every index below numbStar.Length (0..10). staminaReward stays
 			// 0 in every case.
 			switch (mydata.starBonus)
@@ -87,7 +87,7 @@ namespace solrezo.UI {
 				case 2:
 				cointReward = 10000;
 					gemReward = 20;
-					porModelItem = GameDataManager.GetInstance().GetItemWithId(11);
+					rewardItem = GameDataManager.GetInstance().GetItemWithId(11);
 					break;
 				case 3:
 					cointReward = 20000;
@@ -96,12 +96,12 @@ namespace solrezo.UI {
 				case 4:
 					cointReward = 30000;
 					gemReward = 40;
-					porModelItem = GameDataManager.GetInstance().GetItemWithId(210);
+					rewardItem = GameDataManager.GetInstance().GetItemWithId(210);
 					break;
 				case 5:
 					cointReward = 40000;
 					gemReward = 50;
-					porModelItem = GameDataManager.GetInstance().GetItemWithId(401);
+					rewardItem = GameDataManager.GetInstance().GetItemWithId(401);
 					break;
 				case 6:
 					cointReward = 50000;
@@ -114,31 +114,31 @@ namespace solrezo.UI {
 				case 8:
 					cointReward = 60000;
 					gemReward = 70;
-					porModelItem = GameDataManager.GetInstance().GetItemWithId(16);
+					rewardItem = GameDataManager.GetInstance().GetItemWithId(16);
 					break;
 				case 9:
 					cointReward = 60000;
 					gemReward = 70;
-					porModelItem = GameDataManager.GetInstance().GetItemWithId(213);
+					rewardItem = GameDataManager.GetInstance().GetItemWithId(213);
 					break;
 				case 10:
 					cointReward = 60000;
 					gemReward = 70;
-					porModelItem = GameDataManager.GetInstance().GetItemWithId(402);
+					rewardItem = GameDataManager.GetInstance().GetItemWithId(402);
 					break;
 			}
-			if (porModelItem!=null)
+			if (rewardItem!=null)
 			{
 				// The granted item is added unequipped, and the item list is refreshed if it is
 				// open.
-				porModelItem.equip = 0;
-				GameDataManager.GetInstance().playerData.AddNewItems(porModelItem);
+				rewardItem.equip = 0;
+				GameDataManager.GetInstance().playerData.AddNewItems(rewardItem);
 				if (ListItemTabController.instance!=null)
 				{
 					ListItemTabController.instance.ReloadItemList();
 				}
 				// The item popup waits 2.5 s, so it appears after the currency popup shown below.
-				StartCoroutine(ShowPopupItemClaim(porModelItem));
+				StartCoroutine(ShowPopupItemClaim(rewardItem));
 			}
 
 			// The index is advanced before saving, so a finished claim cannot be repeated.
