@@ -17,10 +17,10 @@ namespace solrezo.Character
         {
             for (int i = 0; i < _other.listCharacters.Count; i++)
             {
-                CharacterModel _tempHero = new CharacterModel();
+                CharacterModel _heroCopy = new CharacterModel();
                 CharacterModel _characterOther = _other.listCharacters[i];
-                _tempHero.CopyDataFromOtherChar(_characterOther);
-                listCharacters.Add(_tempHero);
+                _heroCopy.CopyDataFromOtherChar(_characterOther);
+                listCharacters.Add(_heroCopy);
             }
         }
 
