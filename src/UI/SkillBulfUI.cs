@@ -21,7 +21,7 @@ namespace solrezo.UI {
         ParticleSystem aoeParticle;
 
         HeroDataModel _skillDataModel;
-        SkillHeroInGameUI skillInGameControll;
+        SkillHeroInGameUI skillHeroUI;
 
         /// <summary>
         /// Must be called before ShowAoeSkillData, because HideAoeSkill reads both fields set here.
@@ -31,7 +31,7 @@ namespace solrezo.UI {
         public void SetAoeSkillData(HeroDataModel skillDataModel, SkillHeroInGameUI _skillInGame)
         {
             _skillDataModel = skillDataModel;
-            this.skillInGameControll = _skillInGame;
+            this.skillHeroUI = _skillInGame;
             redCycle.SetActive(true);
             aoeSkill.SetActive(false);
             redCycle.transform.localScale = new Vector3(1, 1, 1) * _skillDataModel.atkRange;
@@ -50,15 +50,15 @@ namespace solrezo.UI {
         {
             // The position is captured before the wait, so hits are measured where the effect
             // started even if the object moves.
-            Vector2 direction = this.gameObject.transform.position;
+            Vector2 center = this.gameObject.transform.position;
             yield return new WaitForSeconds(0.5f);
 
             // Only colliders on the Enemy layer are found, and the tag and component checks below
             // also skip colliders on that layer without an Enemy.
-            Collider2D[] hitColliders = Physics2D.OverlapCircleAll(new Vector2(direction.x, direction.y), _skillDataModel.atkRange, 1<<LayerMask.NameToLayer("Enemy"));
+            Collider2D[] hitColliders = Physics2D.OverlapCircleAll(new Vector2(center.x, center.y), _skillDataModel.atkRange, 1<<LayerMask.NameToLayer("Enemy"));
             // The skill cooldown starts at the moment of impact, about 0.5 s after the effect
             // shows, and not when the effect is shown.
-            skillInGameControll.CoundownSkill();
+            skillHeroUI.CoundownSkill();
             for (int i = 0; i < hitColliders.Length; i++)
             {
 
