@@ -73,9 +73,9 @@ namespace Play
         private static HeroUIController HeroPanel(GameObject parent, CastleSlotUI slots)
         {
             HeroUIController ui = Fields.Child<HeroUIController>(parent.transform, "heroUI");
-            Transform go = ui.transform;
-            Fields.Set(ui, "_evolutionStars", new[] { Fields.Child(go, "star1"), Fields.Child(go, "star2"), Fields.Child(go, "star3") });
-            Fields.Set(ui, "_heroUI", Fields.Figure(go, 10));
+            Transform t = ui.transform;
+            Fields.Set(ui, "_evolutionStars", new[] { Fields.Child(t, "star1"), Fields.Child(t, "star2"), Fields.Child(t, "star3") });
+            Fields.Set(ui, "_heroUI", Fields.Figure(t, 10));
             Fields.Add<ListSkillUIController>(ui, "listSkillUI");
             Fields.Add<UpgradeHeroController>(ui, "upgradeHeroController");
             foreach (string slot in new[] { "_itemEquipWeapon", "_itemEquipArmor", "_itemEquipArtifact" })
