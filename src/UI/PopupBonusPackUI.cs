@@ -164,7 +164,7 @@ namespace solrezo.ui
                     listItemBonus[i].SetItemBonus(bonusModel.listBonusItems[i]);
                 }else{
                     
-                    GameObject item_Bonus = (GameObject) Instantiate(listItemBonus[0].gameObject);
+                    GameObject item_Bonus = Instantiate(listItemBonus[0].gameObject);
                     item_Bonus.transform.SetParent(listItemBonus[0].transform.parent);
                     // Reparenting can change scale under a scaled parent, so the clone is reset to
                     // 1.
@@ -179,7 +179,7 @@ namespace solrezo.ui
                     listItemBonusClaim[i].SetItemBonus(bonusModel.listBonusItems[i]);
                 }else{
                     
-                    GameObject item_Bonus = (GameObject) Instantiate(listItemBonusClaim[0].gameObject);
+                    GameObject item_Bonus = Instantiate(listItemBonusClaim[0].gameObject);
                     item_Bonus.transform.SetParent(listItemBonusClaim[0].transform.parent);
                     item_Bonus.transform.localScale = new Vector3(1,1,1);
                     listItemBonusClaim.Add(item_Bonus.GetComponent<ItemBonusPackUI>());
